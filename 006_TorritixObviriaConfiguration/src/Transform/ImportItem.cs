@@ -1,0 +1,14 @@
+/*
+ * Base for items produced during import, where IsValid says whether an item carries usable
+ * content.
+ */
+using Torritix.Obviria.FrameworkCore;
+
+namespace Torritix.Obviria.Configuration.Transform
+{
+    abstract class ImportItem
+    {
+        public abstract bool IsValid { get; }
+    }
+
+}
