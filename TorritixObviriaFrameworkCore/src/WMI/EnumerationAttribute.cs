@@ -5,12 +5,12 @@ namespace Torritix.Obviria.FrameworkCore.WMI
 {
     /// <summary>
     /// A BIOS setting with a list of possible values, from the platform's BIOS WMI provider
-    /// (root\dcim\sysman\biosattributes).
+    /// (root\torritix\sysman\biosattributes).
     /// </summary>
     public class EnumerationAttribute
     {
         #region Locals
-        private const string CreatedWmiNamespace = "root\\dcim\\sysman\\biosattributes";
+        private const string CreatedWmiNamespace = "root\\torritix\\sysman\\biosattributes";
         private const string CreatedClassName = "EnumerationAttribute";
         private readonly ManagementBaseObject _PrivateLateBoundObject;
         #endregion

@@ -4,12 +4,12 @@ using System.Management;
 namespace Torritix.Obviria.FrameworkCore.WMI
 {
     /// <summary>
-    /// A BIOS password of the platform's BIOS WMI provider (root\dcim\sysman\wmisecurity).
+    /// A BIOS password of the platform's BIOS WMI provider (root\torritix\sysman\wmisecurity).
     /// </summary>
     public class PasswordObject
     {
         #region Locals
-        private const string CreatedWmiNamespace = "root\\dcim\\sysman\\wmisecurity";
+        private const string CreatedWmiNamespace = "root\\torritix\\sysman\\wmisecurity";
         private const string CreatedClassName = "PasswordObject";
         private readonly ManagementBaseObject _PrivateLateBoundObject;
         #endregion
