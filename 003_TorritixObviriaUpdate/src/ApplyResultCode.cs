@@ -59,7 +59,7 @@ namespace Torritix.Obviria.Update
             {
                 // The two reboot codes also count as installed, so whenever IsRebootRequired is
                 // true this is true as well.
-                return ((this._Value == ExtensibleApplyResultCode.Success) ||
+                return ((this._Value == ExtensibleApplyResultCode.Succeeded) ||
                         (this._Value == ExtensibleApplyResultCode.RequiresReboot) ||
                         (this._Value == ExtensibleApplyResultCode.RebootingSystem));
             }
