@@ -1,0 +1,98 @@
+/*
+ * Stand-in for the Torritix client management service (a Windows service reached over WCF), run in
+ * process: one instance per process serves the update, registry and Windows management contracts
+ * and publishes its state to the process's service state monitors.
+ */
+namespace Torritix.Obviria.ServiceStandIn
+{
+    using System;
+    using System.Collections.Generic;
+    using Torritix.Obviria.Configuration;
+    using Torritix.Obviria.Storage;
+    using Torritix.Obviria.Update;
+    using Torritix.Obviria.WindowsManagement;
+
+    /// <summary>
+    /// The process-wide stand-in service.
+    /// </summary>
+    internal sealed class StandInService
+    {
+        #region Fields
+
+        private static readonly object _InstanceLock = new object();
+        private static StandInService _Instance;
+
+        private readonly Dictionary<Type, object> _Contracts;
+        private readonly ServiceStateMonitor _Monitor;
+        private readonly Lazy<MachineFile> _Machine = new Lazy<MachineFile>(() => new MachineFile(MachineFile.GetPath()));
+
+        #endregion
+
+        #region Constructors
+
+        private StandInService()
+        {
+            _Contracts = new Dictionary<Type, object>
+            {
+                { typeof(IUpdate), new StandInUpdate(this) },
+                { typeof(IRegistry), new StandInRegistry() },
+                { typeof(IWin32_OperatingSystem), new StandInOperatingSystem(this) },
+                { typeof(IWin32_Volume), new StandInVolume(this) },
+                { typeof(IWin32_EncryptableVolume), new StandInEncryptableVolume(this) },
+                { typeof(IComputerSystem), new StandInComputerSystem(this) },
+            };
+            _Monitor = new ServiceStateMonitor(true);
+            _Monitor.PublishState(ServiceStateMonitor.ServiceStates.Available);
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// The service of this process, started on first use.
+        /// </summary>
+        public static StandInService Instance
+        {
+            get
+            {
+                lock (_InstanceLock)
+                {
+                    return _Instance ?? (_Instance = new StandInService());
+                }
+            }
+        }
+
+        /// <summary>
+        /// The machine file, read on first use.
+        /// </summary>
+        public MachineFile Machine => _Machine.Value;
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// The object serving the given contract.
+        /// </summary>
+        public object GetContract(Type contractType)
+        {
+            if (!_Contracts.TryGetValue(contractType, out object contract))
+            {
+                throw new NotSupportedException(contractType.FullName + " is not served by the stand-in service.");
+            }
+
+            return contract;
+        }
+
+        /// <summary>
+        /// Publishes the service state to the process's client monitors.
+        /// </summary>
+        public void PublishState(ServiceStateMonitor.ServiceStates state)
+        {
+            _Monitor.PublishState(state);
+        }
+
+        #endregion
+    }
+}
