@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Torritix.Obviria.Configuration.Storage;
 using Torritix.Obviria.Configuration.Transform;
-using Torritix.Obviria.FrameworkCore;
-using Torritix.Obviria.FrameworkCore.IO;
 
 namespace Torritix.Obviria.Configuration
 {

@@ -248,6 +248,7 @@ namespace Torritix.Obviria.Configuration
                 version = scopeItem.Version;
                 var results = new Dictionary<string, ImportResult>();
                 ImportTree(configImporter.Read(), configImporter, ref results);
+                results["scope:" + scopeItem.Name] = ImportResult.ValidScope;
                 // Runs after the whole stream is read, so only scopes that never appeared are
                 // reported as missing.
                 RecordMissingScopeItems(_ContainerType.Name, results);

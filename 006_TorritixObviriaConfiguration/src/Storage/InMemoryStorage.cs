@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Torritix.Obviria.FrameworkCore;
 using Torritix.Obviria.FrameworkCore.ObjectExtension;
 
 namespace Torritix.Obviria.Configuration.Storage

@@ -2,7 +2,6 @@
  * Base for items produced during import, where IsValid says whether an item carries usable
  * content.
  */
-using Torritix.Obviria.FrameworkCore;
 
 namespace Torritix.Obviria.Configuration.Transform
 {

@@ -5,7 +5,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Torritix.Obviria.FrameworkCore;
 
 namespace Torritix.Obviria.Configuration.Transform
 {

@@ -1,6 +1,3 @@
-using Torritix.Obviria.FrameworkCore;
-using Torritix.Obviria.FrameworkCore.IO;
-
 namespace Torritix.Obviria.Configuration.Transform
 {
     /// <summary>

@@ -54,7 +54,7 @@ namespace Torritix.Obviria.Configuration.Transform
                 // the sign, so the sign is written separately: an offset of minus five hours gives
                 // "-" and 5:00.
                 var now = DateTime.Now;
-                var utcDiff = now - DateTime.UtcNow;
+                var utcDiff = TimeZoneInfo.Local.GetUtcOffset(now);
                 var chcDiffSign = utcDiff < TimeSpan.Zero ? "-" : String.Empty;
                 _Writer.WriteAttributeString("TimeSaved", $"{now} (UTC {chcDiffSign}{utcDiff:h\\:mm})");
             }
