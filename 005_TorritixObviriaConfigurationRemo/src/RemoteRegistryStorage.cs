@@ -136,7 +136,7 @@ namespace Torritix.Obviria.Configuration.RemoteStorage
             StorageSF.IRegistry storage = null;
             using (_ServiceFactory.Create<StorageSF.IRegistry>(ref storage))
             {
-                storage.SetValue(compositePath, value, valueType);
+                storage.SetValue(compositePath, value, (StorageSF.RegistryValueKind)valueType);
             }
         }
 
@@ -166,7 +166,7 @@ namespace Torritix.Obviria.Configuration.RemoteStorage
                             values[Index] = encapsulatedValues[Index].Value;
                             // The kind is copied across as it stands, so the local and storage
                             // value kinds must line up.
-                            kinds[Index] = encapsulatedValues[Index].ValueType;
+                            kinds[Index] = (StorageSF.RegistryValueKind)encapsulatedValues[Index].ValueType;
                         }
 
                         // The batch call gets parallel arrays. Index i in paths, values and kinds
@@ -189,7 +189,7 @@ namespace Torritix.Obviria.Configuration.RemoteStorage
                 {
                     // Items are written one at a time in array order. If one throws, the items
                     // before it stay written.
-                    storage.SetValue(encapsulatedValue.CompositePath, encapsulatedValue.Value, encapsulatedValue.ValueType);
+                    storage.SetValue(encapsulatedValue.CompositePath, encapsulatedValue.Value, (StorageSF.RegistryValueKind)encapsulatedValue.ValueType);
                 }
             }
         }
