@@ -1,4 +1,4 @@
-using Torritix.Obviria.UserSettings.Configuration.Constants;
+using static Torritix.Obviria.UserSettings.Configuration.Constants;
 using System;
 using System.Collections.Generic;
 

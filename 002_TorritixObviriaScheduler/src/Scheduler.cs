@@ -685,7 +685,7 @@ namespace Torritix.Obviria.Scheduler
             {
                 using (new EventLockManager(_eventsLock))
                 {
-                    var existingEvent = ScheduledEvents.FirstOrDefault(o => o.EventID == eventID);
+                    var existingEvent = ScheduledEvents.FirstOrDefault(o => o.AppID == appID && o.EventID == eventID);
                     if (existingEvent != null)
                     {
                         _Logger.Debug(string.Format("De-register event: appID [{0}], eventID [{1}], type [{2}]",
@@ -788,9 +788,8 @@ namespace Torritix.Obviria.Scheduler
                     _Logger.Debug(string.Format("Register event: appID [{0}] eventID [{1}] type [{2}] dayInterval [{3}] day [{4}] week [{5}] dayOfWeek [{6}] time [{7}]",
                         appID, eventID, type, dayInterval, day, week, dayOfWeek, pTime));
 
-                    // Matching is by eventID only. An existing event with the same ID is
-                    // overwritten in place, whatever app registered it.
-                    var existingEvent = (ScheduledEvent)FindExistingEvent(eventID);
+                    // An existing event with the same appID and eventID is overwritten in place.
+                    var existingEvent = (ScheduledEvent)FindExistingEvent(appID, eventID);
                     if (existingEvent != null)
                     {
                         // RecurrenceType and ExactTime are set before TimeOfDay because the
@@ -860,7 +859,7 @@ namespace Torritix.Obviria.Scheduler
 
             using (new EventLockManager(_eventsLock))
             {
-                var existingEvent = (ScheduledEvent)FindExistingEvent(eventID);
+                var existingEvent = (ScheduledEvent)FindExistingEvent(appID, eventID);
 
                 if (existingEvent == null)
                 {
@@ -917,8 +916,11 @@ namespace Torritix.Obviria.Scheduler
         }
 
         /// <summary>
-        /// Find existing event by event ID.
+        /// Find existing event by app ID and event ID.
         /// </summary>
+        /// <param name="appID">
+        /// ID of the managed application.
+        /// </param>
         /// <param name="eventID">
         /// ID of the event.
         /// </param>
@@ -926,12 +928,12 @@ namespace Torritix.Obviria.Scheduler
         /// Instance of <see cref="IScheduledEvent"/> describing existing event, null if no
         /// event matches.
         /// </returns>
-        private IScheduledEvent FindExistingEvent(int eventID)
+        private IScheduledEvent FindExistingEvent(string appID, int eventID)
         {
             try
             {
-                // Only one event can have the given eventID.
-                return ScheduledEvents.FirstOrDefault(o => o.EventID == eventID);
+                // Only one event can have the given appID and eventID.
+                return ScheduledEvents.FirstOrDefault(o => o.AppID == appID && o.EventID == eventID);
             }
             catch (Exception e)
             {

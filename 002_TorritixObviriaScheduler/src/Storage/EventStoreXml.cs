@@ -40,7 +40,7 @@ namespace Torritix.Obviria.Scheduler.Storage
 
         public EventStoreXml(string file)
         {
-            _filePath = file;
+            _filePath = Path.GetFullPath(file);
         }
 
         // Read Existing file, or  create a new file and save all events
