@@ -1,6 +1,5 @@
 using Torritix.Obviria.Configuration;
 using System.ComponentModel;
-using System.Windows;
 
 namespace Torritix.App.Core.Configuration
 {

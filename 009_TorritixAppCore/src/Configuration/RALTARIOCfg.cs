@@ -1,7 +1,6 @@
 using Torritix.Obviria.Configuration;
 using System;
 using System.ComponentModel;
-using System.Windows;
 
 namespace Torritix.App.Core.Configuration
 {

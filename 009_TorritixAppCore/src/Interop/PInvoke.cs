@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 
 using Torritix.Obviria.Logger;
@@ -7,6 +10,7 @@ namespace Torritix.App.Core.Interop
     public class PInvoke
     {
         private static readonly ILog _Logger = LogManager.GetLogger(typeof(PInvoke));
+        private const string POWER_SUPPLY_PATH = "/sys/class/power_supply";
 
         [StructLayout(LayoutKind.Sequential)]
         private struct SystemPowerStatus
@@ -47,11 +51,35 @@ namespace Torritix.App.Core.Interop
             SystemPowerStatus Status = new SystemPowerStatus();
 
             // The return value is ignored. On failure the zeroed struct reads as Offline.
-            GetSystemPowerStatus(out Status);
+            // kernel32 exists only on Windows; elsewhere the kernel's power supplies answer.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                GetSystemPowerStatus(out Status);
+            else
+                Status.LineStatus = GetPowerSupplyLineStatus();
             var pluggedIn = (Status.LineStatus == ACLineStatus.Online);
             _Logger.Info($"Power adapter Status [{Status.LineStatus}]");
             
             return pluggedIn;
+        }
+
+        /// <summary>
+        /// Online when an adapter (any supply but a battery) is online, or, with no adapter
+        /// listed, unless a battery is discharging; a machine with no supplies reads as Online,
+        /// as Windows reports a desktop.
+        /// </summary>
+        private static ACLineStatus GetPowerSupplyLineStatus()
+        {
+            var supplies = Directory.Exists(POWER_SUPPLY_PATH) ? Directory.GetDirectories(POWER_SUPPLY_PATH) : new string[0];
+            var adapters = supplies.Where(supply => ReadPowerSupplyValue(supply, "type") != "Battery").ToList();
+            if (adapters.Count > 0)
+                return adapters.Any(adapter => ReadPowerSupplyValue(adapter, "online") == "1") ? ACLineStatus.Online : ACLineStatus.Offline;
+            return supplies.Any(battery => ReadPowerSupplyValue(battery, "status") == "Discharging") ? ACLineStatus.Offline : ACLineStatus.Online;
+        }
+
+        private static string ReadPowerSupplyValue(string supply, string name)
+        {
+            var file = Path.Combine(supply, name);
+            return File.Exists(file) ? File.ReadAllText(file).Trim() : null;
         }
     }
 }

@@ -37,11 +37,11 @@ namespace Torritix.App.Core.Utilities
             }
 
             var code = results.GetReturnCode();
-            if(ExtendedApplicableUpdatesData.ScanReturnCodes.SUCCESS == code)
+            if(ExtendedApplicableUpdatesData.ScanReturnCodes.VALID_RESULT == code)
             {
                 logger.Info(string.Format("The scan result is {0}", code));
                 // The cache flag is only reported for a successful scan.
-                if(results.TestAnyAuxiliaryFlags(ExtendedApplicableUpdatesData.AuxiliaryScanCodes.CACHED_RESULT))
+                if(results.TestAnyAuxiliaryFlags(ExtendedApplicableUpdatesData.AuxiliaryScanCodes.RESULTS_FROM_CACHE))
                 {
                     logger.Info("The results were returned from the cache");
                 }

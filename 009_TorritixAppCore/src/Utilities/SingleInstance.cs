@@ -55,6 +55,8 @@ namespace Torritix.App.Core.Utilities
         private readonly string _pipeName;
         private static BlockingCollection<SingleInstanceEventArgs> _notificationQueue = new BlockingCollection<SingleInstanceEventArgs>();
         private static Task _notificationQueueTask;
+        private readonly string _processStartLockPath;
+        private FileStream _processStartLock = null;
         #endregion [Variables]
 
         #region [Properties]
@@ -94,6 +96,7 @@ namespace Torritix.App.Core.Utilities
                 // The mutex is created without an owner. Ownership is taken only in
                 // CheckFirstInstance.
                 _processStartMutex = new Mutex(false, string.Format("{0}{1}", PROCESS_START_MUTEX_NAME, process.SessionId), out mutexCreated, everyoneAllow_ModifyAndSynchronize);
+                _processStartLockPath = Path.Combine(Path.GetTempPath(), string.Format("{0}{1}.lock", PROCESS_START_MUTEX_NAME.Substring(PROCESS_START_MUTEX_NAME.IndexOf('\\') + 1), process.SessionId));
 
                 _headlessProcessStartMutex = new Mutex(false, string.Format("{0}{1}", HEADLESS_MUTEX_NAME, process.SessionId), out mutexCreated, everyoneAllow_ModifyAndSynchronize);
 
@@ -124,7 +127,33 @@ namespace Torritix.App.Core.Utilities
                 //Mutex ownership goes to the next thread so the current thread will get the ownership
                 IsFirstInstance = true;
             }
+            // Outside Windows a named mutex does not reach other processes, so the first instance
+            // also holds a lock on a file named after the mutex until Dispose.
+            if (IsFirstInstance && Environment.OSVersion.Platform != PlatformID.Win32NT && _processStartLock == null)
+            {
+                var lockFile = new FileStream(_processStartLockPath, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+                try
+                {
+                    lockFile.Lock(0, 1);
+                    _processStartLock = lockFile;
+                }
+                catch (IOException)
+                {
+                    lockFile.Dispose();
+                    IsFirstInstance = false;
+                }
+            }
             return IsFirstInstance;
+        }
+
+        /// <summary>
+        /// Startup as the command line calls it, without arguments.
+        /// </summary>
+        /// <returns>ApplicationIsOnlyInstance when this process goes on as the only instance, else the result of Startup(string[]).</returns>
+        public StartupResult Startup()
+        {
+            var startupResult = Startup(new string[0]);
+            return (startupResult == StartupResult.ContinueStartup || startupResult == StartupResult.BecameFirstInstance) ? StartupResult.ApplicationIsOnlyInstance : startupResult;
         }
 
         /// <summary>
@@ -300,6 +329,7 @@ namespace Torritix.App.Core.Utilities
                 _firstInstanceActivateCallbackHandle?.Unregister(_firstInstanceActivateEvent);
                 _firstInstanceActivateEvent.Dispose();
             }
+            _processStartLock?.Dispose();
             _processStartMutex.Dispose();
         }
 
