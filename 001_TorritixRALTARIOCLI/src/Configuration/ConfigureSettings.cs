@@ -2,7 +2,7 @@ namespace Torritix.RALTARIO.CLI.Configuration
 {
     using Torritix.Obviria.Configuration;
     using Torritix.Obviria.UserSettings.Configuration;
-    using Torritix.Obviria.UserSettings.Configuration.Constants;
+    using static Torritix.Obviria.UserSettings.Configuration.Constants;
     using Torritix.RALTARIO.CLI.Log;
     using System;
     using System.Collections.Generic;

@@ -3,7 +3,7 @@ using Torritix.Obviria.Update;
 using Torritix.Obviria.UserSettings.Configuration;
 using Torritix.Obviria.UserSettings.Configuration.UserSettings;
 using Torritix.RALTARIO.CLI.Common;
-using Torritix.Obviria.UserSettings.Configuration.Constants;
+using static Torritix.Obviria.UserSettings.Configuration.Constants;
 using System;
 
 namespace Torritix.RALTARIO.CLI.Configuration

@@ -13,7 +13,6 @@ using Torritix.RALTARIO.CLI.Common.FileLogging;
 using System;
 using static System.Net.Mime.MediaTypeNames;
 using Torritix.RALTARIO.CLI.DriverInstall;
-using Torritix.Obviria.UserSettings.Configuration.Constants;
 using Torritix.RALTARIO.CLI.Common.CustomEventArgs;
 using Torritix.Obviria.GUI.Model.BIOSPassword;
 using Torritix.Obviria.Common.Utility;

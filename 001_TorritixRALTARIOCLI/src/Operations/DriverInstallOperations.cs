@@ -7,7 +7,6 @@ using Torritix.Obviria.Configuration;
 using Torritix.Obviria.Logging;
 using Torritix.Obviria.Telemetry;
 using Torritix.Obviria.Update;
-using Torritix.Obviria.UserSettings.Configuration.Constants;
 using Torritix.RALTARIO.CLI.DriverInstall;
 using Torritix.RALTARIO.CLI.Common;
 using System.Resources;

@@ -9,7 +9,6 @@ using Torritix.Obviria.GUI.Utility;
 using Torritix.Obviria.Logging;
 using Torritix.Obviria.Update;
 using Torritix.Obviria.UserSettings.Configuration;
-using Torritix.Obviria.UserSettings.Configuration.Constants;
 using Torritix.Obviria.UserSettings.Configuration.UserSettings;
 using Torritix.RALTARIO.CLI.Common;
 using Torritix.RALTARIO.CLI.Common.CustomEventArgs;

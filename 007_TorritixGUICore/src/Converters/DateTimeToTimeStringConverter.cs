@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Resources;
 using System.Windows;
 using System.Windows.Data;
-using Torritix.Obviria.UserSettings.Configuration.Constants;
 
 namespace Torritix.GUI.Core.Converters
 {

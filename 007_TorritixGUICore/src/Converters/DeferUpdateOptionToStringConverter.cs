@@ -2,7 +2,7 @@ using System;
 using System.Resources;
 using System.Windows;
 using System.Windows.Data;
-using Torritix.Obviria.UserSettings.Configuration.Constants;
+using static Torritix.Obviria.UserSettings.Configuration.Constants;
 
 namespace Torritix.GUI.Core.Converters
 {
