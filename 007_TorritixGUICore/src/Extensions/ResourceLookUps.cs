@@ -6,7 +6,6 @@ using System.Windows;
 using Torritix.Obviria.Logger;
 using Torritix.Obviria.UserSettings.Configuration;
 using Torritix.GUI.Core.Constants;
-using Torritix.GUI.Core.Instrumentation;
 
 namespace Torritix.GUI.Core.Extensions
 {
@@ -91,7 +90,7 @@ namespace Torritix.GUI.Core.Extensions
             }
             else {
                 //Determine the Manufacturer to determine the correct .xaml
-                Torritix.Obviria.UserSettings.Configuration.Constants.Manufacturer manufacturer = ComputerSystem.GetManufacturer();
+                Torritix.Obviria.UserSettings.Configuration.Constants.Manufacturer manufacturer = SystemManufacturer.GetSystemManufacturerViaService();
                 // Alienware hardware gets the Alienware brand only in the Update edition; Command
                 // Update always uses the Torritix resources.
                 string oem;
