@@ -1,0 +1,82 @@
+using System;
+using System.IO;
+using Microsoft.Win32;
+using Torritix.App.Core.UpdateFilters;
+using Torritix.Obviria.Update;
+using Torritix.Obviria.UserSettings.Configuration;
+using Xunit;
+
+namespace Torritix.Tests
+{
+    /// <summary>
+    /// Settings stored through the stand-in service's registry, each test in an application
+    /// domain of its own whose configuration file names the stand-in for "Storage.Principal".
+    /// </summary>
+    public class SettingsTests
+    {
+        private const string CONFIG = "<configuration><appSettings><add key=\"Storage.Principal\" value=\"Torritix.Obviria.ServiceStandIn.StandInServiceFactory, Torritix.Obviria.ServiceStandIn\" /></appSettings></configuration>";
+
+        static SettingsTests()
+        {
+            // Mono reads it at the first registry use of the process.
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
+        }
+
+        [Fact]
+        public void SettingWrittenInTheViewIsStoredOnPersistAndReadByANewView()
+        {
+            Assert.Equal("none Weekly Weekly a.cab", RunInDomain(PersistInDomain));
+        }
+
+        [Fact]
+        public void StoredFilterOrsWithinAGroupAndAndsAcrossGroups()
+        {
+            Assert.Equal("True True False False", RunInDomain(FilterInDomain));
+        }
+
+        private static void PersistInDomain()
+        {
+            SettingsConfiguration.ConfigureSettingsWriteThroughCacheProvider();
+            Settings.CreateWritableView();
+            Settings.Schedule.ScheduleMode = Constants.ScheduleModeOption.Weekly;
+            Settings.General.CustomCatalogPaths = new[] { "a.cab" };
+            string key = ClientInfo.RootKey + "\\Preferences\\UserSettings\\Schedule";
+            object pending = Registry.GetValue(key, "ScheduleMode", null);
+            Settings.PersistDirtyViewItems();
+            Settings.CreateWritableView();
+            AppDomain.CurrentDomain.SetData("outcome", $"{pending ?? "none"} {Registry.GetValue(key, "ScheduleMode", null)} {Settings.Schedule.ScheduleMode} {string.Join(",", (string[])Settings.General.CustomCatalogPaths)}");
+        }
+
+        private static void FilterInDomain()
+        {
+            SettingsConfiguration.ConfigureSettingsWriteThroughCacheProvider();
+            Settings.UpdateFilter.RecommendedLevel.IsCriticalUpdatesSelected = true;
+            Settings.UpdateFilter.RecommendedLevel.IsSecurityUpdatesSelected = true;
+            Settings.UpdateFilter.UpdateType.IsDriverSelected = true;
+            Predicate<SoftwareComponentFilter> filter = UpdateFilters.GetFilterExpression().Compile();
+            AppDomain.CurrentDomain.SetData("outcome", string.Join(" ",
+                filter(new SoftwareComponentFilter(Criticality.Urgent, ComponentType.Driver, Category.Audio)),
+                filter(new SoftwareComponentFilter(Criticality.Security, ComponentType.Driver, Category.Video)),
+                filter(new SoftwareComponentFilter(Criticality.Optional, ComponentType.Driver, Category.Audio)),
+                filter(new SoftwareComponentFilter(Criticality.Urgent, ComponentType.Bios, Category.Audio))));
+        }
+
+        private static string RunInDomain(CrossAppDomainDelegate callBack)
+        {
+            string config = Path.GetTempFileName();
+            File.WriteAllText(config, CONFIG);
+            AppDomain domain = AppDomain.CreateDomain("SettingsTests", null,
+                new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
+            try
+            {
+                domain.DoCallBack(callBack);
+                return (string)domain.GetData("outcome");
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                File.Delete(config);
+            }
+        }
+    }
+}
