@@ -275,6 +275,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                 {
                     // Close the ADR blue box.
                     Settings.AdvancedDriverRestore.IsAdvancedDriverRestoreEnabled = false;
+                    Settings.PersistDirtyViewItems();
                     CliLog.LogDebug("Advanced Driver Restore feature has been disabled.", null);
 
                     // Check if any of the drivers being installed requires a reboot.
@@ -296,9 +297,9 @@ namespace Torritix.RALTARIO.CLI.Operations
             }
             catch(Exception ex)
             {
-                // Need to ensure output is displayed as the exception could have been thrown due to
-                // service being stopped so the top level handler may not execute.
-                if (UpdateCliModel.CheckIfServiceStopped())
+                // The error is displayed unless the service has stopped, as in the scan and apply
+                // consoles; the exit then reports the stopped service.
+                if (!UpdateCliModel.CheckIfServiceStopped())
                 {
                     CliLog.LogDebug(ex.Message, ex);
                     CliLog.LogInfo(MSG_APP_ERROR, log: false, displayToConsole: true);

@@ -78,7 +78,7 @@ namespace Torritix.Obviria.ServiceStandIn
         /// </summary>
         public Guid ApplyDriverRestoreExtParams(ApplicationInfo applicationInfo, bool rebootConsent = false, ProxyInfo proxyInfo = null, Uri cabFilePath = null, Dictionary<string, object> extendedParameters = null)
         {
-            return Start(operation => throw new NotSupportedException());
+            return Start(operation => new StandInDriverRestore(_Service, cabFilePath).Run(operation));
         }
 
         /// <summary>
@@ -286,7 +286,7 @@ namespace Torritix.Obviria.ServiceStandIn
                 _Service.PublishState(ServiceStateMonitor.ServiceStates.Busy);
             }
 
-            Task.Run(() =>
+            Task.Factory.StartNew(() =>
             {
                 OperationResult result = null;
                 Exception error = null;
@@ -303,7 +303,7 @@ namespace Torritix.Obviria.ServiceStandIn
                 // the service idle when it fetches the result.
                 _Service.PublishState(ServiceStateMonitor.ServiceStates.Available);
                 operation.End(result, error);
-            });
+            }, TaskCreationOptions.LongRunning);
 
             return operation.Id;
         }
