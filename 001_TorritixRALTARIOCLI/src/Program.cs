@@ -166,6 +166,11 @@ namespace Torritix.RALTARIO.CLI
         /// owns it.
         /// </summary>
         System.Threading.Timer _timerRestartCountdown;
+        /// <summary>
+        /// Set by the countdown once it has asked for the restart; PerformExecution waits for it
+        /// before Exit ends the process and the timer with it.
+        /// </summary>
+        readonly ManualResetEvent _restartRequested = new ManualResetEvent(false);
 
         #endregion
 
@@ -408,6 +413,7 @@ namespace Torritix.RALTARIO.CLI
                 {
                     Program prog = new Program();
                     prog.SetSystemForAutoRestart();
+                    prog._restartRequested.WaitOne();
                 }
                 // Normal completion also leaves through Exit, which may still replace the code
                 // with a service-state code.
@@ -1045,6 +1051,7 @@ namespace Torritix.RALTARIO.CLI
                 {
                     // Restart the system.
                     RebootSystem();
+                    _restartRequested.Set();
                 }
                 else
                 {

@@ -2,7 +2,8 @@
  * Stand-in for the machine the Torritix client management service inventories through WMI: one
  * plain XML file (manufacturer, model, system id, devices with installed versions, boot volumes with
  * their BitLocker status, BIOS password) and a state file beside it that records what the service
- * did (installed versions, reboot requests, the custom notification). Nothing is ever rebooted.
+ * did (installed versions, BitLocker suspensions, reboot requests, the custom notification).
+ * Nothing is ever rebooted.
  */
 namespace Torritix.Obviria.ServiceStandIn
 {
@@ -155,6 +156,14 @@ namespace Torritix.Obviria.ServiceStandIn
         public void RecordReboot()
         {
             ChangeState(state => state.Add(new XElement("reboot", new XAttribute("requested", DateTime.Now.ToString("o", CultureInfo.InvariantCulture)))));
+        }
+
+        /// <summary>
+        /// Records that BitLocker was suspended on the volume for an install; nothing is suspended.
+        /// </summary>
+        public void RecordBitLockerSuspension(string deviceId)
+        {
+            ChangeState(state => state.Add(new XElement("bitLockerSuspended", new XAttribute("volume", deviceId), new XAttribute("requested", DateTime.Now.ToString("o", CultureInfo.InvariantCulture)))));
         }
 
         /// <summary>

@@ -163,7 +163,7 @@ namespace Torritix.Obviria.ServiceStandIn
         /// <summary>
         /// Reads the catalog XML file, or for a .cab the XML file in it (extracted with gcab).
         /// </summary>
-        private static XElement LoadCatalog(string catalogPath)
+        internal static XElement LoadCatalog(string catalogPath)
         {
             if (!string.Equals(Path.GetExtension(catalogPath), ".cab", StringComparison.OrdinalIgnoreCase))
             {
