@@ -407,7 +407,7 @@ namespace Torritix.Obviria.UserSettings.Configuration
             }
 
             /// <summary>
-            /// Update types offered; none selected means all.
+            /// Update types offered; all are selected by default.
             /// </summary>
             public static class UpdateType
             {
@@ -418,7 +418,7 @@ namespace Torritix.Obviria.UserSettings.Configuration
                 /// </summary>
                 public static ConfigValue<bool> IsBiosSelected
                 {
-                    get => _ConfigHandler.Get<bool>(false);
+                    get => _ConfigHandler.Get<bool>(true);
                     set => _ConfigHandler.Set<bool>(value);
                 }
 
@@ -427,7 +427,7 @@ namespace Torritix.Obviria.UserSettings.Configuration
                 /// </summary>
                 public static ConfigValue<bool> IsFirmwareSelected
                 {
-                    get => _ConfigHandler.Get<bool>(false);
+                    get => _ConfigHandler.Get<bool>(true);
                     set => _ConfigHandler.Set<bool>(value);
                 }
 
@@ -436,7 +436,7 @@ namespace Torritix.Obviria.UserSettings.Configuration
                 /// </summary>
                 public static ConfigValue<bool> IsDriverSelected
                 {
-                    get => _ConfigHandler.Get<bool>(false);
+                    get => _ConfigHandler.Get<bool>(true);
                     set => _ConfigHandler.Set<bool>(value);
                 }
 
@@ -445,7 +445,7 @@ namespace Torritix.Obviria.UserSettings.Configuration
                 /// </summary>
                 public static ConfigValue<bool> IsApplicationSelected
                 {
-                    get => _ConfigHandler.Get<bool>(false);
+                    get => _ConfigHandler.Get<bool>(true);
                     set => _ConfigHandler.Set<bool>(value);
                 }
 
@@ -454,7 +454,7 @@ namespace Torritix.Obviria.UserSettings.Configuration
                 /// </summary>
                 public static ConfigValue<bool> IsUpdateTypeOtherSelected
                 {
-                    get => _ConfigHandler.Get<bool>(false);
+                    get => _ConfigHandler.Get<bool>(true);
                     set => _ConfigHandler.Set<bool>(value);
                 }
 
@@ -463,13 +463,13 @@ namespace Torritix.Obviria.UserSettings.Configuration
                 /// </summary>
                 public static ConfigValue<bool> IsUtilitySelected
                 {
-                    get => _ConfigHandler.Get<bool>(false);
+                    get => _ConfigHandler.Get<bool>(true);
                     set => _ConfigHandler.Set<bool>(value);
                 }
             }
 
             /// <summary>
-            /// Device categories offered; none selected means all.
+            /// Device categories offered; all are selected by default.
             /// </summary>
             public static class DeviceCategory
             {
@@ -480,7 +480,7 @@ namespace Torritix.Obviria.UserSettings.Configuration
                 /// </summary>
                 public static ConfigValue<bool> IsAudioSelected
                 {
-                    get => _ConfigHandler.Get<bool>(false);
+                    get => _ConfigHandler.Get<bool>(true);
                     set => _ConfigHandler.Set<bool>(value);
                 }
 
@@ -489,7 +489,7 @@ namespace Torritix.Obviria.UserSettings.Configuration
                 /// </summary>
                 public static ConfigValue<bool> IsVideoSelected
                 {
-                    get => _ConfigHandler.Get<bool>(false);
+                    get => _ConfigHandler.Get<bool>(true);
                     set => _ConfigHandler.Set<bool>(value);
                 }
 
@@ -498,7 +498,7 @@ namespace Torritix.Obviria.UserSettings.Configuration
                 /// </summary>
                 public static ConfigValue<bool> IsNetworkSelected
                 {
-                    get => _ConfigHandler.Get<bool>(false);
+                    get => _ConfigHandler.Get<bool>(true);
                     set => _ConfigHandler.Set<bool>(value);
                 }
 
@@ -507,7 +507,7 @@ namespace Torritix.Obviria.UserSettings.Configuration
                 /// </summary>
                 public static ConfigValue<bool> IsStorageSelected
                 {
-                    get => _ConfigHandler.Get<bool>(false);
+                    get => _ConfigHandler.Get<bool>(true);
                     set => _ConfigHandler.Set<bool>(value);
                 }
 
@@ -516,7 +516,7 @@ namespace Torritix.Obviria.UserSettings.Configuration
                 /// </summary>
                 public static ConfigValue<bool> IsInputSelected
                 {
-                    get => _ConfigHandler.Get<bool>(false);
+                    get => _ConfigHandler.Get<bool>(true);
                     set => _ConfigHandler.Set<bool>(value);
                 }
 
@@ -525,7 +525,7 @@ namespace Torritix.Obviria.UserSettings.Configuration
                 /// </summary>
                 public static ConfigValue<bool> IsChipsetSelected
                 {
-                    get => _ConfigHandler.Get<bool>(false);
+                    get => _ConfigHandler.Get<bool>(true);
                     set => _ConfigHandler.Set<bool>(value);
                 }
 
@@ -534,13 +534,13 @@ namespace Torritix.Obviria.UserSettings.Configuration
                 /// </summary>
                 public static ConfigValue<bool> IsDeviceCategoryOtherSelected
                 {
-                    get => _ConfigHandler.Get<bool>(false);
+                    get => _ConfigHandler.Get<bool>(true);
                     set => _ConfigHandler.Set<bool>(value);
                 }
             }
 
             /// <summary>
-            /// Update severities offered; none selected means all.
+            /// Update severities offered; all are selected by default.
             /// </summary>
             public static class RecommendedLevel
             {
@@ -551,7 +551,7 @@ namespace Torritix.Obviria.UserSettings.Configuration
                 /// </summary>
                 public static ConfigValue<bool> IsCriticalUpdatesSelected
                 {
-                    get => _ConfigHandler.Get<bool>(false);
+                    get => _ConfigHandler.Get<bool>(true);
                     set => _ConfigHandler.Set<bool>(value);
                 }
 
@@ -560,7 +560,7 @@ namespace Torritix.Obviria.UserSettings.Configuration
                 /// </summary>
                 public static ConfigValue<bool> IsRecommendedUpdatesSelected
                 {
-                    get => _ConfigHandler.Get<bool>(false);
+                    get => _ConfigHandler.Get<bool>(true);
                     set => _ConfigHandler.Set<bool>(value);
                 }
 
@@ -569,7 +569,7 @@ namespace Torritix.Obviria.UserSettings.Configuration
                 /// </summary>
                 public static ConfigValue<bool> IsOptionalUpdatesSelected
                 {
-                    get => _ConfigHandler.Get<bool>(false);
+                    get => _ConfigHandler.Get<bool>(true);
                     set => _ConfigHandler.Set<bool>(value);
                 }
 
@@ -578,7 +578,7 @@ namespace Torritix.Obviria.UserSettings.Configuration
                 /// </summary>
                 public static ConfigValue<bool> IsSecurityUpdatesSelected
                 {
-                    get => _ConfigHandler.Get<bool>(false);
+                    get => _ConfigHandler.Get<bool>(true);
                     set => _ConfigHandler.Set<bool>(value);
                 }
             }
