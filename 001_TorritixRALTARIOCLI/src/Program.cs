@@ -17,7 +17,6 @@ using Torritix.Obviria.Configuration.RemoteStorage;
 using Torritix.Obviria.Configuration.Storage;
 using Torritix.Obviria.ServiceShell.Configuration;
 using Torritix.Obviria.ServiceShell.Core;
-using Torritix.Obviria.ServiceShell.Core.Configuration;
 using Torritix.Obviria.UserSettings.Configuration;
 using Torritix.RALTARIO.CLI.Configuration;
 using Torritix.RALTARIO.CLI.Log;
@@ -29,7 +28,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Security;
-using System.Security.Claims;
 using System.Security.Principal;
 using System.Threading;
 
@@ -92,8 +90,8 @@ namespace Torritix.RALTARIO.CLI
         /// </summary>
         public static ReturnCodes              ReturnCode                     = ReturnCodes.Normal;
         /// <summary>
-        /// The well-known SID of the built-in Administrators group, matched against the values of
-        /// the current user's claims.
+        /// The well-known SID of the built-in Administrators group, the role IsUserAdministrator
+        /// checks.
         /// </summary>
         const string                           ADMINGRP_SID                   = @"S-1-5-32-544";
         /// <summary>
@@ -1004,10 +1002,9 @@ namespace Torritix.RALTARIO.CLI
         /// <returns>Boolean indicating if the user is administrator.</returns>
         static bool IsUserAdministrator()
         {
-            // Collects the claims of the current Windows user and succeeds when any claim value
-            // contains the built-in Administrators SID.
-            List<Claim> lstClaim = new List<Claim>((new WindowsPrincipal(WindowsIdentity.GetCurrent())).UserClaims);
-            if (lstClaim.Find(claim => claim.Value.Contains(ADMINGRP_SID)) != null)
+            // Succeeds when the current Windows user is in the built-in Administrators group
+            // (root under Mono).
+            if (new WindowsPrincipal(WindowsIdentity.GetCurrent()).IsInRole(WindowsBuiltInRole.Administrator))
             {
                 return true;
             }

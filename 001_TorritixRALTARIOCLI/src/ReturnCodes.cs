@@ -1,5 +1,3 @@
-using System.Linq;
-
 namespace Torritix.RALTARIO.CLI{
     /// <summary>
     /// Error codes that are returned from the RALTARIO-cli application.

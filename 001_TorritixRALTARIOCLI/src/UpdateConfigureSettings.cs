@@ -10,7 +10,6 @@
  */
 using Torritix.App.Core.Configuration;
 using Torritix.Obviria.Configuration;
-using Torritix.Obviria.FrameworkCore;
 using Torritix.Obviria.FrameworkCore.Utility;
 using Torritix.Obviria.Update;
 using Torritix.Obviria.UserSettings.Configuration;
@@ -18,7 +17,6 @@ using Torritix.Obviria.UserSettings.Configuration.Security;
 using Torritix.Obviria.UserSettings.Configuration.Utilities;
 using Torritix.RALTARIO.CLI.Configuration;
 using Torritix.RALTARIO.CLI.Log;
-using Torritix.RALTARIO.CLI.Utility;
 using System;
 using System.Linq;
 using System.IO;
@@ -905,7 +903,7 @@ namespace Torritix.RALTARIO.CLI
 
             // The file records Constants.Client.RALTARIOVersion. A failed write exits with
             // ConfigureExportSettingsError, a different code from the one for a bad path.
-            if (!WriteConfigToFile(exportPath, Constants.Client.RALTARIOVersion))
+            if (!WriteConfigToFile(exportPath, Obviria.UserSettings.Configuration.Constants.Client.RALTARIOVersion))
             {
                 CliLog.LogInfo("Unable to export settings to '" + exportPath + "'.", true);
                 Program.Exit(ReturnCodes.ConfigureExportSettingsError);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using Torritix.Obviria.ServiceShell.Configuration;
@@ -370,6 +369,8 @@ namespace Torritix.RALTARIO.CLI
                 // list. Any exception from it is swallowed, so formatting never fails because of
                 // the console.
                 try { bufferSize = Console.BufferWidth; } catch { }
+                // Mono reports a width of 0 there instead of throwing, which gets the same 128.
+                if (bufferSize == 0) bufferSize = 128;
                 // Fifteen columns are held back so that the eight-space hanging indent added below
                 // still fits. For example, a width of 120 gives pieces of at most 105 characters,
                 // and with the indent a printed line is at most 113 characters. The width must

@@ -1,8 +1,4 @@
 using System.Collections.Generic;
-using Torritix.Obviria.Update;
-using Torritix.Obviria.UserSettings.Configuration;
-using Torritix.Obviria.UserSettings.Configuration.UserSettings;
-using Torritix.RALTARIO.CLI.Common;
 using static Torritix.Obviria.UserSettings.Configuration.Constants;
 using System;
 

@@ -1,24 +1,4 @@
-using Torritix.Obviria.Common.Common.Timers;
-using Torritix.Obviria.Common.Entities;
-using Torritix.Obviria.Common.Entities.DownloadInstall;
-using Torritix.Obviria.Configuration;
-using Torritix.Obviria.TorritixApplications;
-using Torritix.Obviria.TorritixApplications.Entities.DriverRestore;
-using Torritix.Obviria.TorritixApplications.Entities;
-using Torritix.Obviria.GUI.ViewModel.DriverRestore;
-using Torritix.Obviria.Logging;
-using Torritix.Obviria.Update;
-using Torritix.RALTARIO.CLI.Common;
-using Torritix.RALTARIO.CLI.Common.FileLogging;
 using System;
-using static System.Net.Mime.MediaTypeNames;
-using Torritix.RALTARIO.CLI.DriverInstall;
-using Torritix.RALTARIO.CLI.Common.CustomEventArgs;
-using Torritix.Obviria.GUI.Model.BIOSPassword;
-using Torritix.Obviria.Common.Utility;
-using Torritix.RALTARIO.CLI.Common.ProxyHandle;
-using System.Resources;
-using Torritix.Obviria.Common;
 
 namespace Torritix.RALTARIO.CLI.Operations
 {

@@ -4,18 +4,11 @@ using System.Linq;
 using System.Linq.Expressions;
 using Torritix.App.Core.Interop;
 using Torritix.App.Core.Utilities;
-using Torritix.Obviria.Common.Utilities;
 using Torritix.Obviria.Configuration;
-using Torritix.Obviria.Downloader;
-using Torritix.Obviria.FrameworkCore;
-using Torritix.Obviria.History;
-using Torritix.Obviria.KeyRotation;
 using Torritix.Obviria.Update;
 using Torritix.RALTARIO.CLI.Log;
 using Torritix.Obviria.UserSettings.Configuration;
 using System.Threading;
-using Torritix.Obviria.Common.KeyEncryption;
-using Torritix.Obviria.Common.TorritixSystemInfo;
 using Torritix.RALTARIO.CLI.Utilities.NetworkShare.Exceptions;
 
 namespace Torritix.RALTARIO.CLI.Operations
@@ -506,7 +499,7 @@ namespace Torritix.RALTARIO.CLI.Operations
 			if (availableUpdates.Count == 0)
 			{
 				if (_updateCliModel.ApplicableUpdatesExtendendScanData.GetReturnCode() ==
-					ExtendedApplicableUpdatesData.ScanReturnCodes.SR_OK_Updates)
+					ExtendedApplicableUpdatesData.ScanReturnCodes.VALID_RESULT)
 				{
 					CliLog.LogInfo("No updates available.", false);
 				}
@@ -601,12 +594,12 @@ namespace Torritix.RALTARIO.CLI.Operations
 				// interrupt is counted nowhere.
 				applyUpdatesResultsList.ForEach(updateResult =>
 				{
-					if (updateResult.Code == ExtensibleApplyResultCode.Success)
+					if (updateResult.Code == ExtensibleApplyResultCode.Succeeded)
 					{
 						_numberOfInstallSuccessful++;
 						successfulUpdateComponent.Add(updateResult.UpdateComponent);
 					}
-					else if (updateResult.Code == ExtensibleApplyResultCode.SuccessRebootRequired)
+					else if (updateResult.Code == ExtensibleApplyResultCode.RequiresReboot)
 					{
 						isRestartRequired = true;
 						_numberOfInstallSuccessful++;
@@ -631,22 +624,22 @@ namespace Torritix.RALTARIO.CLI.Operations
 							{
 								isIncorrectBiosPassword = true;
 							}
-							else if (updateResult.Code == ExtensibleApplyResultCode.FailureMissingBiosPassword)
+							else if (updateResult.Code == ExtensibleApplyResultCode.BIOSPasswordRequired)
 							{
 								missingBIOSPassword = true;
 							}
 						}
-						else if (updateResult.Code == ExtensibleApplyResultCode.PendingReboot)
+						else if (updateResult.Code == ExtensibleApplyResultCode.Pending)
 						{
 							// If the operation was not successful due to a pending reboot, then
 							// add the resource to the pending collection
 							pendingUpdateComponents.Add(updateResult.UpdateComponent);
 						}
-						else if (updateResult.Code == ExtensibleApplyResultCode.SuccessSelfUpdateReboot)
+						else if (updateResult.Code == ExtensibleApplyResultCode.PendingSelfUpdate)
 						{
 							selfUpdateComponent.Add(updateResult.UpdateComponent);
 						}
-						else if (updateResult.Code == ExtensibleApplyResultCode.INTERRUPT_ERROR || updateResult.Code == ExtensibleApplyResultCode.INTERRUPT_CANCEL)
+						else if (updateResult.Code == ExtensibleApplyResultCode.ConferenceCallInProgress || updateResult.Code == ExtensibleApplyResultCode.WindowsUpdateInProgress)
 						{
 							_numberOfUpdatesInterrupted++;
 							interruptedUpdateComponents.Add(updateResult.UpdateComponent);
@@ -754,7 +747,7 @@ namespace Torritix.RALTARIO.CLI.Operations
 					// Otherwise, including when everything failed for other reasons, the code is
 					// Normal.
 					if (_numberOfInstallSuccessful == 0 && _numberOfInstallFailed > 0 &&
-						applyUpdatesResultsList.Any(x => x.Code == ExtensibleApplyResultCode.FailedBitlockerError || x.Code == ExtensibleApplyResultCode.FailureDownloadDependency || x.Code == ExtensibleApplyResultCode.FailureHttpDownload))
+						applyUpdatesResultsList.Any(x => x.Code == ExtensibleApplyResultCode.BitLockerAndTpmInUse || x.Code == ExtensibleApplyResultCode.MissingDependency || x.Code == ExtensibleApplyResultCode.DownloadFailed))
 					{
 						Program.ReturnCode = ReturnCodes.ApplyDownloadError;
 					}
@@ -884,7 +877,7 @@ namespace Torritix.RALTARIO.CLI.Operations
 		{
 			if (updateResult.UpdateComponent.ComponentType == ComponentType.Bios)
 			{
-				if (updateResult.Code == ExtensibleApplyResultCode.FailureIncorrectBiosPassword)
+				if (updateResult.Code == ExtensibleApplyResultCode.IncorrectBIOSPassword)
 				{
 					return true;
 				}

@@ -1,8 +1,6 @@
 using Torritix.Obviria.Configuration;
-using Torritix.Obviria.FrameworkCore;
 using Torritix.Obviria.Update;
 using Torritix.Obviria.UserSettings.Configuration;
-using Torritix.RALTARIO.CLI.Actions;
 using Torritix.RALTARIO.CLI.Log;
 using System;
 using System.Linq;
@@ -86,7 +84,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                 // Pre-ADR: Does system need to be restarted first before calling ADR. Per specification, user can still run CLI but it will end right away.
                 if (ServiceStateMonitor.IsRebootNeeded(this._Monitor.CurrentServiceState))
                 {
-                    CliLog.LogInfo("A previous operation requires a system reboot to complete. You may execute this command after the system has restarted.", log: false, displayToConsole: true);
+                    CliLog.LogInfo("A previous operation requires a system reboot to complete. You may execute this command after the system has restarted.", false, true);
                     Program.ReturnCode = ReturnCodes.RebootPendingError;
                     
                     // No callback will fire on this path, so the wait loop is released here.
@@ -94,7 +92,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                 }
                 else
                 {
-                    CliLog.LogInfo("Advanced Driver Restore operation started...", log: false, displayToConsole: true);                  
+                    CliLog.LogInfo("Advanced Driver Restore operation started...", false, true);                  
                     _updateCliModel.SystemDriverCabPath = this._cabPath;
                     _updateCliModel.RebootConsent = this._rebootConsent;
                                       
@@ -126,14 +124,14 @@ namespace Torritix.RALTARIO.CLI.Operations
             // matching check overwrites it, and the final default sets FatalError.
             if (UpdateCliModel.CheckIfServiceStopped())
             {
-                CliLog.LogInfo(Constants.MSG_SERVICE_STOPPED_ERROR, log: true, displayToConsole: true);
+                CliLog.LogInfo(Constants.MSG_SERVICE_STOPPED_ERROR, true, true);
                 Program.ReturnCode = ReturnCodes.ServiceIsStopped;
             }
             
             if (ServiceBusyException.IsServiceBusyException(ex, out returnMessage))
             {
                 CliLog.LogDebug(returnMessage, null);
-                CliLog.LogInfo("An operation is in progress.", log: true, displayToConsole: true);
+                CliLog.LogInfo("An operation is in progress.", true, true);
                 Program.ReturnCode = ReturnCodes.ServiceIsBusy;
                 return;
             }
@@ -142,7 +140,7 @@ namespace Torritix.RALTARIO.CLI.Operations
             if (ExceptionUtility.CheckExceptionType<OperationCanceledException>(ex, out returnMessage))
             {
                 CliLog.LogDebug(returnMessage, null);
-                CliLog.LogInfo("The driver install operation was canceled.", log: false, displayToConsole: true);
+                CliLog.LogInfo("The driver install operation was canceled.", false, true);
                 Program.ReturnCode = ReturnCodes.DriverInstallCancelledError;
                 return;
             }
@@ -150,7 +148,7 @@ namespace Torritix.RALTARIO.CLI.Operations
             // Service is stopped before processing ADR.
             if (ServiceBlockedException.IsExceptionServiceInit(ex))
             {
-                CliLog.LogInfo(Constants.MSG_SERVICE_STOPPED_ERROR, log: true, displayToConsole: true);
+                CliLog.LogInfo(Constants.MSG_SERVICE_STOPPED_ERROR, true, true);
                 Program.ReturnCode = ReturnCodes.ServiceIsStopped;
                 return;
             }
@@ -158,7 +156,7 @@ namespace Torritix.RALTARIO.CLI.Operations
             // Out of Box Experience (OOBE) mode is ongoing.
             if (this._Monitor.IsOOBEInProgress)
             {
-                CliLog.LogInfo("Currently the system is in Windows Out of Box Experience (OOBE) State. Please try again after sometime.", log: true, displayToConsole: true);
+                CliLog.LogInfo("Currently the system is in Windows Out of Box Experience (OOBE) State. Please try again after sometime.", true, true);
                 Program.ReturnCode = ReturnCodes.ServiceOOBEInProgress;
                 return;
             }
@@ -172,7 +170,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                 if (ExceptionUtility.CheckExceptionType<OperationCanceledException>(ex, out returnMessage))
                 {
                     CliLog.LogDebug(returnMessage, null);
-                    CliLog.LogInfo("The driver install operation was canceled.", log: false, displayToConsole: true);
+                    CliLog.LogInfo("The driver install operation was canceled.", false, true);
                     Program.ReturnCode = ReturnCodes.DriverInstallCancelledError;
                     return;
                 }
@@ -180,7 +178,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                 // Service is stopped before processing ADR.
                 if (ServiceBlockedException.IsExceptionServiceInit(ex))
                 {
-                    CliLog.LogInfo(Constants.MSG_SERVICE_STOPPED_ERROR, log: true, displayToConsole: true);
+                    CliLog.LogInfo(Constants.MSG_SERVICE_STOPPED_ERROR, true, true);
                     Program.ReturnCode = ReturnCodes.ServiceIsStopped;
                     return;
                 }
@@ -189,7 +187,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                 if (RemoteDownloadException.IsRemoteDownloadException(ex, out returnMessage))
                 {
                     CliLog.LogDebug(returnMessage, null);
-                    CliLog.LogInfo("A problem occurred attempting to connect to your network. Please check your network settings and try again.", log: true, displayToConsole: true);
+                    CliLog.LogInfo("A problem occurred attempting to connect to your network. Please check your network settings and try again.", true, true);
                     Program.ReturnCode = ReturnCodes.DriverInstallDownloadError;
                     return;
                 }
@@ -198,21 +196,21 @@ namespace Torritix.RALTARIO.CLI.Operations
                 if (InvalidDriverPackageException.IsInvalidDriverPackageException(ex, out returnMessage))
                 {
                     CliLog.LogDebug(returnMessage, null);
-                    CliLog.LogInfo("The specified CAB file is invalid.", log: false, displayToConsole: true);
+                    CliLog.LogInfo("The specified CAB file is invalid.", false, true);
                     Program.ReturnCode = ReturnCodes.DriverInstallDriverCabPathValidationError;
                     return;
                 }
 
                 // Default for inner exception is MSG_APP_ERROR.
                 CliLog.LogDebug(ex.Message, ex);
-                CliLog.LogInfo(MSG_APP_ERROR, log: false, displayToConsole: true);
+                CliLog.LogInfo(MSG_APP_ERROR, false, true);
                 Program.ReturnCode = ReturnCodes.FatalError;
                 return;
             }
             
             // Default is MSG_APP_ERROR.
             CliLog.LogDebug(ex.Message, ex);
-            CliLog.LogInfo(MSG_APP_ERROR, log: false, displayToConsole: true);
+            CliLog.LogInfo(MSG_APP_ERROR, false, true);
             Program.ReturnCode = ReturnCodes.FatalError;
         }
 
@@ -236,7 +234,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                 // Covers both a null result and a null driver list.
                 if (driverRestoreResult?.UpdatedDriverList == null)
                 {
-                    CliLog.LogInfo("Unable to retrieve the installation results.", log: false, displayToConsole: true);
+                    CliLog.LogInfo("Unable to retrieve the installation results.", false, true);
                     Program.ReturnCode = ReturnCodes.DriverInstallRetrieveInstallationResultsError;
                     this.IsRunning = false;
                     return;
@@ -266,7 +264,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                 // DriverInstallFailInstallationError.
                 if(this._numberOfInstallSuccessful != 0)
                 {
-                    CliLog.LogInfo(String.Format("{0} of {1} successfully installed. {2} updates failed to install.", _numberOfInstallSuccessful, _numberOfInstallDrivers, _numberOfInstallFailed), log: false, displayToConsole: true);
+                    CliLog.LogInfo(String.Format("{0} of {1} successfully installed. {2} updates failed to install.", _numberOfInstallSuccessful, _numberOfInstallDrivers, _numberOfInstallFailed), false, true);
                 }
                 
                 // One success is enough to treat the whole restore as a success, even if other
@@ -281,15 +279,15 @@ namespace Torritix.RALTARIO.CLI.Operations
                     // Check if any of the drivers being installed requires a reboot.
                     bool isRebootRequired = driverRestoreResult.UpdatedDriverList.Any(x => x.IsRebootRequired);
 
-                    CliLog.LogInfo((isRebootRequired ? "Install Success: Reboot required." : "Install Success."), log: false, displayToConsole: true);
-                    Program.ReturnCode = isRebootRequired ? ReturnCodes.Success_RebootRequired : ReturnCodes.Normal;
+                    CliLog.LogInfo((isRebootRequired ? "Install Success: Reboot required." : "Install Success."), false, true);
+                    Program.ReturnCode = isRebootRequired ? ReturnCodes.RebootRequired : ReturnCodes.Normal;
                     // A reboot is allowed only when one is required and consent was given when
                     // this object was built.
                     Program.CanDoReboot = isRebootRequired && this._rebootConsent;
                 }
                 else
                 {
-                    CliLog.LogInfo("Advanced Driver Restore process has failed driver installation.", log: false, displayToConsole: true);
+                    CliLog.LogInfo("Advanced Driver Restore process has failed driver installation.", false, true);
                     Program.ReturnCode = ReturnCodes.DriverInstallFailInstallationError;
                 }
 
@@ -302,7 +300,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                 if (!UpdateCliModel.CheckIfServiceStopped())
                 {
                     CliLog.LogDebug(ex.Message, ex);
-                    CliLog.LogInfo(MSG_APP_ERROR, log: false, displayToConsole: true);
+                    CliLog.LogInfo(MSG_APP_ERROR, false, true);
                 }
 
                 Program.ReturnCode = ReturnCodes.FatalError;
@@ -317,7 +315,7 @@ namespace Torritix.RALTARIO.CLI.Operations
         /// </summary>
         private void DoDriverRestore_Cancellation(Exception cancelEx)
         {
-            CliLog.LogInfo("The driver install operation was canceled.", log: false, displayToConsole: true);
+            CliLog.LogInfo("The driver install operation was canceled.", false, true);
             Program.ReturnCode = ReturnCodes.DriverInstallCancelledError;
             this.IsRunning = false;
         }

@@ -1,28 +1,4 @@
 using System;
-using Torritix.Obviria.Common;
-using Torritix.Obviria.Common.Common.Timers;
-using Torritix.Obviria.Common.Entities;
-using Torritix.Obviria.Common.Entities.DownloadInstall;
-using Torritix.Obviria.Configuration;
-using Torritix.Obviria.Logging;
-using Torritix.Obviria.Telemetry;
-using Torritix.Obviria.Update;
-using Torritix.RALTARIO.CLI.DriverInstall;
-using Torritix.RALTARIO.CLI.Common;
-using System.Resources;
-using Torritix.Obviria.UserSettings.Configuration;
-using Torritix.Obviria.UserSettings.Configuration.UserSettings;
-using Torritix.Obviria.Service.DTO;
-using Torritix.Obviria.Service.DTO.Base;
-using Torritix.RALTARIO.Cli.Common;
-using Torritix.RALTARIO.CLI.Common.CustomEventArgs;
-using Torritix.RALTARIO.CLI.Common.ProxyHandle;
-using Torritix.Obviria.Common.Entities.DownloadInstall.EventArgs;
-using Torritix.Obviria.Common.Utility;
-using Torritix.Obviria.Service.Common.Entities;
-using Torritix.Obviria.Service.Common;
-using Torritix.RALTARIO.CLI.Common.FileLogging;
-using Microsoft.Win32;
 
 namespace Torritix.RALTARIO.CLI.Operations
 {

@@ -4,7 +4,6 @@ using System.Linq.Expressions;
 using System.Threading;
 using System.Linq;
 using Torritix.Obviria.Configuration;
-using Torritix.Obviria.FrameworkCore;
 using Torritix.Obviria.Update;
 using Torritix.RALTARIO.CLI.Log;
 
@@ -262,7 +261,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                     // An empty result with a non-success extended scan code shows the scan's own
                     // result instead of "No updates available"; both exit with
                     // ScanNoAvailableUpdatesError.
-                    if (_updateCliModel.ApplicableUpdatesExtendendScanData.GetReturnCode() == ExtendedApplicableUpdatesData.ScanReturnCodes.Success)
+                    if (_updateCliModel.ApplicableUpdatesExtendendScanData.GetReturnCode() == ExtendedApplicableUpdatesData.ScanReturnCodes.VALID_RESULT)
                     {
                         CliLog.LogInfo("No updates available.", false, true);
                     }

@@ -1,15 +1,12 @@
 using Torritix.Obviria.Configuration;
 using Torritix.Obviria.ServiceShell.Configuration;
-using Torritix.Obviria.ServiceShell.Wcf;
 using Torritix.Obviria.Update;
-using Torritix.Obviria.UpdateClient;
 using Torritix.RALTARIO.CLI.Log;
 using Torritix.App.Core.ServiceAccessor;
 using Torritix.GUI.Core.Extensions;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Linq.Expressions;
 using System.Threading;
 using System.Threading.Tasks;
@@ -192,10 +189,10 @@ namespace Torritix.RALTARIO.CLI.Operations
                                 try
                                 {
                                         Dictionary<string, object> scanParameters = new Dictionary<string, object>();
-                                        ProgressStage previousStage = ProgressStage.Initializing;
+                                        ProgressStage previousStage = ProgressStage.NotStarted;
                                         string previousProgress = string.Empty;
                                         if (IsDefaultSourceLocation.HasValue)
-                                                scanParameters.Add(Torritix.Obviria.Update.Constants.AdditionalParamConstants.DEFAULT_SOURCELOCATION, IsDefaultSourceLocation);
+                                                scanParameters.Add(Torritix.Obviria.Update.ExtendedParameters.DEFAULT_SOURCELOCATION, IsDefaultSourceLocation);
                                         // Progress events may arrive on different threads; the
                                         // static lock keeps the stage and message state updated by
                                         // one handler at a time.
@@ -214,7 +211,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                                                 .ExecuteClientTask(
                                                                T =>
                                                                ApplicableUpdatesExtendendScanData = T.GetApplicableUpdatesDataAsync(tokenSource.Token, determineUpdateProgress, Filter,
-                                                                       null, CatalogPath, scanParameters).Result);
+                                                                       null, CatalogPath, scanParameters).Result, true);
                                         // The scan data is logged before the callback so results
                                         // are recorded even if the callback throws.
                                         Torritix.App.Core.Utilities.ScanUtil.LogExtendedScanResults(ApplicableUpdatesExtendendScanData, CliLog.Logger);
@@ -268,7 +265,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                                 ProgressStage stage = status.Stage;
                                 switch (stage)
                                 {
-                                        case ProgressStage.Initializing:
+                                        case ProgressStage.NotStarted:
                                                 // A stage is logged only once while it stays the
                                                 // same, and not at all after the user confirmed
                                                 // cancel.
@@ -280,7 +277,7 @@ namespace Torritix.RALTARIO.CLI.Operations
 
                                                 break;
 
-                                        case ProgressStage.Configuring:
+                                        case ProgressStage.CheckingUpdatingComponents:
                                                 if (stage != previousStage && !Program.IsCancellationRequested)
                                                 {
                                                         previousStage = stage;
@@ -298,7 +295,7 @@ namespace Torritix.RALTARIO.CLI.Operations
 
                                                 break;
 
-                                        case ProgressStage.DetermineApplicableUpdates:
+                                        case ProgressStage.CheckingForUpdates:
                                                 if (stage != previousStage && !Program.IsCancellationRequested)
                                                 {
                                                         previousStage = stage;
@@ -374,23 +371,23 @@ namespace Torritix.RALTARIO.CLI.Operations
                                         int previousUpdateItem = 0;
                                         long totalFileSize = 0;
                                         string previousProgress = string.Empty;
-                                        ProgressStage previousStage = ProgressStage.Initializing;
+                                        ProgressStage previousStage = ProgressStage.NotStarted;
 
                                         var applyParameters = new Dictionary<string, object>();
 
                                         UpdatesToInstall = GetUpdatesToInstall(out totalFileSize);
-                                        applyParameters.Add(Torritix.Obviria.Update.Constants.AdditionalParamConstants.SUSPEND_BITLOCKER, AutoSuspendBitLocker);
+                                        applyParameters.Add(Torritix.Obviria.Update.ExtendedParameters.SUSPEND_BITLOCKER, AutoSuspendBitLocker);
                                         // Notifications are suppressed on every apply call from
                                         // this tool.
-                                        applyParameters.Add(Torritix.Obviria.Update.Constants.AdditionalParamConstants.SUPPRESS_NOTIFICATION, true); //CLI will always invoke as an Admin
+                                        applyParameters.Add(Torritix.Obviria.Update.ExtendedParameters.SUPPRESS_NOTIFICATION, true); //CLI will always invoke as an Admin
                                         // The BIOS password is sent only when both blob and key
                                         // are non-blank; one alone is dropped.
                                         if (!string.IsNullOrWhiteSpace(BiosPasswordBlob) && !string.IsNullOrWhiteSpace(EncryptionKey))
                                         {
-                                                applyParameters.Add(Torritix.Obviria.Update.Constants.AdditionalParamConstants.BIOS_PASSWORD_BLOB, BiosPasswordBlob);
-                                                applyParameters.Add(Torritix.Obviria.Update.Constants.AdditionalParamConstants.BIOS_PASSWORD_ENCRYPTION_KEY, EncryptionKey);
+                                                applyParameters.Add(Torritix.Obviria.Update.ExtendedParameters.BIOS_PASSWORD_BLOB, BiosPasswordBlob);
+                                                applyParameters.Add(Torritix.Obviria.Update.ExtendedParameters.BIOS_PASSWORD_ENCRYPTION_KEY, EncryptionKey);
                                         }
-                                        applyParameters.Add(Torritix.Obviria.Update.Constants.AdditionalParamConstants.FORCEUPDATE, ForceUpdate);
+                                        applyParameters.Add(Torritix.Obviria.Update.ExtendedParameters.FORCEUPDATE, ForceUpdate);
                                         // Reset before progress is wired so the first download
                                         // line of this run starts on a new line, even if an
                                         // earlier run left a byte count here.
@@ -408,7 +405,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                                                 .ExecuteClientTask(
                                                                T =>
                                                                applyUpdatesResult =
-                                                               T.ApplyUpdatesAsync(UpdatesToInstall, tokenSource.Token, RebootConsent, progress, null, CatalogPath, applyParameters).Result);
+                                                               T.ApplyUpdatesAsync(UpdatesToInstall, tokenSource.Token, RebootConsent, progress, null, CatalogPath, applyParameters).Result, true);
                                         // A null result is turned into an exception so the error
                                         // callback runs instead of the complete callback.
                                         if (applyUpdatesResult != null)
@@ -461,7 +458,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                                 ProgressStage stage = status.Stage;
                                 switch (stage)
                                 {
-                                        case ProgressStage.Initializing:
+                                        case ProgressStage.NotStarted:
                                                 if (stage != previousStage && !Program.IsCancellationRequested)
                                                 {
                                                         previousStage = stage;
@@ -489,7 +486,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                                                 }
                                                 break;
 
-                                        case ProgressStage.CreatingRestorePoint:
+                                        case ProgressStage.CreatingSystemRestore:
                                                 if (stage != previousStage && !Program.IsCancellationRequested)
                                                 {
                                                         previousStage = stage;
@@ -497,7 +494,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                                                 }
                                                 break;
 
-                                        case ProgressStage.Installing:
+                                        case ProgressStage.Applying:
                                                 if (!Program.IsCancellationRequested)
                                                 {
                                                         string installMessage;
@@ -530,8 +527,8 @@ namespace Torritix.RALTARIO.CLI.Operations
                                 // Only reached for stages that did not return early; Downloading
                                 // and Installing return when no cancellation is pending, so they
                                 // reach here only after Ctrl+C was confirmed.
-                                if (ProgressStage.Initializing != status.Stage && ProgressStage.Scanning != status.Stage
-                                    && ProgressStage.CreatingRestorePoint != status.Stage)
+                                if (ProgressStage.NotStarted != status.Stage && ProgressStage.Scanning != status.Stage
+                                    && ProgressStage.CreatingSystemRestore != status.Stage)
                                 {
                                         CliLog.LogDebug(string.Format("This stage: '{0}' returning from service is does not apply for download and install updates", status.Stage));
                                 }
@@ -654,11 +651,11 @@ namespace Torritix.RALTARIO.CLI.Operations
                                 try
                                 {
                                         string previousProgress = string.Empty;
-                                        ProgressStage previousStage = ProgressStage.Initializing;
+                                        ProgressStage previousStage = ProgressStage.NotStarted;
                                         int previousUpdateItem = 0;
                                         bool isDownloadStarted = false;
                                         var driverInstallExtdParameters = new Dictionary<string, object>();
-                                        driverInstallExtdParameters.Add(Torritix.Obviria.Update.Constants.AdditionalParamConstants.SUPPRESS_NOTIFICATION, true); //CLI will always invoke as an Admin
+                                        driverInstallExtdParameters.Add(Torritix.Obviria.Update.ExtendedParameters.SUPPRESS_NOTIFICATION, true); //CLI will always invoke as an Admin
                                         // Reset so the first restore download line starts on a new
                                         // console line.
                                         _previousDownloadedBytes = DOWNLOAD_NOT_STARTED;
@@ -673,7 +670,7 @@ namespace Torritix.RALTARIO.CLI.Operations
 
                                         // Restores from SystemDriverCabPath; the result is handled
                                         // the same way as an apply result.
-                                        await new InstanceHandler(ApplicationInfo).ExecuteClientTask(T => adrResult = T.ApplyDriverRestoreExtParamsAsync(tokenSource.Token, progress, RebootConsent, null, SystemDriverCabPath, driverInstallExtdParameters).Result);
+                                        await new InstanceHandler(ApplicationInfo).ExecuteClientTask(T => adrResult = T.ApplyDriverRestoreExtParamsAsync(tokenSource.Token, progress, RebootConsent, null, SystemDriverCabPath, driverInstallExtdParameters).Result, true);
                                         if (adrResult != null)
                                         {
                                                 _adrCompleteCallback?.Invoke(adrResult);
@@ -731,7 +728,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                                 ProgressStage stage = status.Stage;
                                 switch (stage)
                                 {
-                                        case ProgressStage.Initializing:
+                                        case ProgressStage.NotStarted:
                                                 if (stage != previousStage && !Program.IsCancellationRequested)
                                                 {
                                                         previousStage = stage;
@@ -749,7 +746,7 @@ namespace Torritix.RALTARIO.CLI.Operations
 
                                                 break;
 
-                                        case ProgressStage.DetermineApplicableUpdates:
+                                        case ProgressStage.CheckingForUpdates:
                                                 if (stage != previousStage && !Program.IsCancellationRequested)
                                                 {
                                                         previousStage = stage;
@@ -778,7 +775,7 @@ namespace Torritix.RALTARIO.CLI.Operations
 
                                                 break;
 
-                                        case ProgressStage.ValidatingSignature:
+                                        case ProgressStage.ValidatingAdrCab:
                                                 if (stage != previousStage && !Program.IsCancellationRequested)
                                                 {
                                                         previousStage = stage;
@@ -787,7 +784,7 @@ namespace Torritix.RALTARIO.CLI.Operations
 
                                                 break;
 
-                                        case ProgressStage.Extracting:
+                                        case ProgressStage.ExtractingAdrCab:
                                                 if (stage != previousStage && !Program.IsCancellationRequested)
                                                 {
                                                         previousStage = stage;
@@ -796,7 +793,7 @@ namespace Torritix.RALTARIO.CLI.Operations
 
                                                 break;
 
-                                        case ProgressStage.Installing:
+                                        case ProgressStage.Applying:
                                                 if (!Program.IsCancellationRequested)
                                                 {
                                                         currentItem = status.CurrentItem;
@@ -811,7 +808,7 @@ namespace Torritix.RALTARIO.CLI.Operations
 
                                                 break;
 
-                                        case ProgressStage.CreatingRestorePoint:
+                                        case ProgressStage.CreatingSystemRestore:
                                                 if (stage != previousStage && !Program.IsCancellationRequested)
                                                 {
                                                         previousStage = stage;
@@ -821,9 +818,9 @@ namespace Torritix.RALTARIO.CLI.Operations
                                 }
                                 // Downloading and Installing are not listed here because they
                                 // return early unless cancel was confirmed.
-                                if (ProgressStage.Scanning != status.Stage && ProgressStage.Initializing != status.Stage && ProgressStage.DetermineApplicableUpdates != status.Stage
-                                            && ProgressStage.ValidatingSignature != status.Stage && ProgressStage.Extracting != status.Stage
-                                    && ProgressStage.CreatingRestorePoint != status.Stage)
+                                if (ProgressStage.Scanning != status.Stage && ProgressStage.NotStarted != status.Stage && ProgressStage.CheckingForUpdates != status.Stage
+                                            && ProgressStage.ValidatingAdrCab != status.Stage && ProgressStage.ExtractingAdrCab != status.Stage
+                                    && ProgressStage.CreatingSystemRestore != status.Stage)
                                 {
                                         CliLog.LogDebug(string.Format("This stage: '{0}' returning from service is does not apply for ADR updates", status.Stage));
                                 }
@@ -1085,37 +1082,37 @@ namespace Torritix.RALTARIO.CLI.Operations
                         // the generic scan error text.
                         switch (ApplicableUpdatesExtendendScanData.GetReturnCode())
                         {
-                                case ExtendedApplicableUpdatesData.ScanReturnCodes.PlatformNotDetected:
+                                case ExtendedApplicableUpdatesData.ScanReturnCodes.NO_SYSTEM_ID:
                                         Program.SendMessageToConsole(Resources.Resources.UPDATE_CLI_SVC_SCAN_RESULTS_UNKNOWN_SYSTEM, true, false);
                                         break;
 
-                                case ExtendedApplicableUpdatesData.ScanReturnCodes.NoUpdatesFound:
+                                case ExtendedApplicableUpdatesData.ScanReturnCodes.NO_AVAILABLE_CATALOG:
                                         Program.SendMessageToConsole(Resources.Resources.UPDATE_CLI_SVC_SCAN_RESULTS_NO_UPDATE_INFO, true, false);
                                         break;
 
-                                case ExtendedApplicableUpdatesData.ScanReturnCodes.PlatformNotSupported:
+                                case ExtendedApplicableUpdatesData.ScanReturnCodes.SYSTEM_NOT_SUPPORTED_BY_ANY_CATALOG:
                                         Program.SendMessageToConsole(Resources.Resources.UPDATE_CLI_SVC_SCAN_RESULTS_SYSTEM_NOT_SUPPORTED_MSG, true, false);
                                         break;
 
-                                case ExtendedApplicableUpdatesData.ScanReturnCodes.PlatformIsNotSupportedByCatalog:
+                                case ExtendedApplicableUpdatesData.ScanReturnCodes.SYSTEM_NOT_SUPPORTED_BY_AVAILABLE_CATALOG:
                                         Program.SendMessageToConsole(Resources.Resources.UPDATE_CLI_SVC_SCAN_RESULTS_SYSTEM_NOT_SUPPORTED_IN_CATALOG, true, false);
                                         break;
 
-                                case ExtendedApplicableUpdatesData.ScanReturnCodes.InventoryCollectionFailure:
+                                case ExtendedApplicableUpdatesData.ScanReturnCodes.INVENTORY_COLLECTION_FAILED:
                                         Program.SendMessageToConsole(Resources.Resources.UPDATE_CLI_SVC_SCAN_RESULTS_INVENTORY_COLLECTION_FAILED_MSG, true, false);
                                         break;
 
-                                case ExtendedApplicableUpdatesData.ScanReturnCodes.CatalogDownloadFailure:
+                                case ExtendedApplicableUpdatesData.ScanReturnCodes.DOWNLOAD_ERROR:
                                         Program.SendMessageToConsole(Resources.Resources.CLI_SVC_SCAN_RESULTS_CATALOG_DOWNLOAD_FAILED_MSG, true, false);
                                         break;
 
-                                case ExtendedApplicableUpdatesData.ScanReturnCodes.AfterFilterUpdatesNotAvailable:
+                                case ExtendedApplicableUpdatesData.ScanReturnCodes.ALL_RESULTS_REMOVED_BY_FILTERING:
                                         Program.SendMessageToConsole(Torritix.RALTARIO.CLI.Resources.Resources.AFTER_FILTER_NOT_UPDATES_AVAILABLE, true, false);
                                         break;
 
                                 // Partial results after filtering print the same message as no
                                 // updates after filtering.
-                                case ExtendedApplicableUpdatesData.ScanReturnCodes.PartialUpdatesAvailableWithAfterFilter:
+                                case ExtendedApplicableUpdatesData.ScanReturnCodes.ALL_INVENTORIED_RESULTS_REMOVED_BY_FILTERING:
                                         Program.SendMessageToConsole(Torritix.RALTARIO.CLI.Resources.Resources.AFTER_FILTER_NOT_UPDATES_AVAILABLE, true, false);
                                         break;
 
@@ -1137,25 +1134,25 @@ namespace Torritix.RALTARIO.CLI.Operations
                 {
                         // Only the first matching catalog flag is shown; each return stops the
                         // later checks.
-                        if (extendedApplicableUpdatesData.TestAnyAuxiliaryFlags(ExtendedApplicableUpdatesData.AuxiliaryScanCodes.CatalogDownloadNetworkFailure))
+                        if (extendedApplicableUpdatesData.TestAnyAuxiliaryFlags(ExtendedApplicableUpdatesData.AuxiliaryScanCodes.NETWORK_ERROR))
                         {
                                 Program.SendMessageToConsole(Resources.Resources.UPDATE_CLI_SVC_SCAN_RESULTS_CATALOG_DOWNLOAD_FAILED_NETWORK, true, false);
                                 return;
                         }
 
-                        if (extendedApplicableUpdatesData.TestAnyAuxiliaryFlags(ExtendedApplicableUpdatesData.AuxiliaryScanCodes.CatalogDownloadSecurityFailure))
+                        if (extendedApplicableUpdatesData.TestAnyAuxiliaryFlags(ExtendedApplicableUpdatesData.AuxiliaryScanCodes.SYSTEM_SECURITY_ERROR))
                         {
                                 Program.SendMessageToConsole(Resources.Resources.UPDATE_CLI_SVC_SCAN_RESULTS_CATALOG_DOWNLOAD_FAILED_SEC, true, false);
                                 return;
                         }
 
-                        if (extendedApplicableUpdatesData.TestAnyAuxiliaryFlags(ExtendedApplicableUpdatesData.AuxiliaryScanCodes.ForbiddenCatalogsFound))
+                        if (extendedApplicableUpdatesData.TestAnyAuxiliaryFlags(ExtendedApplicableUpdatesData.AuxiliaryScanCodes.CATALOG_NOT_SUPPORTED_FIPSMODE))
                         {
                                 Program.SendMessageToConsole(Resources.Resources.CLI_SVC_SCAN_RESULTS_FIPS_CATALOG_DETECTED, true, false);
                                 return;
                         }
                         // This message is shown only when none of the catalog flags above is set.
-                        if (extendedApplicableUpdatesData.TestAnyAuxiliaryFlags(ExtendedApplicableUpdatesData.AuxiliaryScanCodes.SomeComponentsNotConsideredForUpdates))
+                        if (extendedApplicableUpdatesData.TestAnyAuxiliaryFlags(ExtendedApplicableUpdatesData.AuxiliaryScanCodes.INDEX_CATALOG_SYSTEM_NOT_SUPORTED | ExtendedApplicableUpdatesData.AuxiliaryScanCodes.CUSTOM_CATALOG_SYSTEM_NOT_SUPPORTED))
                         {
                                 Program.SendMessageToConsole(Resources.Resources.UPDATE_CLI_SVC_SCAN_RESULTS_PLATFORM_NOT_SUPPORTED_MSG, true, false);
                         }
