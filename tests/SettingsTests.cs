@@ -50,9 +50,9 @@ namespace Torritix.Tests
         private static void FilterInDomain()
         {
             SettingsConfiguration.ConfigureSettingsWriteThroughCacheProvider();
-            Settings.UpdateFilter.RecommendedLevel.IsCriticalUpdatesSelected = true;
-            Settings.UpdateFilter.RecommendedLevel.IsSecurityUpdatesSelected = true;
-            Settings.UpdateFilter.UpdateType.IsDriverSelected = true;
+            Settings.UpdateFilter.RecommendedLevel.IsOptionalUpdatesSelected = false;
+            Settings.UpdateFilter.RecommendedLevel.IsRecommendedUpdatesSelected = false;
+            Settings.UpdateFilter.UpdateType.IsBiosSelected = false;
             Predicate<SoftwareComponentFilter> filter = UpdateFilters.GetFilterExpression().Compile();
             AppDomain.CurrentDomain.SetData("outcome", string.Join(" ",
                 filter(new SoftwareComponentFilter(Criticality.Urgent, ComponentType.Driver, Category.Audio)),
