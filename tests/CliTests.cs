@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -56,6 +57,18 @@ namespace Torritix.Tests
                     lockFile.Lock(0, 1);
                     Assert.Equal(6, cli.Run("/version").ExitCode);
                 }
+            }
+        }
+
+        [Fact]
+        public void NonRootUserExitsWithNoAdministratorRights()
+        {
+            using (var cli = new CliRunner { User = "nobody" })
+            {
+                Process.Start("chmod", "777 " + cli.Folder).WaitForExit();
+                var (output, exitCode) = cli.Run("/version");
+                Assert.Equal(4, exitCode);
+                Assert.Contains("This application requires Administrative privileges.", output);
             }
         }
 
