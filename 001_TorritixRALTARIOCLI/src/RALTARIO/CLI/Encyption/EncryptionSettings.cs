@@ -165,9 +165,9 @@ namespace RALTARIO.CLI.Encyption
                         {
                             // Checks if password entered is empty, or greater than char length 64
                             securePassword = Program.SecurePasswordValue;
-                            // This branch has no whitespace check, so only a null SecureString or
-                            // one longer than 64 characters is rejected.
-                            if (securePassword == null || securePassword.Length > 64)
+                            // An empty entry at the prompt is no password, so it is rejected
+                            // as well.
+                            if (securePassword == null || securePassword.Length == 0 || securePassword.Length > 64)
                             {
                                 CliLog.LogInfo("Password provided is invalid.", true, true);
                                 Program.Exit(ReturnCodes.ParseInvalidOptionDataError);
@@ -207,9 +207,14 @@ namespace RALTARIO.CLI.Encyption
                             // Generate encrypted blob output
                             string encryptedPassword = BlobHelper.CreateBlob(SecureStringToString(securePassword), encryptionKey);
 
-                            // Here the blob only goes to a file, and with no output path it is
-                            // neither printed nor logged.
-                            if (!string.IsNullOrEmpty(outputPath))
+                            // Without a validated folder the blob is printed, as in the plain
+                            // branch.
+                            if (string.IsNullOrEmpty(outputPath))
+                            {
+                                Console.WriteLine();
+                                CliLog.LogInfo("Encrypted password: " + Environment.NewLine + encryptedPassword, false, true);
+                            }
+                            else
                             {
                                 string encryptedFilePath = System.IO.Path.Combine(outputPath, ENCRYPTED_PASSWORD_FILE);
                                 if (System.IO.File.Exists(encryptedFilePath))
