@@ -273,7 +273,7 @@ namespace Torritix.RALTARIO.CLI
                 int day;
                 // The bound comes from MonthDay.ThirtyFirstDay. The parsed number is stored back
                 // as text through day.ToString(), so an input of "07" is saved as "7".
-                if (int.TryParse(values[0].Trim(), out day) && Convert.ToInt32(values[0]) <= (int)MonthDay.ThirtyFirstDay)
+                if (int.TryParse(values[0].Trim(), out day) && day >= 1 && Convert.ToInt32(values[0]) <= (int)MonthDay.ThirtyFirstDay)
                 {
                     //Day of the month
                     Settings.Schedule.DayOfMonth = day.ToString();

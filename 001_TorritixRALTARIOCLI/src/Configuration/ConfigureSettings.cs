@@ -94,10 +94,10 @@ namespace Torritix.RALTARIO.CLI.Configuration
         /// <param name="commandOption"></param>
         public void ConfigureCliSettings(Dictionary<string, string> commandOption)
         {
-            // Under organization policy only options in the non-configurable list may run. Only
-            // the first option's name is checked, lower-cased with its leading dash removed (e.g.
+            // Under organization policy only options in the non-configurable list may run. Each
+            // option's name is checked, lower-cased with its leading dash removed (e.g.
             // "-scheduleAuto" becomes "scheduleauto").
-            if (AdmxHelper.IsADMXConfigured && !Arguments.NonConfigurableADMXOptions.Contains(commandOption.Keys.FirstOrDefault().ToString().Remove(0, 1).ToLower()))
+            if (AdmxHelper.IsADMXConfigured && commandOption.Keys.Any(key => !Arguments.NonConfigurableADMXOptions.Contains(key.Remove(0, 1).ToLower())))
             {
                 CliLog.LogInfo(LOCAL_ADMX_SETTING_INFO, true, true);
                 Program.Exit(ReturnCodes.LocalAdmxSettingError);
@@ -138,7 +138,7 @@ namespace Torritix.RALTARIO.CLI.Configuration
             {
                 // Checking if the enable systemrestartdeferral command is issued without additional parameters.
 
-                if (commandOption.First(item => item.Key.Substring(1).ToLower().Equals("systemrestartdeferral")).Value.Equals("enable")
+                if (commandOption.First(item => item.Key.Substring(1).ToLower().Equals("systemrestartdeferral")).Value.Equals("enable", StringComparison.OrdinalIgnoreCase)
                         && !AreAllRestartOptionsPresent(commandOption))
                 {
                     CliLog.LogInfo(INVALID_OPTION_PROVIDED, true, true);
@@ -149,7 +149,7 @@ namespace Torritix.RALTARIO.CLI.Configuration
             {
                 // Checking if the enable installationdeferral command is issued without additional parameters.
 
-                if (commandOption.First(item => item.Key.Substring(1).ToLower().Equals("installationdeferral")).Value.Equals("enable")
+                if (commandOption.First(item => item.Key.Substring(1).ToLower().Equals("installationdeferral")).Value.Equals("enable", StringComparison.OrdinalIgnoreCase)
                         && !AreAllInstallOptionsPresent(commandOption))
                 {
                     CliLog.LogInfo(INVALID_OPTION_PROVIDED, true, true);
@@ -193,8 +193,8 @@ namespace Torritix.RALTARIO.CLI.Configuration
                     var catalogLocationList = catalogLocation.Split(new char[] { ';' });
                     foreach (var location in catalogLocationList)
                     {
-                        // The extension compare is exact, so only a lower-case ".xml" matches.
-                        if (Path.GetExtension(location) == ".xml")
+                        // The extension compare ignores case, so ".XML" matches too.
+                        if (string.Equals(Path.GetExtension(location), ".xml", StringComparison.OrdinalIgnoreCase))
                         {
                             CliLog.LogDebug("The value '" + catalogLocation + "' provided for option 'cataloglocation' is not valid.");
                             CliLog.LogInfo("The path provided for option 'cataloglocation' specifies an incorrect file type.", true, true);

@@ -48,8 +48,9 @@ namespace Torritix.RALTARIO.CLI.Configuration
                 {
                     for (int minutes = 0; minutes < 60; minutes += 15)
                     {
-                        // "HH" is the 24-hour clock, so 13:30 appears as "13:30", not "01:30".
-                        timelist.Add(DateTime.Today.Add(new TimeSpan(hours, minutes, 0)).ToString("HH:mm"));
+                        // "HH" is the 24-hour clock, so 13:30 appears as "13:30", not "01:30". The
+                        // ':' is quoted so the culture's time separator does not replace it.
+                        timelist.Add(DateTime.Today.Add(new TimeSpan(hours, minutes, 0)).ToString("HH\\:mm"));
                     }
                 }
                 return timelist;
