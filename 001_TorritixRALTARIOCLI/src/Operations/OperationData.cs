@@ -32,7 +32,7 @@ namespace Torritix.RALTARIO.CLI.Operations
 
 					try
 					{
-						catalogLocation = new Uri(outPath);
+						catalogLocation = new Uri(outPath, UriKind.RelativeOrAbsolute);
 					}
 					catch (Exception ex)
 					{

@@ -166,7 +166,7 @@ namespace Torritix.RALTARIO.CLI.Operations
             {
                 CliLog.LogDebug(message);
                 CliLog.LogInfo("The scan operation was canceled.", false, true);
-                Program.ReturnCode = ReturnCodes.ScanDownloadError;
+                Program.ReturnCode = ReturnCodes.ScanCheckForUpdatesCancelledError;
                 return;
             }
 
@@ -191,7 +191,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                 {
                     CliLog.LogDebug(message);
                     CliLog.LogInfo("The scan operation was canceled.", false, true);
-                    Program.ReturnCode = ReturnCodes.DriverInstallCancelledError;
+                    Program.ReturnCode = ReturnCodes.ScanCheckForUpdatesCancelledError;
                     return;
                 }
                 if (ServiceBlockedException.IsExceptionServiceInit(ex))
@@ -213,7 +213,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                 {
                     CliLog.LogDebug(message);
                     CliLog.LogInfo("The specified CAB file is invalid.", false, true);
-                    Program.ReturnCode = ReturnCodes.DriverInstallDriverCabPathValidationError;
+                    Program.ReturnCode = ReturnCodes.ScanUnableToDetermineUpdatesError;
                     return;
                 }
                 CliLog.LogDebug(ex.Message, ex);

@@ -19,6 +19,7 @@ namespace Torritix.Obviria.ServiceStandIn
     using Torritix.Obviria.Update;
     using ScanReturnCodes = Torritix.Obviria.Update.ExtendedApplicableUpdatesData.ScanReturnCodes;
     using AuxiliaryScanCodes = Torritix.Obviria.Update.ExtendedApplicableUpdatesData.AuxiliaryScanCodes;
+    using Registry = Torritix.Obviria.FrameworkCore.Storage.Registry;
 
     /// <summary>
     /// One scan (GetApplicableUpdatesData).
@@ -29,6 +30,9 @@ namespace Torritix.Obviria.ServiceStandIn
 
         private const string CATALOG_FILE_SETTING = "StandIn.CatalogFile";
         private const string DEFAULT_CATALOG_FILE = "catalog.xml";
+        private const string DEFAULT_CATALOG_MARKER = "$TORRITIX$";
+        private const string CATALOG_PATHS_SETTING = "HKEY_LOCAL_MACHINE\\SOFTWARE\\Torritix\\UpdateService\\Clients\\CommandUpdate\\Preferences\\UserSettings\\General\\CustomCatalogPaths";
+        private const string DEFAULT_CATALOG_SETTING = "HKEY_LOCAL_MACHINE\\SOFTWARE\\Torritix\\UpdateService\\Clients\\CommandUpdate\\Preferences\\UserSettings\\General\\EnableDefaultTorritixCatalog";
 
         #endregion
 
@@ -59,17 +63,23 @@ namespace Torritix.Obviria.ServiceStandIn
         #region Methods
 
         /// <summary>
-        /// The catalog at the given location, else the default one when the default source may
-        /// be used (the program's setting, relative to its folder, else catalog.xml beside it).
+        /// The catalog at the given location, else the first configured catalog path; where that
+        /// is "$TORRITIX$" or missing, the default one when the default source may be used (the
+        /// client's DEFAULT_SOURCELOCATION, else the stored setting; the program's setting,
+        /// relative to its folder, else catalog.xml beside it).
         /// </summary>
         public static string GetCatalogPath(Uri catalogLocation, Dictionary<string, object> extendedParameters)
         {
-            if (catalogLocation != null)
+            var paths = catalogLocation != null
+                ? new[] { catalogLocation.IsAbsoluteUri ? catalogLocation.LocalPath : catalogLocation.OriginalString }
+                : Registry.GetValue(CATALOG_PATHS_SETTING, null) as string[];
+            var customPath = paths?.FirstOrDefault(path => path != DEFAULT_CATALOG_MARKER);
+            if (customPath != null)
             {
-                return catalogLocation.IsAbsoluteUri ? catalogLocation.LocalPath : catalogLocation.OriginalString;
+                return customPath;
             }
 
-            if (false.Equals(ExtendedParameters.GetValidExtendedParameter(ExtendedParameters.DEFAULT_SOURCELOCATION, extendedParameters)))
+            if (false.Equals(ExtendedParameters.GetValidExtendedParameter(ExtendedParameters.DEFAULT_SOURCELOCATION, extendedParameters) ?? !0.Equals(Registry.GetValue(DEFAULT_CATALOG_SETTING, 1))))
             {
                 return null;
             }
