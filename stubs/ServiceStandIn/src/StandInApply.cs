@@ -27,7 +27,7 @@ namespace Torritix.Obviria.ServiceStandIn
     {
         #region Constants
 
-        private const string DOWNLOAD_PATH_SETTING = "HKEY_LOCAL_MACHINE\\SOFTWARE\\Torritix\\UpdateService\\Clients\\CommandUpdate\\Preferences\\UserSettings\\General\\DownloadPath";
+        private const string DOWNLOAD_PATH_SETTING = StandInService.GENERAL_SETTINGS_KEY + "DownloadPath";
         private const string DEFAULT_DOWNLOAD_FOLDER = "downloads";
         private const string BIOS_TYPE = "BIOS";
 

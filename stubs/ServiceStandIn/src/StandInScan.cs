@@ -31,8 +31,8 @@ namespace Torritix.Obviria.ServiceStandIn
         private const string CATALOG_FILE_SETTING = "StandIn.CatalogFile";
         private const string DEFAULT_CATALOG_FILE = "catalog.xml";
         private const string DEFAULT_CATALOG_MARKER = "$TORRITIX$";
-        private const string CATALOG_PATHS_SETTING = "HKEY_LOCAL_MACHINE\\SOFTWARE\\Torritix\\UpdateService\\Clients\\CommandUpdate\\Preferences\\UserSettings\\General\\CustomCatalogPaths";
-        private const string DEFAULT_CATALOG_SETTING = "HKEY_LOCAL_MACHINE\\SOFTWARE\\Torritix\\UpdateService\\Clients\\CommandUpdate\\Preferences\\UserSettings\\General\\EnableDefaultTorritixCatalog";
+        private const string CATALOG_PATHS_SETTING = StandInService.GENERAL_SETTINGS_KEY + "CustomCatalogPaths";
+        private const string DEFAULT_CATALOG_SETTING = StandInService.GENERAL_SETTINGS_KEY + "EnableDefaultTorritixCatalog";
 
         #endregion
 

@@ -17,6 +17,15 @@ namespace Torritix.Obviria.ServiceStandIn
     /// </summary>
     internal sealed class StandInService
     {
+        #region Constants
+
+        /// <summary>
+        /// The registry key of the user's General settings, which the service reads.
+        /// </summary>
+        internal const string GENERAL_SETTINGS_KEY = "HKEY_LOCAL_MACHINE\\SOFTWARE\\Torritix\\UpdateService\\Clients\\CommandUpdate\\Preferences\\UserSettings\\General\\";
+
+        #endregion
+
         #region Fields
 
         private static readonly object _InstanceLock = new object();
