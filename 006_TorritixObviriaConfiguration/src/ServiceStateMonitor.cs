@@ -65,6 +65,7 @@ namespace Torritix.Obviria.Configuration
         private static Version _ServiceVersion;
 
         private readonly bool _Connected;
+        private readonly Thread _FollowThread;
         private bool _Disposed;
         #endregion
 
@@ -92,7 +93,8 @@ namespace Torritix.Obviria.Configuration
             }
 
             _Connected = true;
-            new Thread(FollowPublishedState) { IsBackground = true, Name = "ServiceStateMonitor" }.Start(CurrentServiceState);
+            _FollowThread = new Thread(FollowPublishedState) { IsBackground = true, Name = "ServiceStateMonitor" };
+            _FollowThread.Start(CurrentServiceState);
         }
 
         #region Events
@@ -246,8 +248,8 @@ namespace Torritix.Obviria.Configuration
         }
 
         /// <summary>
-        /// Stops following the state. The monitor's thread ends by itself and is not waited
-        /// for, since an event handler may dispose the monitor.
+        /// Stops following the state and waits briefly for the monitor's thread to end, except on
+        /// that thread itself, since an event handler may dispose the monitor.
         /// </summary>
         public void Dispose()
         {
@@ -255,6 +257,13 @@ namespace Torritix.Obviria.Configuration
             {
                 _Disposed = true;
                 Monitor.PulseAll(_Lock);
+            }
+
+            // The follow thread ends before the process may exit, unless Dispose runs on it (as
+            // when a state-change handler exits the program).
+            if (_FollowThread != null && _FollowThread != Thread.CurrentThread)
+            {
+                _FollowThread.Join(1000);
             }
         }
 
