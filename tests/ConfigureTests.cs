@@ -153,6 +153,7 @@ namespace Torritix.Tests
         [InlineData(107, "-maxRetry=4")]
         [InlineData(109, "-scheduleDaily=10:00", "-scheduleManual")]
         [InlineData(107, "-importSettings=missing.xml")]
+        [InlineData(1506, "-importSettings=machine.xml")]
         [InlineData(1505, "-exportSettings=/proc")]
         public void BadInputExitsWithItsCode(int expected, params string[] options)
         {

@@ -34,6 +34,8 @@ namespace Torritix.Tests
                 var report = XDocument.Load(Path.Combine(cli.Folder, "RALTARIOApplicableUpdates.xml")).Root;
                 Assert.Equal(new[] { "TX5R2K0", "TX6F1M3", "TX8N4W7", "TX7A9C4" }, report.Elements("update").Select(update => (string)update.Element("release")));
                 Assert.Equal("Urgent BIOS Other 55", string.Join(" ", new[] { "urgency", "type", "category", "bytes" }.Select(name => (string)report.Element("update").Element(name))));
+
+                Assert.Equal(107, cli.Run("/scan", "-report=" + Path.Combine(cli.Folder, "missing")).ExitCode);
             }
         }
 

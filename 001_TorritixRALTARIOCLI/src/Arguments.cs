@@ -7,6 +7,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Torritix.RALTARIO.CLI.Configuration;
@@ -231,6 +232,8 @@ namespace Torritix.RALTARIO.CLI
                     return value.Length <= UpdateConfigureSettings.VALIDSERVERNAMELENGTH && value.Split('.').All(x => x.Length <= UpdateConfigureSettings.SERVERNAMELABELMAXLENGTH);
                 case "-catalogLocation":
                     return !configureSettings.VerifyUniqueSourceLocationPaths(value.Split(';'));
+                case "-report":
+                    return Directory.Exists(value);
                 case "-timestamp":
                     DateTime timestamp;
                     return DateTime.TryParseExact(value, TIMESTAMP_FORMAT, CultureInfo.InvariantCulture, DateTimeStyles.None, out timestamp) && timestamp > DateTime.Now;

@@ -2,6 +2,7 @@ using Torritix.Obviria.Configuration;
 using Torritix.Obviria.Configuration.Transform;
 using System;
 using System.IO;
+using System.Xml;
 
 namespace Torritix.Obviria.UserSettings.Configuration
 {
@@ -53,11 +54,19 @@ namespace Torritix.Obviria.UserSettings.Configuration
 
         /// <summary>
         /// Reads settings from the importer and stores them at once; settings missing from the
-        /// source return to their defaults.
+        /// source return to their defaults. False, with nothing stored, when the source cannot be
+        /// read as settings.
         /// </summary>
         public static bool Import(ConfigImporter configImporter)
         {
-            return ConfigManager.Import(typeof(Settings), configImporter, null);
+            try
+            {
+                return ConfigManager.Import(typeof(Settings), configImporter, null);
+            }
+            catch (Exception e) when (e is XmlException || e is ConfigurationException || e is InvalidOperationException || e is FormatException)
+            {
+                return false;
+            }
         }
 
         /// <summary>
