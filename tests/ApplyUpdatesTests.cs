@@ -68,6 +68,33 @@ namespace Torritix.Tests
         }
 
         [Fact]
+        public void StoredBiosPasswordOpensTheBiosUpdate()
+        {
+            using (var cli = new CliRunner())
+            {
+                string catalog = Prepare(cli, machine => machine.SetAttributeValue("biosPassword", "Bios123"));
+                Assert.Equal(0, cli.Run("/configure", "-biosPassword=Bios123").ExitCode);
+
+                var (output, exitCode) = cli.Run("/applyUpdates", "-catalogLocation=" + catalog, "-updateType=bios");
+                Assert.Equal(1, exitCode);
+                Assert.Contains("1 of 1 update(s) successfully installed.", output);
+            }
+        }
+
+        [Fact]
+        public void UpdatesComeFromTheCatalogTheScanUsed()
+        {
+            using (var cli = new CliRunner())
+            {
+                Assert.Equal(0, cli.Run("/configure", "-defaultSourceLocation=disable").ExitCode);
+
+                var (output, exitCode) = cli.Run("/applyUpdates", "-defaultSourceLocation=enable", "-updateType=driver");
+                Assert.Equal(0, exitCode);
+                Assert.Contains("1 of 1 update(s) successfully installed.", output);
+            }
+        }
+
+        [Fact]
         public void BitLockerOnSkipsTheBiosUpdateUnlessSuspensionIsAllowed()
         {
             using (var cli = new CliRunner())

@@ -39,6 +39,18 @@ namespace Torritix.Tests
         }
 
         [Fact]
+        public void StoredLibraryIsUsedWithoutTheOption()
+        {
+            using (var cli = new CliRunner())
+            {
+                Assert.Equal(0, cli.Run("/configure", "-advancedDriverRestore=enable", "-driverLibraryLocation=" + PackSample(cli)).ExitCode);
+                var (output, exitCode) = cli.Run("/driverInstall");
+                Assert.Equal(1, exitCode);
+                Assert.Contains("3 of 3 successfully installed. 0 updates failed to install.", output);
+            }
+        }
+
+        [Fact]
         public void InvalidLibraryExits2003()
         {
             using (var cli = new CliRunner())

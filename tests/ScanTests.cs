@@ -75,13 +75,13 @@ namespace Torritix.Tests
         }
 
         [Fact]
-        public void CatalogStoredWithConfigureIsUsedByALaterScan()
+        public void CatalogsStoredWithConfigureAreAllUsedByALaterScan()
         {
             using (var cli = new CliRunner())
             {
                 string catalog = WriteCatalog(cli, "0B7B");
-                Assert.Equal(0, cli.Run("/configure", "-allowXml=enable", "-catalogLocation=" + catalog).ExitCode);
-                Assert.Equal(new[] { "TX5R2K0", "TX8N4W7" }, Listed(cli.Run("/scan").Output));
+                Assert.Equal(0, cli.Run("/configure", "-allowXml=enable", "-catalogLocation=" + catalog + ";" + WriteCatalog(cli, "0B7B", false)).ExitCode);
+                Assert.Equal(new[] { "TX5R2K0", "TX8N4W7", "TX6F1M3", "TX7A9C4" }, Listed(cli.Run("/scan").Output));
                 Assert.Equal(4, Listed(cli.Run("/scan", "-catalogLocation=$TORRITIX$").Output).Length);
 
                 File.Delete(catalog);
@@ -101,13 +101,13 @@ namespace Torritix.Tests
 
         /// <summary>
         /// Writes a copy of the sample catalog in the runner's folder, keeping the packages for
-        /// the given model, and returns its path.
+        /// the given model (else those not for it), and returns its path.
         /// </summary>
-        private static string WriteCatalog(CliRunner cli, string systemId)
+        private static string WriteCatalog(CliRunner cli, string systemId, bool isForModel = true)
         {
             var catalog = XDocument.Load(_SampleCatalog);
-            catalog.Root.Elements("package").Where(package => !((string)package.Attribute("systemIds")).Split(' ').Contains(systemId)).Remove();
-            string path = Path.Combine(cli.Folder, "catalog-" + systemId + ".xml");
+            catalog.Root.Elements("package").Where(package => ((string)package.Attribute("systemIds")).Split(' ').Contains(systemId) != isForModel).Remove();
+            string path = Path.Combine(cli.Folder, "catalog-" + (isForModel ? "" : "not-") + systemId + ".xml");
             catalog.Save(path);
             return path;
         }

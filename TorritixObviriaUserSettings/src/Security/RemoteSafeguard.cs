@@ -35,5 +35,20 @@ namespace Torritix.Obviria.UserSettings.Configuration.Security
                 Marshal.ZeroFreeBSTR(bstr);
             }
         }
+
+        /// <summary>
+        /// Opens a secret that Protect returned, with the same currentUser; an empty string gives
+        /// an empty string.
+        /// </summary>
+        public static string Unprotect(string protectedSecret, bool currentUser)
+        {
+            if (string.IsNullOrEmpty(protectedSecret))
+            {
+                return string.Empty;
+            }
+
+            var scope = currentUser ? DataProtectionScope.CurrentUser : DataProtectionScope.LocalMachine;
+            return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(protectedSecret), null, scope));
+        }
     }
 }

@@ -1,7 +1,8 @@
 /*
  * Stand-in for the install of updates by the Torritix client management service: fetches each
- * requested package's file from the catalog's folder into the download folder, checks its SHA-256
- * with the verification library, asks for the BIOS password where the machine has one, records the
+ * requested package's file from the folder of the catalog its scan found it in into the download
+ * folder, checks its SHA-256 with the verification library, asks for the BIOS password (sent with
+ * the command, else the one stored in the settings) where the machine has one, records the
  * new version (and a BitLocker suspension when asked) in the state file and answers with a code per
  * package. Nothing is run and nothing is rebooted.
  */
@@ -17,6 +18,7 @@ namespace Torritix.Obviria.ServiceStandIn
     using System.Xml.Linq;
     using Torritix.Obviria.FrameworkCore.Utility;
     using Torritix.Obviria.Update;
+    using Torritix.Obviria.UserSettings.Configuration.Security;
     using Torritix.Obviria.Verification;
     using Registry = Torritix.Obviria.FrameworkCore.Storage.Registry;
 
@@ -28,6 +30,7 @@ namespace Torritix.Obviria.ServiceStandIn
         #region Constants
 
         private const string DOWNLOAD_PATH_SETTING = StandInService.GENERAL_SETTINGS_KEY + "DownloadPath";
+        private const string BIOS_PASSWORD_SETTING = StandInService.GENERAL_SETTINGS_KEY + "BIOSCredential";
         private const string DEFAULT_DOWNLOAD_FOLDER = "downloads";
         private const string BIOS_TYPE = "BIOS";
 
@@ -37,7 +40,6 @@ namespace Torritix.Obviria.ServiceStandIn
 
         private readonly StandInService _Service;
         private readonly List<TorritixUpdatePackageInfo> _Updates;
-        private readonly Uri _CatalogLocation;
         private readonly Dictionary<string, object> _ExtendedParameters;
 
         #endregion
@@ -45,14 +47,13 @@ namespace Torritix.Obviria.ServiceStandIn
         #region Constructors
 
         /// <summary>
-        /// Creates an install of the given packages from the catalog, with the client's extended
+        /// Creates an install of the given scanned packages, with the client's extended
         /// parameters.
         /// </summary>
-        public StandInApply(StandInService service, List<TorritixUpdatePackageInfo> updates, Uri catalogLocation, Dictionary<string, object> extendedParameters)
+        public StandInApply(StandInService service, List<TorritixUpdatePackageInfo> updates, Dictionary<string, object> extendedParameters)
         {
             _Service = service;
             _Updates = updates ?? new List<TorritixUpdatePackageInfo>();
-            _CatalogLocation = catalogLocation;
             _ExtendedParameters = extendedParameters;
         }
 
@@ -67,17 +68,6 @@ namespace Torritix.Obviria.ServiceStandIn
         public ExtendedUpdatesApplyResult Run(StandInOperation operation)
         {
             var machine = _Service.Machine;
-            var catalogPath = StandInScan.GetCatalogPath(_CatalogLocation, _ExtendedParameters);
-            XElement catalog = null;
-            try
-            {
-                catalog = catalogPath == null ? null : StandInScan.LoadCatalog(catalogPath);
-            }
-            catch (Exception ex) when (ex is IOException || ex is XmlException || ex is UnauthorizedAccessException || ex is Win32Exception || ex is InvalidOperationException)
-            {
-                // Every package then fails to download.
-            }
-
             var downloadFolder = Registry.GetValue(DOWNLOAD_PATH_SETTING, null) as string;
             if (string.IsNullOrEmpty(downloadFolder))
             {
@@ -93,7 +83,8 @@ namespace Torritix.Obviria.ServiceStandIn
                 operation.ThrowIfCanceled();
                 operation.ReportBytes(bytesDone, totalBytes);
                 operation.Report(ProgressStage.Downloading, totalBytes == 0 ? 0 : (float)bytesDone / totalBytes, i + 1, total, _Updates[i].Name);
-                var package = catalog?.Elements("package").FirstOrDefault(item => (string)item.Attribute("id") == _Updates[i].Identifier);
+                _Service.ScannedCatalogs.TryGetValue(_Updates[i].Identifier, out string catalogPath);
+                var package = FindPackage(catalogPath, _Updates[i].Identifier);
                 if (package != null && Download(package, Path.GetDirectoryName(Path.GetFullPath(catalogPath)), downloadFolder))
                 {
                     packages.Add(_Updates[i], package);
@@ -112,6 +103,21 @@ namespace Torritix.Obviria.ServiceStandIn
             }
 
             return new ExtendedUpdatesApplyResult(results, null, results.Any(result => result.Code == ExtensibleApplyResultCode.RequiresReboot));
+        }
+
+        /// <summary>
+        /// The package in the catalog; null when the catalog cannot be read or lacks it.
+        /// </summary>
+        private static XElement FindPackage(string catalogPath, string identifier)
+        {
+            try
+            {
+                return catalogPath == null ? null : StandInScan.LoadCatalog(catalogPath).Elements("package").FirstOrDefault(item => (string)item.Attribute("id") == identifier);
+            }
+            catch (Exception ex) when (ex is IOException || ex is XmlException || ex is UnauthorizedAccessException || ex is Win32Exception || ex is InvalidOperationException)
+            {
+                return null;
+            }
         }
 
         /// <summary>
@@ -136,8 +142,9 @@ namespace Torritix.Obviria.ServiceStandIn
 
         /// <summary>
         /// Installs one downloaded package: a BIOS update on a machine with a BIOS password needs
-        /// the password blob and key that open to it; when BitLocker suspension is asked and the
-        /// boot volume is protected, the suspension is recorded first.
+        /// the password blob and key that open to it, else the stored password that does; when
+        /// BitLocker suspension is asked and the boot volume is protected, the suspension is
+        /// recorded first.
         /// </summary>
         private ExtensibleApplyResultCode Install(MachineFile machine, XElement package)
         {
@@ -147,19 +154,21 @@ namespace Torritix.Obviria.ServiceStandIn
                 {
                     var blob = ExtendedParameters.GetValidExtendedParameter(ExtendedParameters.BIOS_PASSWORD_BLOB, _ExtendedParameters) as string;
                     var key = ExtendedParameters.GetValidExtendedParameter(ExtendedParameters.BIOS_PASSWORD_ENCRYPTION_KEY, _ExtendedParameters) as string;
-                    if (string.IsNullOrEmpty(blob) || string.IsNullOrEmpty(key))
+                    var isSent = !string.IsNullOrEmpty(blob) && !string.IsNullOrEmpty(key);
+                    var stored = isSent ? null : Registry.GetValue(BIOS_PASSWORD_SETTING, null) as string;
+                    if (!isSent && string.IsNullOrEmpty(stored))
                     {
                         return ExtensibleApplyResultCode.BIOSPasswordRequired;
                     }
 
                     try
                     {
-                        if (BlobHelper.ConvertBlob(blob, key) != machine.BiosPassword)
+                        if ((isSent ? BlobHelper.ConvertBlob(blob, key) : RemoteSafeguard.Unprotect(stored, false)) != machine.BiosPassword)
                         {
                             return ExtensibleApplyResultCode.IncorrectBIOSPassword;
                         }
                     }
-                    catch (Exception ex) when (ex is DataMisMatchException || ex is DataExpiredException || ex is CryptographicException)
+                    catch (Exception ex) when (ex is DataMisMatchException || ex is DataExpiredException || ex is CryptographicException || ex is FormatException)
                     {
                         return ExtensibleApplyResultCode.IncorrectBIOSPassword;
                     }

@@ -16,6 +16,7 @@ namespace Torritix.Obviria.ServiceStandIn
     using System.Xml;
     using System.Xml.Linq;
     using Torritix.Obviria.Update;
+    using Registry = Torritix.Obviria.FrameworkCore.Storage.Registry;
 
     /// <summary>
     /// One driver restore (ApplyDriverRestoreExtParams).
@@ -27,6 +28,8 @@ namespace Torritix.Obviria.ServiceStandIn
         private const string MANIFEST_FILE = "drivers.xml";
         private const string DRIVER_LIBRARY_SETTING = "StandIn.DriverLibrary";
         private const string DEFAULT_DRIVER_LIBRARY = "drivers.cab";
+        private const string LIBRARY_PATH_SETTING = StandInService.DRIVER_RESTORE_SETTINGS_KEY + "CabPath";
+        private const string TORRITIX_SOURCE_SETTING = StandInService.DRIVER_RESTORE_SETTINGS_KEY + "IsCabSourceTorritix";
         private const int BUFFER_SIZE = 4096;
 
         #endregion
@@ -42,7 +45,7 @@ namespace Torritix.Obviria.ServiceStandIn
 
         /// <summary>
         /// Creates a driver restore from the given library; without one the library is fetched
-        /// from the default location.
+        /// from the stored or the default location.
         /// </summary>
         public StandInDriverRestore(StandInService service, Uri cabFilePath)
         {
@@ -100,14 +103,21 @@ namespace Torritix.Obviria.ServiceStandIn
         }
 
         /// <summary>
-        /// The library at the given location, else the default one (the program's setting,
-        /// relative to its folder, else drivers.cab beside it).
+        /// The library at the given location, else the one stored in the settings as not from
+        /// Torritix, else the default one (the program's setting, relative to its folder, else
+        /// drivers.cab beside it).
         /// </summary>
         private string GetLibraryPath()
         {
             if (_CabFilePath != null)
             {
                 return _CabFilePath.IsAbsoluteUri ? _CabFilePath.LocalPath : _CabFilePath.OriginalString;
+            }
+
+            var storedPath = Registry.GetValue(LIBRARY_PATH_SETTING, null) as string;
+            if (!string.IsNullOrEmpty(storedPath) && 0.Equals(Registry.GetValue(TORRITIX_SOURCE_SETTING, 1)))
+            {
+                return storedPath;
             }
 
             var path = ConfigurationManager.AppSettings[DRIVER_LIBRARY_SETTING] ?? DEFAULT_DRIVER_LIBRARY;

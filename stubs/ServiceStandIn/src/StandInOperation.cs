@@ -15,12 +15,6 @@ namespace Torritix.Obviria.ServiceStandIn
     /// </summary>
     internal sealed class StandInOperation
     {
-        #region Constants
-
-        private const int STAGE_PAUSE = 250;
-
-        #endregion
-
         #region Fields
 
         private readonly object _Lock = new object();
@@ -31,6 +25,7 @@ namespace Torritix.Obviria.ServiceStandIn
         private int _CurrentItem;
         private int _TotalItem;
         private string _ItemName;
+        private bool _IsReportRead = true;
         private long _BytesDownloaded;
         private long _TotalBytesToDownload;
         private bool _IsEnded;
@@ -65,21 +60,26 @@ namespace Torritix.Obviria.ServiceStandIn
         #region Methods
 
         /// <summary>
-        /// Reports the stage the worker is in and how far it is. Each report takes a moment (less
-        /// when canceled), as on the service, so that the client's polling sees the stage.
+        /// Reports the stage the worker is in and how far it is. A report waits until the client
+        /// has read the one before it (or cancellation was asked), so that its polling, however
+        /// slow, sees every stage.
         /// </summary>
         public void Report(ProgressStage stage, float stageCompletion = 0, int currentItem = 0, int totalItem = 0, string itemName = null)
         {
             lock (_Lock)
             {
+                while (!_IsReportRead && !_Cancellation.IsCancellationRequested)
+                {
+                    Monitor.Wait(_Lock);
+                }
+
+                _IsReportRead = false;
                 _Stage = stage;
                 _StageCompletion = stageCompletion;
                 _CurrentItem = currentItem;
                 _TotalItem = totalItem;
                 _ItemName = itemName;
             }
-
-            _Cancellation.Token.WaitHandle.WaitOne(STAGE_PAUSE);
         }
 
         /// <summary>
@@ -112,6 +112,7 @@ namespace Torritix.Obviria.ServiceStandIn
                 if (!_IsEnded)
                 {
                     _Cancellation.Cancel();
+                    Monitor.PulseAll(_Lock);
                 }
             }
         }
@@ -148,6 +149,8 @@ namespace Torritix.Obviria.ServiceStandIn
         {
             lock (_Lock)
             {
+                _IsReportRead = true;
+                Monitor.PulseAll(_Lock);
                 return new OperationProgress(_Stage, _StageCompletion, _CurrentItem, _TotalItem, _ItemName, _BytesDownloaded, _TotalBytesToDownload,
                     _IsEnded && _Error == null, _IsEnded && _Error is FaultException, _Cancellation.IsCancellationRequested, _IsEnded && _Error is UpdateOperationCancellationException);
             }

@@ -1,5 +1,5 @@
 /*
- * Stand-in for the scan of the Torritix client management service: reads the update catalog (the
+ * Stand-in for the scan of the Torritix client management service: reads the update catalogs (the
  * stand-in's own plain XML, see catalog.xml), keeps the packages for this machine's model that are
  * newer than what is installed, marks those that update an inventoried device, evaluates the
  * client's filter on each and answers with the scan code for the outcome.
@@ -63,29 +63,29 @@ namespace Torritix.Obviria.ServiceStandIn
         #region Methods
 
         /// <summary>
-        /// The catalog at the given location, else the first configured catalog path; where that
-        /// is "$TORRITIX$" or missing, the default one when the default source may be used (the
-        /// client's DEFAULT_SOURCELOCATION, else the stored setting; the program's setting,
-        /// relative to its folder, else catalog.xml beside it).
+        /// The catalog at the given location, else every configured catalog path but "$TORRITIX$";
+        /// where there is none, the default one when the default source may be used (the client's
+        /// DEFAULT_SOURCELOCATION, else the stored setting; the program's setting, relative to its
+        /// folder, else catalog.xml beside it). Empty when no catalog may be read.
         /// </summary>
-        public static string GetCatalogPath(Uri catalogLocation, Dictionary<string, object> extendedParameters)
+        private static string[] GetCatalogPaths(Uri catalogLocation, Dictionary<string, object> extendedParameters)
         {
             var paths = catalogLocation != null
                 ? new[] { catalogLocation.IsAbsoluteUri ? catalogLocation.LocalPath : catalogLocation.OriginalString }
                 : Registry.GetValue(CATALOG_PATHS_SETTING, null) as string[];
-            var customPath = paths?.FirstOrDefault(path => path != DEFAULT_CATALOG_MARKER);
-            if (customPath != null)
+            var customPaths = (paths ?? new string[0]).Where(path => path != DEFAULT_CATALOG_MARKER).ToArray();
+            if (customPaths.Length > 0)
             {
-                return customPath;
+                return customPaths;
             }
 
             if (false.Equals(ExtendedParameters.GetValidExtendedParameter(ExtendedParameters.DEFAULT_SOURCELOCATION, extendedParameters) ?? !0.Equals(Registry.GetValue(DEFAULT_CATALOG_SETTING, 1))))
             {
-                return null;
+                return new string[0];
             }
 
             var path = ConfigurationManager.AppSettings[CATALOG_FILE_SETTING] ?? DEFAULT_CATALOG_FILE;
-            return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, path));
+            return new[] { Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, path)) };
         }
 
         /// <summary>
@@ -117,8 +117,8 @@ namespace Torritix.Obviria.ServiceStandIn
                 return data;
             }
 
-            var catalogPath = GetCatalogPath(_CatalogLocation, _ExtendedParameters);
-            if (catalogPath == null)
+            var catalogPaths = GetCatalogPaths(_CatalogLocation, _ExtendedParameters);
+            if (catalogPaths.Length == 0)
             {
                 data.SetScanResultCode(ScanReturnCodes.NO_AVAILABLE_CATALOG);
                 return data;
@@ -126,23 +126,28 @@ namespace Torritix.Obviria.ServiceStandIn
 
             operation.ThrowIfCanceled();
             operation.Report(ProgressStage.Scanning);
-            XElement catalog;
-            try
+            var forModel = new List<KeyValuePair<string, XElement>>();
+            foreach (var catalogPath in catalogPaths)
             {
-                catalog = LoadCatalog(catalogPath);
-            }
-            catch (Exception ex) when (ex is IOException || ex is XmlException || ex is UnauthorizedAccessException || ex is Win32Exception || ex is InvalidOperationException)
-            {
-                data.SetScanAuxiliaryFlags(_CatalogLocation != null ? AuxiliaryScanCodes.CUSTOM_CATALOG_DOWNLOAD_FAILED : AuxiliaryScanCodes.DEFAULT_SYSTEM_CATALOG_DOWNLOAD_FAILED);
-                data.AddFailedCatalog(catalogPath);
-                data.AddDiagnosticMessage(ex.Message);
-                data.SetScanResultCode(ScanReturnCodes.DOWNLOAD_ERROR);
-                return data;
+                XElement catalog;
+                try
+                {
+                    catalog = LoadCatalog(catalogPath);
+                }
+                catch (Exception ex) when (ex is IOException || ex is XmlException || ex is UnauthorizedAccessException || ex is Win32Exception || ex is InvalidOperationException)
+                {
+                    data.SetScanAuxiliaryFlags(_CatalogLocation != null ? AuxiliaryScanCodes.CUSTOM_CATALOG_DOWNLOAD_FAILED : AuxiliaryScanCodes.DEFAULT_SYSTEM_CATALOG_DOWNLOAD_FAILED);
+                    data.AddFailedCatalog(catalogPath);
+                    data.AddDiagnosticMessage(ex.Message);
+                    data.SetScanResultCode(ScanReturnCodes.DOWNLOAD_ERROR);
+                    return data;
+                }
+
+                forModel.AddRange(catalog.Elements("package")
+                    .Where(package => ((string)package.Attribute("systemIds") ?? string.Empty).Split(' ').Contains(machine.SystemId))
+                    .Select(package => new KeyValuePair<string, XElement>(catalogPath, package)));
             }
 
-            var forModel = catalog.Elements("package")
-                .Where(package => ((string)package.Attribute("systemIds") ?? string.Empty).Split(' ').Contains(machine.SystemId))
-                .ToList();
             if (forModel.Count == 0)
             {
                 data.SetScanAuxiliaryFlags(_CatalogLocation != null ? AuxiliaryScanCodes.CUSTOM_CATALOG_SYSTEM_NOT_SUPPORTED : AuxiliaryScanCodes.INDEX_CATALOG_SYSTEM_NOT_SUPORTED);
@@ -153,14 +158,19 @@ namespace Torritix.Obviria.ServiceStandIn
             operation.ThrowIfCanceled();
             operation.Report(ProgressStage.CheckingForUpdates);
             var applicable = new List<TorritixUpdatePackageInfo>();
-            foreach (var package in forModel)
+            var scannedCatalogs = new Dictionary<string, string>();
+            foreach (var item in forModel)
             {
-                var device = devices.FirstOrDefault(item => item.Id == (string)package.Attribute("device"));
-                if (device == null || CompareVersions((string)package.Attribute("version"), device.Version) > 0)
+                var package = item.Value;
+                var device = devices.FirstOrDefault(candidate => candidate.Id == (string)package.Attribute("device"));
+                if (!scannedCatalogs.ContainsKey((string)package.Attribute("id")) && (device == null || CompareVersions((string)package.Attribute("version"), device.Version) > 0))
                 {
                     applicable.Add(ToPackageInfo(package, device != null));
+                    scannedCatalogs.Add((string)package.Attribute("id"), item.Key);
                 }
             }
+
+            _Service.ScannedCatalogs = scannedCatalogs;
 
             var filter = _Filter?.ToExpression<Predicate<SoftwareComponentFilter>>().Compile();
             var filtered = applicable.Where(update => filter == null || filter(new SoftwareComponentFilter(update.Criticality, update.ComponentType, update.Category))).ToList();

@@ -20,9 +20,19 @@ namespace Torritix.Obviria.ServiceStandIn
         #region Constants
 
         /// <summary>
-        /// The registry key of the user's General settings, which the service reads.
+        /// The registry key of the user's settings, which the service reads.
         /// </summary>
-        internal const string GENERAL_SETTINGS_KEY = "HKEY_LOCAL_MACHINE\\SOFTWARE\\Torritix\\UpdateService\\Clients\\CommandUpdate\\Preferences\\UserSettings\\General\\";
+        private const string USER_SETTINGS_KEY = "HKEY_LOCAL_MACHINE\\SOFTWARE\\Torritix\\UpdateService\\Clients\\CommandUpdate\\Preferences\\UserSettings\\";
+
+        /// <summary>
+        /// The registry key of the user's General settings.
+        /// </summary>
+        internal const string GENERAL_SETTINGS_KEY = USER_SETTINGS_KEY + "General\\";
+
+        /// <summary>
+        /// The registry key of the user's Advanced Driver Restore settings.
+        /// </summary>
+        internal const string DRIVER_RESTORE_SETTINGS_KEY = USER_SETTINGS_KEY + "AdvancedDriverRestore\\";
 
         #endregion
 
@@ -76,6 +86,11 @@ namespace Torritix.Obviria.ServiceStandIn
         /// The machine file, read on first use.
         /// </summary>
         public MachineFile Machine => _Machine.Value;
+
+        /// <summary>
+        /// The catalog in which the last scan found each applicable package, by package identifier.
+        /// </summary>
+        public Dictionary<string, string> ScannedCatalogs { get; set; } = new Dictionary<string, string>();
 
         #endregion
 

@@ -70,7 +70,7 @@ namespace Torritix.Obviria.ServiceStandIn
         /// </summary>
         public Guid ApplyUpdates(ApplicationInfo applicationInfo, List<TorritixUpdatePackageInfo> updateComponents, bool rebootConsent = false, ProxyInfo proxyInfo = null, Uri catalogLocation = null, Dictionary<string, object> extendedParameters = null, bool overrideState = false, bool extendedResults = false)
         {
-            return Start(operation => new StandInApply(_Service, updateComponents, catalogLocation, extendedParameters).Run(operation));
+            return Start(operation => new StandInApply(_Service, updateComponents, extendedParameters).Run(operation));
         }
 
         /// <summary>
