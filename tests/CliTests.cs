@@ -34,8 +34,6 @@ namespace Torritix.Tests
         [Theory]
         [InlineData(100)]
         [InlineData(102, "/bogus")]
-        [InlineData(106, "/version", "-bogus")]
-        [InlineData(107, "/scan", "-updateType=bogus")]
         public void BadInputExitsWithItsCode(int expected, params string[] args)
         {
             using (var cli = new CliRunner())

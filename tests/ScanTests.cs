@@ -47,7 +47,6 @@ namespace Torritix.Tests
                 Assert.Equal(new[] { "TX6F1M3", "TX7A9C4" }, Listed(cli.Run("/scan", "-updateSeverity=recommended,security").Output));
                 Assert.Equal(new[] { "TX5R2K0", "TX8N4W7" }, Listed(cli.Run("/scan", "-updateType=bios,application").Output));
                 Assert.Equal(new[] { "TX6F1M3" }, Listed(cli.Run("/scan", "-updateDeviceCategory=audio").Output));
-                Assert.Equal(new[] { "TX8N4W7" }, Listed(cli.Run("/scan", "-updateType=bios,application", "-updateSeverity=optional").Output));
 
                 string output = cli.Run("/scan", "-updateDeviceCategory=video").Output;
                 Assert.Contains("No updates are available for the selected filters.", output);

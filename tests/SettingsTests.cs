@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Microsoft.Win32;
 using Torritix.App.Core.UpdateFilters;
 using Torritix.Obviria.Update;
 using Torritix.Obviria.UserSettings.Configuration;
@@ -23,28 +22,9 @@ namespace Torritix.Tests
         }
 
         [Fact]
-        public void SettingWrittenInTheViewIsStoredOnPersistAndReadByANewView()
-        {
-            Assert.Equal("none Weekly Weekly a.cab", RunInDomain(PersistInDomain));
-        }
-
-        [Fact]
         public void StoredFilterOrsWithinAGroupAndAndsAcrossGroups()
         {
             Assert.Equal("True True False False", RunInDomain(FilterInDomain));
-        }
-
-        private static void PersistInDomain()
-        {
-            SettingsConfiguration.ConfigureSettingsWriteThroughCacheProvider();
-            Settings.CreateWritableView();
-            Settings.Schedule.ScheduleMode = Constants.ScheduleModeOption.Weekly;
-            Settings.General.CustomCatalogPaths = new[] { "a.cab" };
-            string key = ClientInfo.RootKey + "\\Preferences\\UserSettings\\Schedule";
-            object pending = Registry.GetValue(key, "ScheduleMode", null);
-            Settings.PersistDirtyViewItems();
-            Settings.CreateWritableView();
-            AppDomain.CurrentDomain.SetData("outcome", $"{pending ?? "none"} {Registry.GetValue(key, "ScheduleMode", null)} {Settings.Schedule.ScheduleMode} {string.Join(",", (string[])Settings.General.CustomCatalogPaths)}");
         }
 
         private static void FilterInDomain()

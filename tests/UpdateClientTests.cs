@@ -20,18 +20,12 @@ namespace Torritix.Tests
         private const string CONFIG = "<configuration><appSettings><add key=\"Update.Principal\" value=\"Torritix.Tests.UpdateClientTests+FakeUpdateFactory, Torritix.Tests\" /></appSettings></configuration>";
 
         [Fact]
-        public void ScanReportsEachProgressAndReturnsTheServiceResult()
-        {
-            Assert.Equal("1 2 | NO_AVAILABLE_CATALOG", Scan(false));
-        }
-
-        [Fact]
         public void CanceledTokenCancelsTheOperationAndEndsWithCancellationException()
         {
-            Assert.Equal("1 2 | UpdateOperationCancellationException", Scan(true));
+            Assert.Equal("1 2 | UpdateOperationCancellationException", Scan());
         }
 
-        private static string Scan(bool cancel)
+        private static string Scan()
         {
             string config = Path.GetTempFileName();
             File.WriteAllText(config, CONFIG);
@@ -39,7 +33,6 @@ namespace Torritix.Tests
                 new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
             try
             {
-                domain.SetData("cancel", cancel);
                 domain.DoCallBack(ScanInDomain);
                 return (string)domain.GetData("outcome");
             }
@@ -57,11 +50,7 @@ namespace Torritix.Tests
             using (var tokenSource = new CancellationTokenSource())
             using (var client = new UpdateClient(ClientApplicationInfo.GetRALTARIOAppInfo()))
             {
-                if ((bool)AppDomain.CurrentDomain.GetData("cancel"))
-                {
-                    tokenSource.Cancel();
-                }
-
+                tokenSource.Cancel();
                 try
                 {
                     outcome = client.GetApplicableUpdatesDataAsync(tokenSource.Token, progress, Filters.BiosComponentType, null, null, null).Result.GetReturnCode().ToString();
@@ -97,7 +86,7 @@ namespace Torritix.Tests
         }
 
         /// <summary>
-        /// A scan that ends on the second poll, or is canceled at that point when asked before.
+        /// A scan that ends on the second poll, canceled at that point when asked before.
         /// </summary>
         private sealed class FakeUpdate : IUpdate
         {

@@ -28,6 +28,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Security;
+using System.Security.Claims;
 using System.Security.Principal;
 using System.Threading;
 
@@ -90,8 +91,8 @@ namespace Torritix.RALTARIO.CLI
         /// </summary>
         public static ReturnCodes              ReturnCode                     = ReturnCodes.Normal;
         /// <summary>
-        /// The well-known SID of the built-in Administrators group, the role IsUserAdministrator
-        /// checks.
+        /// The well-known SID of the built-in Administrators group; IsUserAdministrator checks that
+        /// group through WindowsBuiltInRole.Administrator.
         /// </summary>
         const string                           ADMINGRP_SID                   = @"S-1-5-32-544";
         /// <summary>
@@ -314,7 +315,7 @@ namespace Torritix.RALTARIO.CLI
             try
             {
                 CliLog.LogDebug("Checking the administrative privileges", null);
-                // An exception thrown while reading the claims is reported as FatalError, not as
+                // An exception thrown while checking the role is reported as FatalError, not as
                 // missing privileges.
                 if (!IsUserAdministrator())
                 {

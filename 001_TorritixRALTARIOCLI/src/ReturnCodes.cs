@@ -1,3 +1,4 @@
+using System.Linq;
 namespace Torritix.RALTARIO.CLI{
     /// <summary>
     /// Error codes that are returned from the RALTARIO-cli application.

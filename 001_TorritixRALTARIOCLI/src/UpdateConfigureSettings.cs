@@ -10,6 +10,7 @@
  */
 using Torritix.App.Core.Configuration;
 using Torritix.Obviria.Configuration;
+using Torritix.Obviria.FrameworkCore;
 using Torritix.Obviria.FrameworkCore.Utility;
 using Torritix.Obviria.Update;
 using Torritix.Obviria.UserSettings.Configuration;
@@ -17,6 +18,7 @@ using Torritix.Obviria.UserSettings.Configuration.Security;
 using Torritix.Obviria.UserSettings.Configuration.Utilities;
 using Torritix.RALTARIO.CLI.Configuration;
 using Torritix.RALTARIO.CLI.Log;
+using Torritix.RALTARIO.CLI.Utility;
 using System;
 using System.Linq;
 using System.IO;

@@ -4,6 +4,8 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Torritix.Obviria.Configuration.Storage;
 using Torritix.Obviria.Configuration.Transform;
+using Torritix.Obviria.FrameworkCore;
+using Torritix.Obviria.FrameworkCore.IO;
 
 namespace Torritix.Obviria.Configuration
 {

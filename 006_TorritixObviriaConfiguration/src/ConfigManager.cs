@@ -14,6 +14,7 @@ using Torritix.Obviria.Configuration.Transform;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using System.Collections.Concurrent;
+using Torritix.Obviria.FrameworkCore.Reflection;
 using System.Diagnostics.Contracts;
 using System.Collections.ObjectModel;
 using System.Linq;

@@ -12,10 +12,7 @@ namespace Torritix.Obviria.Logger
         void Info(object message);
         void Info(object message, Exception exception);
         void Warn(object message);
-        void Warn(object message, Exception exception);
         void Error(object message);
         void Error(object message, Exception exception);
-        void Fatal(object message);
-        void Fatal(object message, Exception exception);
     }
 }

@@ -80,11 +80,8 @@ namespace Torritix.Obviria.Logger
             public void Info(object message) => Write(LogLevel.Info, message, null);
             public void Info(object message, Exception exception) => Write(LogLevel.Info, message, exception);
             public void Warn(object message) => Write(LogLevel.Warn, message, null);
-            public void Warn(object message, Exception exception) => Write(LogLevel.Warn, message, exception);
             public void Error(object message) => Write(LogLevel.Error, message, null);
             public void Error(object message, Exception exception) => Write(LogLevel.Error, message, exception);
-            public void Fatal(object message) => Write(LogLevel.Fatal, message, null);
-            public void Fatal(object message, Exception exception) => Write(LogLevel.Fatal, message, exception);
         }
     }
 }

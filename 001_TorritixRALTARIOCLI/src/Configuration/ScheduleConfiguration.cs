@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using Torritix.Obviria.Update;
+using Torritix.Obviria.UserSettings.Configuration;
 using static Torritix.Obviria.UserSettings.Configuration.Constants;
 using System;
 

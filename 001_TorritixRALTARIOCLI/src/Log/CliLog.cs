@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Torritix.Obviria.Configuration;
+using Torritix.Obviria.FrameworkCore;
 using Torritix.Obviria.FrameworkCore.Utility;
 using Torritix.Obviria.Logger;
 using Torritix.Obviria.Logger.Appender;

@@ -1,4 +1,8 @@
+using Torritix.Obviria.Configuration;
+using Torritix.Obviria.Update;
 using System;
+using static System.Net.Mime.MediaTypeNames;
+using System.Resources;
 
 namespace Torritix.RALTARIO.CLI.Operations
 {

@@ -5,6 +5,7 @@ using System.Linq.Expressions;
 using Torritix.App.Core.Interop;
 using Torritix.App.Core.Utilities;
 using Torritix.Obviria.Configuration;
+using Torritix.Obviria.FrameworkCore;
 using Torritix.Obviria.Update;
 using Torritix.RALTARIO.CLI.Log;
 using Torritix.Obviria.UserSettings.Configuration;

@@ -1,4 +1,5 @@
 using Torritix.Obviria.Configuration;
+using Torritix.Obviria.FrameworkCore;
 using Torritix.Obviria.Update;
 using Torritix.Obviria.UserSettings.Configuration;
 using Torritix.RALTARIO.CLI.Log;
@@ -295,9 +296,9 @@ namespace Torritix.RALTARIO.CLI.Operations
             }
             catch(Exception ex)
             {
-                // The error is displayed unless the service has stopped, as in the scan and apply
-                // consoles; the exit then reports the stopped service.
-                if (!UpdateCliModel.CheckIfServiceStopped())
+                // Need to ensure output is displayed as the exception could have been thrown due to
+                // service being stopped so the top level handler may not execute.
+                if (UpdateCliModel.CheckIfServiceStopped())
                 {
                     CliLog.LogDebug(ex.Message, ex);
                     CliLog.LogInfo(MSG_APP_ERROR, false, true);

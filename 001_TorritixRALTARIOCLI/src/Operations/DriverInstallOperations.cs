@@ -1,4 +1,9 @@
 using System;
+using Torritix.Obviria.Configuration;
+using Torritix.Obviria.Update;
+using System.Resources;
+using Torritix.Obviria.UserSettings.Configuration;
+using Microsoft.Win32;
 
 namespace Torritix.RALTARIO.CLI.Operations
 {

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Torritix.Obviria.FrameworkCore;
 using Torritix.Obviria.FrameworkCore.ObjectExtension;
 using Torritix.Obviria.FrameworkCore.Utility;
+using Torritix.Obviria.UpdateClient;
 using Torritix.RALTARIO.CLI.Log;
 using Torritix.Obviria.UserSettings.Configuration;
 using Torritix.Obviria.Update;

@@ -4,6 +4,7 @@ using System.Linq.Expressions;
 using System.Threading;
 using System.Linq;
 using Torritix.Obviria.Configuration;
+using Torritix.Obviria.FrameworkCore;
 using Torritix.Obviria.Update;
 using Torritix.RALTARIO.CLI.Log;
 
@@ -166,7 +167,7 @@ namespace Torritix.RALTARIO.CLI.Operations
             {
                 CliLog.LogDebug(message);
                 CliLog.LogInfo("The scan operation was canceled.", false, true);
-                Program.ReturnCode = ReturnCodes.ScanCheckForUpdatesCancelledError;
+                Program.ReturnCode = ReturnCodes.ScanDownloadError;
                 return;
             }
 
@@ -191,7 +192,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                 {
                     CliLog.LogDebug(message);
                     CliLog.LogInfo("The scan operation was canceled.", false, true);
-                    Program.ReturnCode = ReturnCodes.ScanCheckForUpdatesCancelledError;
+                    Program.ReturnCode = ReturnCodes.DriverInstallCancelledError;
                     return;
                 }
                 if (ServiceBlockedException.IsExceptionServiceInit(ex))
@@ -213,7 +214,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                 {
                     CliLog.LogDebug(message);
                     CliLog.LogInfo("The specified CAB file is invalid.", false, true);
-                    Program.ReturnCode = ReturnCodes.ScanUnableToDetermineUpdatesError;
+                    Program.ReturnCode = ReturnCodes.DriverInstallDriverCabPathValidationError;
                     return;
                 }
                 CliLog.LogDebug(ex.Message, ex);

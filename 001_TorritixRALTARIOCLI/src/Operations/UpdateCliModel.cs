@@ -1,12 +1,14 @@
 using Torritix.Obviria.Configuration;
 using Torritix.Obviria.ServiceShell.Configuration;
 using Torritix.Obviria.Update;
+using Torritix.Obviria.UpdateClient;
 using Torritix.RALTARIO.CLI.Log;
 using Torritix.App.Core.ServiceAccessor;
 using Torritix.GUI.Core.Extensions;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Linq.Expressions;
 using System.Threading;
 using System.Threading.Tasks;

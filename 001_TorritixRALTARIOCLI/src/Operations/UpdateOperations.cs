@@ -1,5 +1,10 @@
 using System;
 using System.Collections.Generic;
+using Torritix.Obviria.Configuration;
+using Torritix.Obviria.Update;
+using Torritix.Obviria.UserSettings.Configuration;
+using Torritix.RALTARIO.CLI.Configuration;
+using System.Resources;
 
 namespace Torritix.RALTARIO.CLI.Operations
 {

@@ -11,6 +11,7 @@ using System.Collections.ObjectModel;
 using System.Runtime.CompilerServices;
 using Torritix.Obviria.Configuration.Storage;
 using Torritix.Obviria.Configuration.Transform;
+using Torritix.Obviria.Logger;
 
 namespace Torritix.Obviria.Configuration.Provider
 {

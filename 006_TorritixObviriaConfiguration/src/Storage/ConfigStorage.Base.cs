@@ -5,6 +5,7 @@
  * persisted and later reads fall back to the provider's default. DEFAULT_VALUE is the marker back
  * ends use to tell a missing value from a stored one.
  */
+using Torritix.Obviria.Logger;
 using System;
 using System.Collections.Generic;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Torritix.Obviria.FrameworkCore;
 using Torritix.Obviria.FrameworkCore.ObjectExtension;
 
 namespace Torritix.Obviria.Configuration.Storage

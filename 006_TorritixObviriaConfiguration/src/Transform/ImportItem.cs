@@ -1,3 +1,4 @@
+using Torritix.Obviria.FrameworkCore;
 /*
  * Base for items produced during import, where IsValid says whether an item carries usable
  * content.

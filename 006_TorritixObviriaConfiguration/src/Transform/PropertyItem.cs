@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Torritix.Obviria.FrameworkCore;
 
 namespace Torritix.Obviria.Configuration.Transform
 {

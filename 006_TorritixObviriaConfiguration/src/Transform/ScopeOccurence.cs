@@ -1,3 +1,5 @@
+using Torritix.Obviria.FrameworkCore;
+using Torritix.Obviria.FrameworkCore.IO;
 namespace Torritix.Obviria.Configuration.Transform
 {
     /// <summary>

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the machine the Torritix client management service inventories through WMI: one
- * plain XML file (manufacturer, model, system id, devices with installed versions, boot volumes with
- * their BitLocker status, BIOS password) and a state file beside it that records what the service
+ * plain XML file (manufacturer, system id, devices with installed versions, boot volumes with their
+ * BitLocker status, BIOS password) and a state file beside it that records what the service
  * did (installed versions, BitLocker suspensions, reboot requests, the custom notification).
  * Nothing is ever rebooted.
  */
@@ -43,19 +43,13 @@ namespace Torritix.Obviria.ServiceStandIn
         /// </summary>
         public MachineFile(string path)
         {
-            Path = path;
-            StatePath = System.IO.Path.ChangeExtension(path, ".state.xml");
+            StatePath = Path.ChangeExtension(path, ".state.xml");
             _Machine = XDocument.Load(path).Root;
         }
 
         #endregion
 
         #region Properties
-
-        /// <summary>
-        /// Full path of the machine file.
-        /// </summary>
-        public string Path { get; private set; }
 
         /// <summary>
         /// Full path of the state file beside the machine file.
@@ -68,19 +62,9 @@ namespace Torritix.Obviria.ServiceStandIn
         public string Manufacturer => (string)_Machine.Attribute("manufacturer");
 
         /// <summary>
-        /// System model name, as the catalog names it.
-        /// </summary>
-        public string Model => (string)_Machine.Attribute("model");
-
-        /// <summary>
         /// System id, as the catalog names it.
         /// </summary>
         public string SystemId => (string)_Machine.Attribute("systemId");
-
-        /// <summary>
-        /// Service tag (serial number).
-        /// </summary>
-        public string ServiceTag => (string)_Machine.Attribute("serviceTag");
 
         /// <summary>
         /// BIOS (setup) password; empty when none is set.
@@ -135,7 +119,7 @@ namespace Torritix.Obviria.ServiceStandIn
                 path = ConfigurationManager.AppSettings[MACHINE_FILE_SETTING] ?? DEFAULT_MACHINE_FILE;
             }
 
-            return System.IO.Path.GetFullPath(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, path));
+            return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, path));
         }
 
         /// <summary>

@@ -1,9 +1,11 @@
 /*
- * Stand-in for the ComputerSystem contract of the Torritix client management service: manufacturer,
- * model and system id from the machine file.
+ * Stand-in for the ComputerSystem contract of the Torritix client management service: the
+ * manufacturer from the machine file. Members no job of this program reaches throw
+ * NotSupportedException.
  */
 namespace Torritix.Obviria.ServiceStandIn
 {
+    using System;
     using Torritix.Obviria.WindowsManagement;
 
     /// <summary>
@@ -32,20 +34,14 @@ namespace Torritix.Obviria.ServiceStandIn
         #region IComputerSystem
 
         /// <summary>
-        /// The computer system model.
+        /// Not served by the stand-in.
         /// </summary>
-        public ComputerSystemModel Get()
-        {
-            return new FileModel(_Service.Machine);
-        }
+        public ComputerSystemModel Get() => throw new NotSupportedException();
 
         /// <summary>
-        /// The computer system model (all properties are filled).
+        /// Not served by the stand-in.
         /// </summary>
-        public ComputerSystemModel Get(string[] selectedProperties)
-        {
-            return Get();
-        }
+        public ComputerSystemModel Get(string[] selectedProperties) => throw new NotSupportedException();
 
         /// <summary>
         /// The system manufacturer.
@@ -53,21 +49,6 @@ namespace Torritix.Obviria.ServiceStandIn
         public string GetManufacturer()
         {
             return _Service.Machine.Manufacturer;
-        }
-
-        #endregion
-
-        #region Model
-
-        private sealed class FileModel : ComputerSystemModel
-        {
-            public FileModel(MachineFile machine)
-            {
-                Manufacturer = machine.Manufacturer;
-                Model = machine.Model;
-                Name = machine.ServiceTag;
-                SystemSKUNumber = machine.SystemId;
-            }
         }
 
         #endregion

@@ -82,7 +82,7 @@ namespace Torritix.Obviria.ServiceStandIn
                     {
                         results.Add(new DriverInstallResult((string)driver.Attribute("name"), false, false, false));
                     }
-                    else if (CompareVersions(version, device.Version) <= 0)
+                    else if (StandInScan.CompareVersions(version, device.Version) <= 0)
                     {
                         results.Add(new DriverInstallResult(device.Name, false, true, false));
                     }
@@ -217,19 +217,6 @@ namespace Torritix.Obviria.ServiceStandIn
 
                 return output;
             }
-        }
-
-        /// <summary>
-        /// Compares dotted version numbers, else the strings.
-        /// </summary>
-        private static int CompareVersions(string left, string right)
-        {
-            if (Version.TryParse(left, out Version leftVersion) && Version.TryParse(right, out Version rightVersion))
-            {
-                return leftVersion.CompareTo(rightVersion);
-            }
-
-            return string.CompareOrdinal(left, right);
         }
 
         #endregion

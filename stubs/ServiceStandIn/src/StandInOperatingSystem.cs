@@ -70,7 +70,6 @@ namespace Torritix.Obviria.ServiceStandIn
         {
             public FileModel(MachineFile machine)
             {
-                Caption = machine.Model;
                 LastBootUpTime = machine.LastBootUpTime;
                 IsLastBootUpTimeNull = false;
                 OSProductSuite = OSProductSuiteValues.NULL_ENUM_VALUE;

@@ -232,7 +232,7 @@ namespace Torritix.Obviria.ServiceStandIn
         /// <summary>
         /// Compares dotted version numbers, else the strings.
         /// </summary>
-        private static int CompareVersions(string left, string right)
+        internal static int CompareVersions(string left, string right)
         {
             if (Version.TryParse(left, out Version leftVersion) && Version.TryParse(right, out Version rightVersion))
             {

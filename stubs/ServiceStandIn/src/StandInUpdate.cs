@@ -82,15 +82,9 @@ namespace Torritix.Obviria.ServiceStandIn
         }
 
         /// <summary>
-        /// Progress of the running (or last) operation.
+        /// Not served by the stand-in.
         /// </summary>
-        public OperationProgress GetCurrentOperationProgress()
-        {
-            lock (_Lock)
-            {
-                return _Current?.GetProgress();
-            }
-        }
+        public OperationProgress GetCurrentOperationProgress() => throw new NotSupportedException();
 
         /// <summary>
         /// Progress of the given operation.

@@ -9,6 +9,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Torritix.Obviria.FrameworkCore;
 using Torritix.Obviria.FrameworkCore.Utility;
 using Torritix.RALTARIO.CLI;
 using Torritix.RALTARIO.CLI.Log;
