@@ -10,11 +10,9 @@ namespace Torritix.Obviria.ServiceStandIn
 {
     using System;
     using System.Collections.Generic;
-    using System.ComponentModel;
     using System.IO;
     using System.Linq;
     using System.Security.Cryptography;
-    using System.Xml;
     using System.Xml.Linq;
     using Torritix.Obviria.FrameworkCore.Utility;
     using Torritix.Obviria.Update;
@@ -83,11 +81,9 @@ namespace Torritix.Obviria.ServiceStandIn
                 operation.ThrowIfCanceled();
                 operation.ReportBytes(bytesDone, totalBytes);
                 operation.Report(ProgressStage.Downloading, totalBytes == 0 ? 0 : (float)bytesDone / totalBytes, i + 1, total, _Updates[i].Name);
-                _Service.ScannedCatalogs.TryGetValue(_Updates[i].Identifier, out string catalogPath);
-                var package = FindPackage(catalogPath, _Updates[i].Identifier);
-                if (package != null && Download(package, Path.GetDirectoryName(Path.GetFullPath(catalogPath)), downloadFolder))
+                if (_Service.ScannedPackages.TryGetValue(_Updates[i].Identifier, out var scanned) && Download(scanned.Value, Path.GetDirectoryName(Path.GetFullPath(scanned.Key)), downloadFolder))
                 {
-                    packages.Add(_Updates[i], package);
+                    packages.Add(_Updates[i], scanned.Value);
                 }
 
                 bytesDone += _Updates[i].FileSize;
@@ -103,21 +99,6 @@ namespace Torritix.Obviria.ServiceStandIn
             }
 
             return new ExtendedUpdatesApplyResult(results, null, results.Any(result => result.Code == ExtensibleApplyResultCode.RequiresReboot));
-        }
-
-        /// <summary>
-        /// The package in the catalog; null when the catalog cannot be read or lacks it.
-        /// </summary>
-        private static XElement FindPackage(string catalogPath, string identifier)
-        {
-            try
-            {
-                return catalogPath == null ? null : StandInScan.LoadCatalog(catalogPath).Elements("package").FirstOrDefault(item => (string)item.Attribute("id") == identifier);
-            }
-            catch (Exception ex) when (ex is IOException || ex is XmlException || ex is UnauthorizedAccessException || ex is Win32Exception || ex is InvalidOperationException)
-            {
-                return null;
-            }
         }
 
         /// <summary>

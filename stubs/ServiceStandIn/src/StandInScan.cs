@@ -158,19 +158,19 @@ namespace Torritix.Obviria.ServiceStandIn
             operation.ThrowIfCanceled();
             operation.Report(ProgressStage.CheckingForUpdates);
             var applicable = new List<TorritixUpdatePackageInfo>();
-            var scannedCatalogs = new Dictionary<string, string>();
+            var scannedPackages = new Dictionary<string, KeyValuePair<string, XElement>>();
             foreach (var item in forModel)
             {
                 var package = item.Value;
                 var device = devices.FirstOrDefault(candidate => candidate.Id == (string)package.Attribute("device"));
-                if (!scannedCatalogs.ContainsKey((string)package.Attribute("id")) && (device == null || CompareVersions((string)package.Attribute("version"), device.Version) > 0))
+                if (!scannedPackages.ContainsKey((string)package.Attribute("id")) && (device == null || CompareVersions((string)package.Attribute("version"), device.Version) > 0))
                 {
                     applicable.Add(ToPackageInfo(package, device != null));
-                    scannedCatalogs.Add((string)package.Attribute("id"), item.Key);
+                    scannedPackages.Add((string)package.Attribute("id"), item);
                 }
             }
 
-            _Service.ScannedCatalogs = scannedCatalogs;
+            _Service.ScannedPackages = scannedPackages;
 
             var filter = _Filter?.ToExpression<Predicate<SoftwareComponentFilter>>().Compile();
             var filtered = applicable.Where(update => filter == null || filter(new SoftwareComponentFilter(update.Criticality, update.ComponentType, update.Category))).ToList();
@@ -183,7 +183,7 @@ namespace Torritix.Obviria.ServiceStandIn
         /// <summary>
         /// Reads the catalog XML file, or for a .cab the XML file in it (extracted with gcab).
         /// </summary>
-        internal static XElement LoadCatalog(string catalogPath)
+        private static XElement LoadCatalog(string catalogPath)
         {
             if (!string.Equals(Path.GetExtension(catalogPath), ".cab", StringComparison.OrdinalIgnoreCase))
             {

@@ -7,6 +7,7 @@ namespace Torritix.Obviria.ServiceStandIn
 {
     using System;
     using System.Collections.Generic;
+    using System.Xml.Linq;
     using Torritix.Obviria.Configuration;
     using Torritix.Obviria.Storage;
     using Torritix.Obviria.Update;
@@ -88,9 +89,10 @@ namespace Torritix.Obviria.ServiceStandIn
         public MachineFile Machine => _Machine.Value;
 
         /// <summary>
-        /// The catalog in which the last scan found each applicable package, by package identifier.
+        /// Each applicable package that the last scan found, by identifier: the path of its
+        /// catalog and its catalog entry.
         /// </summary>
-        public Dictionary<string, string> ScannedCatalogs { get; set; } = new Dictionary<string, string>();
+        public Dictionary<string, KeyValuePair<string, XElement>> ScannedPackages { get; set; } = new Dictionary<string, KeyValuePair<string, XElement>>();
 
         #endregion
 
