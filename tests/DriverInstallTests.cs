@@ -29,7 +29,8 @@ namespace Torritix.Tests
             {
                 string library = PackSample(cli);
                 Assert.Equal(0, cli.Run("/configure", "-advancedDriverRestore=enable").ExitCode);
-                var (output, exitCode) = cli.Run("/driverInstall", "-driverLibraryLocation=" + library);
+                // A path relative to the current folder, as a user types it.
+                var (output, exitCode) = cli.Run("/driverInstall", "-driverLibraryLocation=" + Path.GetFileName(library));
                 Assert.Equal(1, exitCode);
                 Assert.Contains("3 of 3 successfully installed. 0 updates failed to install.", output);
                 Assert.Contains("Install Success: Reboot required.", output);

@@ -611,11 +611,13 @@ namespace Torritix.RALTARIO.CLI
             }
             finally
             {
-                // Console.Out is reset to the null stream even when the lock was not taken, so
-                // stray writes between frames stay discarded.
-                System.Console.SetOut(__nullStream);
+                // Console.Out is reset to the null stream only when this frame took the lock, so a
+                // message being written meanwhile keeps the real output.
                 if (lockTaken)
+                {
+                    System.Console.SetOut(__nullStream);
                     Monitor.Exit(AppIsWorkingLockObject);
+                }
             }
         }
         #endregion

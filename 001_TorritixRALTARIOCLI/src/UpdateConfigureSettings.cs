@@ -721,9 +721,13 @@ namespace Torritix.RALTARIO.CLI
         {
             // The input must hold at least one character, because index 0 is read, and an empty
             // string throws IndexOutOfRangeException. The text is recased, so "ENABLE" or "eNaBlE"
-            // becomes "Enable" before Enum.TryParse runs.
+            // becomes "Enable" before Enum.TryParse runs. A word that names no value goes to the
+            // default branch.
             SuspendBitLockerValues isAutoSuspendBitLockerEnabled;
-            Enum.TryParse(char.ToUpper(autoSuspendBitLocker[0]) + autoSuspendBitLocker.Substring(1).ToLower(), out isAutoSuspendBitLockerEnabled);
+            if (!Enum.TryParse(char.ToUpper(autoSuspendBitLocker[0]) + autoSuspendBitLocker.Substring(1).ToLower(), out isAutoSuspendBitLockerEnabled))
+            {
+                isAutoSuspendBitLockerEnabled = (SuspendBitLockerValues)(-1);
+            }
             switch (isAutoSuspendBitLockerEnabled)
             {
                 case SuspendBitLockerValues.Enable:
@@ -753,7 +757,10 @@ namespace Torritix.RALTARIO.CLI
             // The same recasing is used here, so "disable" becomes "Disable" and sets
             // IsAdvancedDriverRestoreEnabled to false.
             AdvancedDriverRestoreTypes isAdvancedDriverRestoreEnabled;
-            Enum.TryParse(char.ToUpper(advancedDriverRestoreValues[0]) + advancedDriverRestoreValues.Substring(1).ToLower(), out isAdvancedDriverRestoreEnabled);
+            if (!Enum.TryParse(char.ToUpper(advancedDriverRestoreValues[0]) + advancedDriverRestoreValues.Substring(1).ToLower(), out isAdvancedDriverRestoreEnabled))
+            {
+                isAdvancedDriverRestoreEnabled = (AdvancedDriverRestoreTypes)(-1);
+            }
             switch (isAdvancedDriverRestoreEnabled)
             {
                 case AdvancedDriverRestoreTypes.Enable:
@@ -779,7 +786,10 @@ namespace Torritix.RALTARIO.CLI
             DefaultSourceLocation isDefaultSourceLocationEnabled;
             // The same recasing is used here. Enable turns EnableDefaultTorritixCatalog on and
             // Disable turns it off.
-            Enum.TryParse(char.ToUpper(defaultSourceLocation[0]) + defaultSourceLocation.Substring(1).ToLower(), out isDefaultSourceLocationEnabled);
+            if (!Enum.TryParse(char.ToUpper(defaultSourceLocation[0]) + defaultSourceLocation.Substring(1).ToLower(), out isDefaultSourceLocationEnabled))
+            {
+                isDefaultSourceLocationEnabled = (DefaultSourceLocation)(-1);
+            }
             switch (isDefaultSourceLocationEnabled)
             {
                 case DefaultSourceLocation.Enable:
@@ -1189,7 +1199,10 @@ namespace Torritix.RALTARIO.CLI
             foreach (string customValue in values)
             {
                 CustomProxyFlagValues isCustomProxyEnabled;
-                Enum.TryParse(char.ToUpper(customValue[0]) + customValue.Substring(1).ToLower(), out isCustomProxyEnabled);
+                if (!Enum.TryParse(char.ToUpper(customValue[0]) + customValue.Substring(1).ToLower(), out isCustomProxyEnabled))
+                {
+                    isCustomProxyEnabled = (CustomProxyFlagValues)(-1);
+                }
                 switch (isCustomProxyEnabled)
                 {
                     // Enabling the custom proxy means not using the default proxy, so the stored
@@ -1230,7 +1243,10 @@ namespace Torritix.RALTARIO.CLI
             // logged as "Enable". An invalid value only logs and does not exit.
             string proxyAuthenticationOption = char.ToUpper(proxyAuthenticationValue[0]) + proxyAuthenticationValue.Substring(1).ToLower();
             ProxyAuthenticationValues isProxyAuthenticationEnabled;
-            Enum.TryParse(proxyAuthenticationOption, out isProxyAuthenticationEnabled);
+            if (!Enum.TryParse(proxyAuthenticationOption, out isProxyAuthenticationEnabled))
+            {
+                isProxyAuthenticationEnabled = (ProxyAuthenticationValues)(-1);
+            }
             switch (isProxyAuthenticationEnabled)
             {
                 case ProxyAuthenticationValues.Enable:

@@ -116,9 +116,9 @@ namespace Torritix.RALTARIO.CLI.Configuration
                     // ParseInvalidOptionCombinationError, so callers can tell the two cases apart.
                     if (commandOption.ContainsKey(SCHEDULE_ACTION))
                     {
-                        // Enum.Parse throws on a name that isn't an action. This runs before the
-                        // try block below, so that exception is not turned into FatalError here.
-                        if (Enum.Parse(typeof(UpdateConfigureSettings.ScheduleActions), commandOption[SCHEDULE_ACTION], true).ToString() != "DownloadInstallAndNotify")
+                        // A name that isn't an action fails the same way.
+                        UpdateConfigureSettings.ScheduleActions scheduleAction;
+                        if (!Enum.TryParse(commandOption[SCHEDULE_ACTION], true, out scheduleAction) || scheduleAction.ToString() != "DownloadInstallAndNotify")
                         {
                             CliLog.LogInfo(INVALID_SCHEDULE_ACTION, true, true);
                             Program.Exit(ReturnCodes.ParseInvalidOptionsError);
@@ -132,8 +132,7 @@ namespace Torritix.RALTARIO.CLI.Configuration
                 }
             }
 
-            // This is an else-if, so when both deferral options are given only the restart
-            // deferral's companion options are checked.
+            // When both deferral options are given, the companion options of each are checked.
             if (commandOption.ContainsKey("-systemRestartDeferral"))
             {
                 // Checking if the enable systemrestartdeferral command is issued without additional parameters.
@@ -145,7 +144,7 @@ namespace Torritix.RALTARIO.CLI.Configuration
                     Program.Exit(ReturnCodes.ParseInvalidOptionDataError);
                 }
             }
-            else if (commandOption.ContainsKey("-installationDeferral"))
+            if (commandOption.ContainsKey("-installationDeferral"))
             {
                 // Checking if the enable installationdeferral command is issued without additional parameters.
 

@@ -121,12 +121,11 @@ namespace Torritix.RALTARIO.CLI.Operations
             this.IsRunning = false;
             CliLog.LogDebug(ex.Message, ex);
             
-            // This branch does not return. A stopped service sets ServiceIsStopped, but any later
-            // matching check overwrites it, and the final default sets FatalError.
             if (UpdateCliModel.CheckIfServiceStopped())
             {
                 CliLog.LogInfo(Constants.MSG_SERVICE_STOPPED_ERROR, true, true);
                 Program.ReturnCode = ReturnCodes.ServiceIsStopped;
+                return;
             }
             
             if (ServiceBusyException.IsServiceBusyException(ex, out returnMessage))

@@ -67,8 +67,8 @@ namespace Torritix.RALTARIO.CLI.Operations
 						Program.Exit(ReturnCodes.DriverInstallMultipleCatalogPathError);
 					}
 
-					// Only .cab and .exe packages pass validation. The Uri is built from the raw
-					// input rather than outPath.
+					// Only .cab and .exe packages pass validation. The Uri is built from the full
+					// path that validation returns in outPath.
 					FilePathUtility.PathValidationResult pathValidationResult = FilePathUtility.ValidateFilePath(driverPath, out outPath, true, new string[] { ".cab", ".exe" }, false, true);
 					if (pathValidationResult != FilePathUtility.PathValidationResult.Success)
 					{
@@ -80,7 +80,7 @@ namespace Torritix.RALTARIO.CLI.Operations
 					{
 						try
 						{
-							driverCabLocation = new Uri(driverPath);
+							driverCabLocation = new Uri(outPath);
 						}
 						catch (Exception ex)
 						{
@@ -344,9 +344,10 @@ namespace Torritix.RALTARIO.CLI.Operations
 
                         // currently supported  filters
                         string eachOption = cliOption.Substring(1).ToLowerInvariant();
-                        if (Arguments.UpdateSeverity.Equals(eachOption, StringComparison.InvariantCultureIgnoreCase) ||
+                        // An option given without a value adds no filter.
+                        if (optionValue != null && (Arguments.UpdateSeverity.Equals(eachOption, StringComparison.InvariantCultureIgnoreCase) ||
                             Arguments.UpdateType.Equals(eachOption, StringComparison.InvariantCultureIgnoreCase) ||
-                            Arguments.UpdateDeviceCategory.Equals(eachOption, StringComparison.InvariantCultureIgnoreCase))
+                            Arguments.UpdateDeviceCategory.Equals(eachOption, StringComparison.InvariantCultureIgnoreCase)))
                         {
                             // An option whose values all go unrecognised yields null, and And with
                             // a null operand is left to the extension's behaviour.

@@ -167,7 +167,7 @@ namespace Torritix.RALTARIO.CLI.Operations
             {
                 CliLog.LogDebug(message);
                 CliLog.LogInfo("The scan operation was canceled.", false, true);
-                Program.ReturnCode = ReturnCodes.ScanDownloadError;
+                Program.ReturnCode = ReturnCodes.ScanCheckForUpdatesCancelledError;
                 return;
             }
 

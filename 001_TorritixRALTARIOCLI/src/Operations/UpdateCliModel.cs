@@ -171,6 +171,8 @@ namespace Torritix.RALTARIO.CLI.Operations
                                 return; // Only one getUpdates operation at a time.
                         }
 
+                        // Set before the task starts, so a second call made meanwhile is rejected.
+                        _isGetUpdatesInProgress = true;
                         _getUpdatesCompleteCallback = getUpdatesCompleteCallback;
                         _getUpdatesErrorCallback = errorCallback;
                         _getUpdatesCancellation = cancellation;
@@ -181,9 +183,6 @@ namespace Torritix.RALTARIO.CLI.Operations
 
                 async Task GetApplicableUpdatesTask()
                 {
-                        // Set inside the task, not in GetApplicableUpdates, so a second call made
-                        // before the task starts is not rejected.
-                        _isGetUpdatesInProgress = true;
                         using (CancellationTokenSource tokenSource = new CancellationTokenSource())
                         {
                                 Progress<OperationProgress> determineUpdateProgress = new Progress<OperationProgress>();
@@ -354,11 +353,10 @@ namespace Torritix.RALTARIO.CLI.Operations
                         _applyUpdatesCompleteCallback = applyUpdatesCompleteCallback;
                         _applyUpdatesErrorCallback = errorCallback;
                         _applyUpdatesCancellation = cancellation;
-                        // The in-progress flag is set after the task is started, so the task may
-                        // already run, or even finish, before it is set; the task's own finally
-                        // clears it.
-                        Task.Factory.StartNew(() => DownloadAndInstallUpdatesTask());
+                        // The in-progress flag is set before the task is started; the task's own
+                        // finally clears it.
                         _isApplyUpdatesInProgress = true;
+                        Task.Factory.StartNew(() => DownloadAndInstallUpdatesTask());
                 }
 
                 async Task DownloadAndInstallUpdatesTask()
