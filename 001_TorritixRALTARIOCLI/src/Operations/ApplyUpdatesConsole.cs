@@ -194,13 +194,11 @@ namespace Torritix.RALTARIO.CLI.Operations
 
 			string innerExceptionMsg = string.Empty;
 
-			// This branch does not return, and every later branch assigns ReturnCode again. The
-			// stopped-service message is still shown, but the final code comes from the checks
-			// below.
 			if (UpdateCliModel.CheckIfServiceStopped())
 			{
 				CliLog.LogInfo(Constants.MSG_SERVICE_STOPPED_ERROR);
 				Program.ReturnCode = ReturnCodes.ServiceIsStopped;
+				return;
 			}
 
 			// Is this a service busy exception (entire service, not an inproc resource)?
@@ -779,12 +777,11 @@ namespace Torritix.RALTARIO.CLI.Operations
 
 			string innerExceptionMsg = string.Empty;
 
-			// As in CheckForUpdates_Failed, this does not return, and the code is overwritten by
-			// the branches below.
 			if (UpdateCliModel.CheckIfServiceStopped())
 			{
 				CliLog.LogInfo(Constants.MSG_SERVICE_STOPPED_ERROR);
 				Program.ReturnCode = ReturnCodes.ServiceIsStopped;
+				return;
 			}
 
 			// Is this a service busy exception (entire service, not an inproc resource)?
