@@ -21,7 +21,7 @@ namespace Torritix.Obviria.WindowsManagement {
         [Serializable()]
         public enum AdminPasswordStatusValues : int {
             
-            [EnumMember(Value="Undefined")]
+            [EnumMember(Value="Disabled")]
             Disabled = 0,
             
             [EnumMember(Value="Enabled")]
