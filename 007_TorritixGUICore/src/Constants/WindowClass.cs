@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 
 namespace Torritix.GUI.Core.Constants
 {
-    public delegate long WindowProcedureHandler(nint hwnd, uint uMsg, uint wparam, uint lparam);
+    public delegate nint WindowProcedureHandler(nint hwnd, uint uMsg, nint wparam, nint lparam);
 
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
     public struct WindowClass

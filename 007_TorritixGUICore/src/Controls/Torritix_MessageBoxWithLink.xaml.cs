@@ -562,9 +562,8 @@ namespace Torritix.GUI.Core.Controls
         
         /// <summary>
         /// Starts the browser executable found in the registry directly, passing the absolute URI
-        /// as its argument, rather than letting the shell open the URI. Any failure is only traced
-        /// and leaves the event unhandled; this includes an empty path from GetDefaultBrowserPath,
-        /// which makes Process.Start throw.
+        /// as its argument; when no browser path is found, the shell opens the URI. Any failure,
+        /// such as a relative URI, is only traced and leaves the event unhandled.
         /// </summary>
         private void Hyperlink_RequestNavigate(object sender, RequestNavigateEventArgs e)
         {
@@ -572,13 +571,17 @@ namespace Torritix.GUI.Core.Controls
             try
             {
                 
-                Process.Start(GetDefaultBrowserPath(), e.Uri.AbsoluteUri);
+                string browserPath = GetDefaultBrowserPath();
+                if (string.IsNullOrEmpty(browserPath))
+                    Process.Start(e.Uri.AbsoluteUri);
+                else
+                    Process.Start(browserPath, e.Uri.AbsoluteUri);
                 e.Handled = true;
             }
             catch (Exception ex)
             {
                 
-                Trace.WriteLine(string.Format("Exception Occurred while trying to navigate to the specified URL: '{0}'. Exception: '{1}'", e.Uri.AbsoluteUri,ex), "Exception");
+                Trace.WriteLine(string.Format("Exception Occurred while trying to navigate to the specified URL: '{0}'. Exception: '{1}'", e.Uri.OriginalString,ex), "Exception");
                 
             }
             
@@ -605,10 +608,10 @@ namespace Torritix.GUI.Core.Controls
             // of XHTML, the key becomes XHTML\SHELL\OPEN\COMMAND under HKEY_CLASSES_ROOT.
             var browserPathKey = @"$BROWSER$\SHELL\OPEN\COMMAND";
 
-            RegistryKey userChoiceKey = null;
-            // Keys are opened read-only (the false argument). Any exception in the lookups is
-            // traced and becomes string.Empty, including one raised when reading a value from a
-            // key that was not found.
+            RegistryKey userChoiceKey = null, browserKey = null, kp = null;
+            // Keys are opened read-only (the false argument) and closed in the finally block. Any
+            // exception in the lookups is traced and becomes string.Empty, including one raised
+            // when reading a value from a key that was not found.
             try
             {
                 //Read default browser path from userChoiceLKey
@@ -618,7 +621,7 @@ namespace Torritix.GUI.Core.Controls
                 if (userChoiceKey == null)
                 {
                     //Read default browser path from Win XP registry key
-                    var browserKey = Registry.ClassesRoot.OpenSubKey(@"HTTP\SHELL\OPEN\COMMAND", false);
+                    browserKey = Registry.ClassesRoot.OpenSubKey(@"HTTP\SHELL\OPEN\COMMAND", false);
 
                     //If browser path wasn’t found, try Win Vista (and newer) registry key
                     if (browserKey == null)
@@ -637,7 +640,7 @@ namespace Torritix.GUI.Core.Controls
 
                 // now look up the path of the executable
                 string concreteBrowserKey = browserPathKey.Replace("$BROWSER$", progId);
-                var kp = Registry.ClassesRoot.OpenSubKey(concreteBrowserKey, false);
+                kp = Registry.ClassesRoot.OpenSubKey(concreteBrowserKey, false);
                 var retval2 = BrowserKeyPath(kp.GetValue(null) as string);
                 kp.Close();
                 return retval2;
@@ -645,6 +648,12 @@ namespace Torritix.GUI.Core.Controls
             catch (Exception exception)
             {
                 Trace.WriteLine("Exception Occurred. Details: " + exception);
+            }
+            finally
+            {
+                userChoiceKey?.Close();
+                browserKey?.Close();
+                kp?.Close();
             }
             // Reached only from the catch block; every successful path returns earlier.
             return string.Empty;

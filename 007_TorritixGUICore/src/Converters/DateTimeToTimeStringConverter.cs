@@ -47,6 +47,7 @@ namespace Torritix.GUI.Core.Converters
                     var hours = 0;
                     var minutes = 0;
                     var isPM = false;
+                    var isAM = false;
 
                     if( !time.Contains(CultureInfo.CurrentCulture.DateTimeFormat.TimeSeparator) )
                     {
@@ -56,11 +57,15 @@ namespace Torritix.GUI.Core.Converters
                     }
                     else
                     {
-                        // The PM check ignores case. AM needs no flag, because an hour without PM
-                        // is used as it stands.
+                        // The designator checks ignore case. An hour with neither designator is
+                        // used as it stands.
                         if( time.ToUpper().Contains( CultureInfo.CurrentCulture.DateTimeFormat.PMDesignator.ToUpper() ) )
                         {
                             isPM = true;
+                        }
+                        else if( time.ToUpper().Contains( CultureInfo.CurrentCulture.DateTimeFormat.AMDesignator.ToUpper() ) )
+                        {
+                            isAM = true;
                         }
 
                         // Every case variant of both designators is removed, so only digits, the
@@ -95,7 +100,8 @@ namespace Torritix.GUI.Core.Converters
                     }
                     else
                     {
-                        returnValue = new DateTime( DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, hours, minutes, 0, 0, DateTimeKind.Local );
+                        // hours % 12 with AM turns 12 AM into 0.
+                        returnValue = new DateTime( DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, isAM ? hours % 12 : hours, minutes, 0, 0, DateTimeKind.Local );
                     }
                 }
 

@@ -44,7 +44,7 @@ namespace Torritix.GUI.Core.Converters
         /// </summary>
         public object ConvertBack( object value, Type targetType, object parameter, System.Globalization.CultureInfo culture )
         {
-            if (!value.Equals(true))
+            if (!true.Equals(value))
             {
                 return Binding.DoNothing;
             }

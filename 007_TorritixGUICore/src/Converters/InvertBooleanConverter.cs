@@ -26,9 +26,9 @@ namespace Torritix.GUI.Core.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Reverses Convert for bool input, giving true when the value differs from Invert.
+            // Reverses Convert for bool input, giving true when the value equals Invert.
             // Anything that is not a bool gives false.
-            return value is bool && !((bool) value == Invert);
+            return value is bool && (bool) value == Invert;
         }
 
         #endregion

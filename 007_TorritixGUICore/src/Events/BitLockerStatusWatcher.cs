@@ -87,9 +87,9 @@ namespace Torritix.GUI.Core.Events
                 _Logger.Error(ex.Message, ex);
             } finally {
                 // Re-armed in finally so that a failed poll does not stop the watching. After
-                // Dispose the field is null, and this call throws inside finally.
+                // Dispose the field is null and nothing is re-armed.
                 if (!AppExit)
-                    _bitLockerWatcherTimer.Change(BitLockerTimerInterval, -1);
+                    _bitLockerWatcherTimer?.Change(BitLockerTimerInterval, -1);
             }
         }
 

@@ -60,13 +60,12 @@ namespace Torritix.GUI.Core.Extensions
                         string arg = args[i];
 
                         if (MatchOption(arg, REGEX_OOBE)) {
-                            // CmdLineOptions is static and never cleared, so a second call, or a
-                            // repeated /oobe or /auto, makes Add throw and ends parsing through
-                            // the catch.
-                            CmdLineOptions.Add(OPTION_OOBE, string.Empty);
+                            // CmdLineOptions is static and never cleared; the indexer lets a second
+                            // call, or a repeated /oobe or /auto, set the key again.
+                            CmdLineOptions[OPTION_OOBE] = string.Empty;
                         }
                         if (MatchOption(arg, REGEX_AUTOMATION)) {
-                            CmdLineOptions.Add(OPTION_AUTOMATION, string.Empty);
+                            CmdLineOptions[OPTION_AUTOMATION] = string.Empty;
                         }
                     }
                     // If both switches are present, OOBE takes precedence over automation.
