@@ -31,7 +31,8 @@ namespace Torritix.Obviria.Update
         /// </summary>
         public bool TryGetExtendedResult(string key, out object result)
         {
-            return _ExtendedResults.TryGetValue(key, out result);
+            result = null;
+            return _ExtendedResults?.TryGetValue(key, out result) == true;
         }
 
         /// <summary>
@@ -120,7 +121,9 @@ namespace Torritix.Obviria.Update
 
         public void SetNotApplicableInfoList(string update)
         {
-            // Indexer assignment adds the key or overwrites an earlier value.
+            // A deserialized result may carry no bag; one is made first. Indexer assignment adds
+            // the key or overwrites an earlier value.
+            _ExtendedResults = _ExtendedResults ?? new Dictionary<string, object>();
             _ExtendedResults[NOTAPPLICABLE_SWBINFO] = update;
         }
     }

@@ -55,23 +55,27 @@ namespace Torritix.Obviria.Update
                 // Get and set the frequency value.
                 int oldRestoreFrequency = SaveCurrentRestoreFrequency(hasRestoreFrequencyValue);
 
-                // Call wmi to create system restore. Set to begin restore session.
-                if (! SystemRestore.CreateRestorePoint(restorePointName, SystemRestore.SystemRestoreEventType.BEGIN_SYSTEM_CHANGE, SystemRestore.SystemRestorePointType.DEVICE_DRIVER_INSTALL) )
+                try
                 {
-                    // An early return here skips RestoreCurrentRestoreFrequency, so the frequency
-                    // stays at 0 and a value that was absent stays in place.
-                    return false;
+                    // Call wmi to create system restore. Set to begin restore session.
+                    if (! SystemRestore.CreateRestorePoint(restorePointName, SystemRestore.SystemRestoreEventType.BEGIN_SYSTEM_CHANGE, SystemRestore.SystemRestorePointType.DEVICE_DRIVER_INSTALL) )
+                    {
+                        return false;
+                    }
+
+
+                    // Call wmi to create system restore. Set to end restore session.
+                    if (!SystemRestore.CreateRestorePoint(restorePointName, SystemRestore.SystemRestoreEventType.END_SYSTEM_CHANGE, SystemRestore.SystemRestorePointType.DEVICE_DRIVER_INSTALL))
+                    {
+                        return false;
+                    }
                 }
-
-
-                // Call wmi to create system restore. Set to end restore session.
-                if (!SystemRestore.CreateRestorePoint(restorePointName, SystemRestore.SystemRestoreEventType.END_SYSTEM_CHANGE, SystemRestore.SystemRestorePointType.DEVICE_DRIVER_INSTALL))
+                finally
                 {
-                    return false;
+                    // Set the registry value back to the previous, also when a restore call fails
+                    // or throws.
+                    RestoreCurrentRestoreFrequency( hasRestoreFrequencyValue, oldRestoreFrequency );
                 }
-
-                // Set the registry value back to the previous.
-                RestoreCurrentRestoreFrequency( hasRestoreFrequencyValue, oldRestoreFrequency );
 
                 return true;
             }
