@@ -225,7 +225,9 @@ namespace Torritix.Obviria.Verification
                                     }
                                     finally
                                     {
-                                        // WTD_STATEACTION_CLOSE must always be called, even if WinVerifyTrust failed
+                                        // WTD_STATEACTION_CLOSE must always be called, even if WinVerifyTrust failed;
+                                        // the state handle it left is read back first.
+                                        winTrustData = hgWinTrustData.AsStructure();
                                         winTrustData.dwStateAction = WTD_STATEACTION.CLOSE;
                                         hgWinTrustData.Update(ref winTrustData);
                                         // Return value ignored; closing must not replace the
