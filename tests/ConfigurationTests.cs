@@ -84,11 +84,41 @@ namespace Torritix.Tests
             Assert.True(ConfigManager.ResetAll(typeof(ViewCfg)));
             Assert.Equal(7, (int)ViewCfg.Number);
             Assert.Null((string[])ViewCfg.Group.Paths);
+            Assert.Equal("", ViewCfg.Group.Paths.ToString());
             Assert.True(ConfigManager.Import(typeof(ViewCfg), new XmlImporter(new MemoryStream(xml)), null));
             Assert.Equal(5, (int)ViewCfg.Number);
             Assert.Equal(DayOfWeek.Friday, (DayOfWeek)ViewCfg.Group.Day);
             Assert.Equal(time, (DateTime)ViewCfg.Group.Time);
             Assert.Equal(new[] { "a", "b" }, (string[])ViewCfg.Group.Paths);
+        }
+
+        [Fact]
+        public void WritableViewWritesEveryChangeWhenPersisted()
+        {
+            const string key = @"HKEY_LOCAL_MACHINE\SOFTWARE\TorritixTests\Edit";
+            Microsoft.Win32.Registry.SetValue(key + @"\Group", "Flag", 1);
+            ConfigManager.Configure(typeof(EditCfg), new WriteThroughCacheViewProvider(new RegistryStorage(@"HKLM\SOFTWARE\TorritixTests\Edit")));
+            EditCfg.Sizes = new[] { 1, 2 };
+            EditCfg.Paths = new[] { "a" };
+            // Group is internal, so its handler is made at this first use, after the cache was filled.
+            Assert.True((bool)EditCfg.Group.Flag);
+            Assert.True(ConfigManager.CreateWritableView(typeof(EditCfg)));
+            EditCfg.Sizes = new[] { 3 };
+            EditCfg.Paths = null;
+            EditCfg.Group.Flag = new ConfigValue<bool>(false, false);
+            ConfigManager.PersistDirtyViewItems(typeof(EditCfg));
+            Assert.Equal(new[] { 3 }, (int[])EditCfg.Sizes);
+            Assert.Null((string[])EditCfg.Paths);
+            Assert.False((bool)EditCfg.Group.Flag);
+            // Importing what is stored changes nothing and leaves no view open, so a write reaches storage at once.
+            var stream = new MemoryStream();
+            using (var exporter = new XmlExporter(stream))
+            {
+                Assert.True(ConfigManager.Export(typeof(EditCfg), exporter, "1.0"));
+            }
+            Assert.True(ConfigManager.Import(typeof(EditCfg), new XmlImporter(new MemoryStream(stream.ToArray())), null));
+            EditCfg.Number = 5;
+            Assert.Equal(5, Microsoft.Win32.Registry.GetValue(key, "Number", null));
         }
     }
 
@@ -142,6 +172,20 @@ namespace Torritix.Tests
             public static ConfigValue<DayOfWeek> Day { get => _ConfigHandler.Get(DayOfWeek.Monday); set => _ConfigHandler.Set(value); }
             public static ConfigValue<DateTime> Time { get => _ConfigHandler.Get(DateTime.MinValue); set => _ConfigHandler.Set(value); }
             public static ConfigValue<string[]> Paths { get => _ConfigHandler.Get((string[])null); set => _ConfigHandler.Set(value); }
+        }
+    }
+
+    public static class EditCfg
+    {
+        private static readonly ConfigHandler _ConfigHandler = ConfigManager.GetHandler(typeof(EditCfg));
+        public static ConfigValue<int> Number { get => _ConfigHandler.Get(7); set => _ConfigHandler.Set(value); }
+        public static ConfigValue<int[]> Sizes { get => _ConfigHandler.Get((int[])null); set => _ConfigHandler.Set(value); }
+        public static ConfigValue<string[]> Paths { get => _ConfigHandler.Get((string[])null); set => _ConfigHandler.Set(value); }
+
+        internal static class Group
+        {
+            private static readonly ConfigHandler _ConfigHandler = ConfigManager.GetHandler(typeof(Group));
+            public static ConfigValue<bool> Flag { get => _ConfigHandler.Get(false); set => _ConfigHandler.Set(value); }
         }
     }
 }

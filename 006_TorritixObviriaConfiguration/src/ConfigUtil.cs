@@ -40,8 +40,8 @@ namespace Torritix.Obviria.Configuration
             {
                 if (firstType.IsArray)
                 {
-                    var firstArray = (object[])first;
-                    var secondArray = (object[])second;
+                    var firstArray = (Array)first;
+                    var secondArray = (Array)second;
 
                     var length = firstArray.Length;
                     if (secondArray.Length != length)
@@ -52,8 +52,8 @@ namespace Torritix.Obviria.Configuration
                     {
                         for (var i = 0; i < length; i++)
                         {
-                            var firstElement = firstArray[i];
-                            var secondElement = secondArray[i];
+                            var firstElement = firstArray.GetValue(i);
+                            var secondElement = secondArray.GetValue(i);
                             if (!CompareValues(firstElement, secondElement))
                             {
                                 return false;

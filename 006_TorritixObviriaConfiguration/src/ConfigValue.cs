@@ -58,7 +58,7 @@ namespace Torritix.Obviria.Configuration
         }
         public override string ToString()
         {
-            return _Value.ToString();
+            return _Value?.ToString() ?? String.Empty;
         }
 
         public static implicit operator T(ConfigValue<T> configValue)

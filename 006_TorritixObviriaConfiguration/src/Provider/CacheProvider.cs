@@ -372,13 +372,11 @@ namespace Torritix.Obviria.Configuration.Provider
 				}
 				finally
 				{
-					// _bypassCache is only reset when the mutex was acquired. After a wait
-					// timeout, bypass stays on for later Gets.
+					// _bypassCache is reset even after a wait timeout; the mutex is only released
+					// when it was acquired.
+					_bypassCache = false;
 					if (myMutexAquired)
-					{
-						_bypassCache = false;
 						GlobalLock.ReleaseMutex();
-					}
 				}
 			}
 		}

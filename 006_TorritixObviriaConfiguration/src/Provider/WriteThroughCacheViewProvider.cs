@@ -70,7 +70,7 @@ namespace Torritix.Obviria.Configuration.Provider
 					// A change in default status is recorded as dirty, and setting a default over
 					// a cached default is dropped. In both cases the method returns here without
 					// comparing values.
-					if (CompareByDefaultStatus(fullKey, configValue, unchangedValue.IsDefault))
+					if (CompareByDefaultStatus(fullKey, configValue, unchangedValue))
 						return;
 
 					// This will actually call value.Equals() so the type system will try to call all the right comparison operators inside the value class itself
@@ -128,7 +128,7 @@ namespace Torritix.Obviria.Configuration.Provider
 						//  requires having its component values refreshed it's additionally costly anyways.. just put here in case the 'null' value isn't cached in _fullyResolvedValueCache
 						//  but would be 'fetched' as a null from _rawValueCache. If the null value is being 'duplicated' we definitely do not want to set it in _dirtyValues as this'll
 						//  commit an extra registry write as stuff tht was either not in storage or is already deleted
-						if (CompareByDefaultStatus(fullKey, configValue, true))
+						if (CompareByDefaultStatus(fullKey, configValue, ConfigValue<T>.Default))
 							return;
 						_dirtyValues[fullKey] = configValue; // Track this change and leave it for the 'commit' routine to handle
 					}
@@ -145,11 +145,12 @@ namespace Torritix.Obviria.Configuration.Provider
 		// Don't currently have a use case for comparing values and determining default state for a configValue outside of ConfigValue object itself
 		//  it is actually a central link responsible for determining its own "default state" so no equivalent expression of this logic is required anywhere else.
 		//  Hence no extensions to ConfigValue is added right now even though this logic is related to the state of ConfigValue object
-		private bool CompareByDefaultStatus<T>(string fullKey, ConfigValue<T> configValue, bool? cacheDefaultStatus)
+		private bool CompareByDefaultStatus<T>(string fullKey, ConfigValue<T> configValue, IConfigValue cacheValue)
 		{
 			// Returns true when the default status alone settles the edit and _dirtyValues has
 			// already been updated. When either status is unknown, nothing is decided here.
 			var configDefaultStatus = ((IConfigValue)configValue).IsDefault;
+			var cacheDefaultStatus = cacheValue.IsDefault;
 			if (configDefaultStatus.HasValue && cacheDefaultStatus.HasValue)
 			{
 				if (configDefaultStatus != cacheDefaultStatus)
@@ -168,9 +169,9 @@ namespace Torritix.Obviria.Configuration.Provider
 					return true;
 				}
 				// This provides a tiny bit of an optimization when a bool value is being set explicitly while both default
-				//  states are known and not default - the pending change is dropped without calling a Get which may be
+				//  states are known and not default - an unchanged value is dropped here without calling a Get which may be
 				//  costly for some storage types such as Registry in some cases
-				if (configValue.ValueType.Equals(typeof(bool)))
+				if (configValue.ValueType.Equals(typeof(bool)) && ConfigUtil.CompareValues(((IConfigValue)configValue).Value, cacheValue.Value))
 				{
 					_dirtyValues.Remove(fullKey);
 					return true;
@@ -203,7 +204,11 @@ namespace Torritix.Obviria.Configuration.Provider
 				// NullReferenceException.
 				var dirtyValuesCount = _dirtyValues.Count;
 				if (dirtyValuesCount == 0)
+				{
+					// With nothing to write the view is closed all the same.
+					_dirtyValues = null;
 					return;
+				}
 
 				// Remove cached value from _rawValueCache - this will allow _fullyResolvedValueCache clear all records and
 				//  for _rawValueCache to reread the proper value from regisry and write it to its cache
@@ -295,14 +300,17 @@ namespace Torritix.Obviria.Configuration.Provider
 
 		public override bool ResetWritableKeys()
 		{
-			if (_writableKeys.Count == 0)
-				return false;
+			lock (_lock)
+			{
+				if (_writableKeys.Count == 0)
+					return false;
 
-			// Pending edits on writable keys are dropped so they cannot write back over the values
-			// that were just reset.
-			_dirtyValues?.Clear();
+				// Pending edits on writable keys are dropped so they cannot write back over the values
+				// that were just reset.
+				_dirtyValues?.Clear();
 
-			return base.ResetWritableKeys();
+				return base.ResetWritableKeys();
+			}
 		}
 	}
 }

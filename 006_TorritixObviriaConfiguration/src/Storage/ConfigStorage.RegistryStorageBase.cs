@@ -455,8 +455,8 @@ namespace Torritix.Obviria.Configuration.Storage
                 KeyValuePair<string, object> item = keyValuePairs[i];
 
                 // The type comes from the runtime value rather than a declared type, since the
-                // pairs carry their values only as object.
-                encapsulatedValues[i] = ConvertAndEncapsulateParameters(_RootKey + item.Key, item.Value.GetType(), item.Value);
+                // pairs carry their values only as object; a null value is stored as the marker.
+                encapsulatedValues[i] = ConvertAndEncapsulateParameters(_RootKey + item.Key, item.Value?.GetType() ?? typeof(object), item.Value);
             }
 
             SetMultipleRegistryValues(encapsulatedValues);
