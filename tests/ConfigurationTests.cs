@@ -25,6 +25,7 @@ namespace Torritix.Tests
             Assert.Equal(7, (int)XmlCfg.Group.Number);
             XmlCfg.Group.Number = 5;
             XmlCfg.Group.Day = DayOfWeek.Friday;
+            XmlCfg.Group.Delay = TimeSpan.FromMinutes(-90);
             XmlCfg.Group.Paths = new[] { "a", "b" };
             // The file is saved in the background; a copy of its final content is read by a second settings class.
             var copy = path + ".copy";
@@ -44,6 +45,7 @@ namespace Torritix.Tests
             ConfigManager.Configure(typeof(XmlCfgNextRun), new FirstReadLastWriteSelector(new XmlFileStorage(copy)));
             Assert.Equal(5, (int)XmlCfgNextRun.Group.Number);
             Assert.Equal(DayOfWeek.Friday, (DayOfWeek)XmlCfgNextRun.Group.Day);
+            Assert.Equal(TimeSpan.FromMinutes(-90), (TimeSpan)XmlCfgNextRun.Group.Delay);
             Assert.Equal(new[] { "a", "b" }, (string[])XmlCfgNextRun.Group.Paths);
         }
 
@@ -54,11 +56,15 @@ namespace Torritix.Tests
             RegCfg.Group.Number = 5;
             RegCfg.Group.Day = DayOfWeek.Friday;
             RegCfg.Group.Paths = new[] { "a", "b" };
+            RegCfg.Group.Days = new[] { DayOfWeek.Friday, DayOfWeek.Monday };
+            RegCfg.Group.Delay = TimeSpan.FromMinutes(-90);
             const string key = @"HKEY_LOCAL_MACHINE\SOFTWARE\TorritixTests\Reg\Group";
             Assert.Equal(5, Microsoft.Win32.Registry.GetValue(key, "Number", null));
             Assert.Equal("Friday", Microsoft.Win32.Registry.GetValue(key, "Day", null));
             Assert.Equal(DayOfWeek.Friday, (DayOfWeek)RegCfg.Group.Day);
             Assert.Equal(new[] { "a", "b" }, (string[])RegCfg.Group.Paths);
+            Assert.Equal(new[] { DayOfWeek.Friday, DayOfWeek.Monday }, (DayOfWeek[])RegCfg.Group.Days);
+            Assert.Equal(TimeSpan.FromMinutes(-90), (TimeSpan)RegCfg.Group.Delay);
             RegCfg.Group.Number = ConfigValue<int>.Default;
             RegCfg.Group.Number = ConfigValue<int>.Default;
             Assert.Null(Microsoft.Win32.Registry.GetValue(key, "Number", null));
@@ -73,6 +79,7 @@ namespace Torritix.Tests
             ViewCfg.Number = 5;
             ViewCfg.Group.Day = DayOfWeek.Friday;
             ViewCfg.Group.Time = time;
+            ViewCfg.Group.Delay = TimeSpan.FromMinutes(-90);
             ViewCfg.Group.Paths = new[] { "a", "b" };
             var stream = new MemoryStream();
             using (var exporter = new XmlExporter(stream))
@@ -90,6 +97,7 @@ namespace Torritix.Tests
             Assert.Equal(DayOfWeek.Friday, (DayOfWeek)ViewCfg.Group.Day);
             Assert.Equal(time, (DateTime)ViewCfg.Group.Time);
             Assert.Equal(new[] { "a", "b" }, (string[])ViewCfg.Group.Paths);
+            Assert.Equal(TimeSpan.FromMinutes(-90), (TimeSpan)ViewCfg.Group.Delay);
         }
 
         [Fact]
@@ -120,6 +128,18 @@ namespace Torritix.Tests
             EditCfg.Number = 5;
             Assert.Equal(5, Microsoft.Win32.Registry.GetValue(key, "Number", null));
         }
+
+        [Fact]
+        public void XmlFileStorageUnderAWritableViewReadsBackWhatItStores()
+        {
+            ConfigManager.Configure(typeof(XmlViewCfg), new WriteThroughCacheViewProvider(new XmlFileStorage(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".cfg"))));
+            XmlViewCfg.Number = 5;
+            Assert.Equal(5, (int)XmlViewCfg.Number);
+            Assert.True(ConfigManager.CreateWritableView(typeof(XmlViewCfg)));
+            XmlViewCfg.Paths = new[] { "a", "b" };
+            ConfigManager.PersistDirtyViewItems(typeof(XmlViewCfg));
+            Assert.Equal(new[] { "a", "b" }, (string[])XmlViewCfg.Paths);
+        }
     }
 
     public static class XmlCfg
@@ -131,6 +151,7 @@ namespace Torritix.Tests
             private static readonly ConfigHandler _ConfigHandler = ConfigManager.GetHandler(typeof(Group));
             public static ConfigValue<int> Number { get => _ConfigHandler.Get(7); set => _ConfigHandler.Set(value); }
             public static ConfigValue<DayOfWeek> Day { get => _ConfigHandler.Get(DayOfWeek.Monday); set => _ConfigHandler.Set(value); }
+            public static ConfigValue<TimeSpan> Delay { get => _ConfigHandler.Get(TimeSpan.Zero); set => _ConfigHandler.Set(value); }
             public static ConfigValue<string[]> Paths { get => _ConfigHandler.Get((string[])null); set => _ConfigHandler.Set(value); }
         }
     }
@@ -144,6 +165,7 @@ namespace Torritix.Tests
             private static readonly ConfigHandler _ConfigHandler = ConfigManager.GetHandler(typeof(Group));
             public static ConfigValue<int> Number { get => _ConfigHandler.Get(7); set => _ConfigHandler.Set(value); }
             public static ConfigValue<DayOfWeek> Day { get => _ConfigHandler.Get(DayOfWeek.Monday); set => _ConfigHandler.Set(value); }
+            public static ConfigValue<TimeSpan> Delay { get => _ConfigHandler.Get(TimeSpan.Zero); set => _ConfigHandler.Set(value); }
             public static ConfigValue<string[]> Paths { get => _ConfigHandler.Get((string[])null); set => _ConfigHandler.Set(value); }
         }
     }
@@ -157,6 +179,8 @@ namespace Torritix.Tests
             private static readonly ConfigHandler _ConfigHandler = ConfigManager.GetHandler(typeof(Group));
             public static ConfigValue<int> Number { get => _ConfigHandler.Get(7); set => _ConfigHandler.Set(value); }
             public static ConfigValue<DayOfWeek> Day { get => _ConfigHandler.Get(DayOfWeek.Monday); set => _ConfigHandler.Set(value); }
+            public static ConfigValue<DayOfWeek[]> Days { get => _ConfigHandler.Get((DayOfWeek[])null); set => _ConfigHandler.Set(value); }
+            public static ConfigValue<TimeSpan> Delay { get => _ConfigHandler.Get(TimeSpan.Zero); set => _ConfigHandler.Set(value); }
             public static ConfigValue<string[]> Paths { get => _ConfigHandler.Get((string[])null); set => _ConfigHandler.Set(value); }
         }
     }
@@ -171,6 +195,7 @@ namespace Torritix.Tests
             private static readonly ConfigHandler _ConfigHandler = ConfigManager.GetHandler(typeof(Group));
             public static ConfigValue<DayOfWeek> Day { get => _ConfigHandler.Get(DayOfWeek.Monday); set => _ConfigHandler.Set(value); }
             public static ConfigValue<DateTime> Time { get => _ConfigHandler.Get(DateTime.MinValue); set => _ConfigHandler.Set(value); }
+            public static ConfigValue<TimeSpan> Delay { get => _ConfigHandler.Get(TimeSpan.Zero); set => _ConfigHandler.Set(value); }
             public static ConfigValue<string[]> Paths { get => _ConfigHandler.Get((string[])null); set => _ConfigHandler.Set(value); }
         }
     }
@@ -187,5 +212,12 @@ namespace Torritix.Tests
             private static readonly ConfigHandler _ConfigHandler = ConfigManager.GetHandler(typeof(Group));
             public static ConfigValue<bool> Flag { get => _ConfigHandler.Get(false); set => _ConfigHandler.Set(value); }
         }
+    }
+
+    public static class XmlViewCfg
+    {
+        private static readonly ConfigHandler _ConfigHandler = ConfigManager.GetHandler(typeof(XmlViewCfg));
+        public static ConfigValue<int> Number { get => _ConfigHandler.Get(7); set => _ConfigHandler.Set(value); }
+        public static ConfigValue<string[]> Paths { get => _ConfigHandler.Get((string[])null); set => _ConfigHandler.Set(value); }
     }
 }

@@ -49,8 +49,8 @@ namespace Torritix.Obviria.Configuration.Storage
         });
 
         /// <summary>
-        /// Element types that array reads can parse; the case numbers of the array switch in
-        /// ConvertSingleValue follow this list's order, e.g. int is 5 and string is 14.
+        /// Element types that array reads can parse besides enums; the case numbers of the array
+        /// switch in ConvertSingleValue follow this list's order, e.g. int is 5 and string is 14.
         /// </summary>
         private static readonly CaseMap<Type> _ArrayValueTypeCaseMap = new CaseMap<Type>(new[]
         {
@@ -328,7 +328,11 @@ namespace Torritix.Obviria.Configuration.Storage
                                         converter = item => TimeSpan.Parse(item);
                                         break;
                                     default:
-                                        throw new ArgumentOutOfRangeException("elementType");
+                                        // Enum elements were written by name.
+                                        if (!elementType.IsEnum)
+                                            throw new ArgumentOutOfRangeException("elementType");
+                                        converter = item => Enum.Parse(elementType, item);
+                                        break;
                                 }
 
                                 for (int i = 0; i < strRegistryValueArray.Length; i++)
@@ -493,8 +497,9 @@ namespace Torritix.Obviria.Configuration.Storage
                             case TimeSpan tsValue:
                                 // This format always writes the days and seven fractional digits:
                                 // 90 minutes becomes 0.01:30:00.0000000, which TimeSpan.Parse
-                                // reads back exactly.
-                                serializedArrValue[i] = tsValue.ToString(@"d\.hh\:mm\:ss\.fffffff");
+                                // reads back exactly. The format drops the sign, so it is written
+                                // before it.
+                                serializedArrValue[i] = (tsValue < TimeSpan.Zero ? "-" : String.Empty) + tsValue.ToString(@"d\.hh\:mm\:ss\.fffffff");
                                 break;
 
                             case null:
@@ -610,7 +615,7 @@ namespace Torritix.Obviria.Configuration.Storage
 
                     case TimeSpan tsValue:
                         valueType = LocalRegistryValueKind.String;
-                        storageValue = tsValue.ToString(@"d\.hh\:mm\:ss\.fffffff");
+                        storageValue = (tsValue < TimeSpan.Zero ? "-" : String.Empty) + tsValue.ToString(@"d\.hh\:mm\:ss\.fffffff");
                         break;
 
                     // Enums are saved by name through ToString; a flags value with several bits

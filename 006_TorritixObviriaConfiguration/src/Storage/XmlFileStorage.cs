@@ -186,7 +186,9 @@ namespace Torritix.Obviria.Configuration.Storage
                         var valueType = typeof(T);
                         if (valueElement.Name.LocalName == ValueListTag)
                         {
-                            if (valueType.IsArray && valueType.HasElementType)
+                            // Read as object, as the cache reads raw values, a list gives its
+                            // items as objects.
+                            if (valueType.IsArray && valueType.HasElementType || valueType == typeof(object))
                             {
                                 // A self-closing ValueList stands for a null array, while a
                                 // ValueList holding empty text stands for a zero-length array.
@@ -197,7 +199,7 @@ namespace Torritix.Obviria.Configuration.Storage
                                 else
                                 {
                                     var svalues = valueElement.Elements().ToList();
-                                    var svalueType = valueType.GetElementType();
+                                    var svalueType = valueType.GetElementType() ?? typeof(object);
                                     var avalue = Array.CreateInstance(svalueType, svalues.Count);
                                     var avalueIndex = 0;
                                     foreach (var svalue in svalues)
@@ -256,8 +258,8 @@ namespace Torritix.Obviria.Configuration.Storage
                     case TimeSpan ts:
                         // Days, hours, minutes, seconds and seven fractional digits, so 1 day 2 h
                         // 3 min 4.5 s is written as "1.02:03:04.5000000", which TimeSpan.Parse
-                        // reads back.
-                        return new XElement(ValueTag, ts.ToString("d\\.hh\\:mm\\:ss\\.fffffff"));
+                        // reads back; the format drops the sign, so it is written before it.
+                        return new XElement(ValueTag, (ts < TimeSpan.Zero ? "-" : String.Empty) + ts.ToString("d\\.hh\\:mm\\:ss\\.fffffff"));
                     case IntPtr ip:
                         return new XElement(ValueTag, ip);
                     case UIntPtr up:
@@ -274,7 +276,9 @@ namespace Torritix.Obviria.Configuration.Storage
                 // The finder runs with ensure on, so any missing Groups and the Property are
                 // created before the value is written.
                 var propElement = new PropertyElementFinder((string[])new Path<BackSlash>(fullKey), true).Execute(this._Document.Root);
-                if (typeof(T).IsArray)
+                // The batch setter passes its values as object, so an array is also told by the
+                // value itself.
+                if (typeof(T).IsArray || value is Array)
                 {
                     var valueList = new XElement(ValueListTag);
                     // A null array leaves the ValueList self-closing, which reads back as null.
@@ -473,15 +477,27 @@ namespace Torritix.Obviria.Configuration.Storage
                     convertedValue = default(T);
                     return false;
                 }
+                else if (rawStorageValue is object[] items && typeof(T).IsArray)
+                {
+                    // Raw values are read as object: the text of a value, or the items of a list.
+                    var elementType = typeof(T).GetElementType();
+                    var array = Array.CreateInstance(elementType, items.Length);
+                    for (var i = 0; i < items.Length; i++)
+                    {
+                        array.SetValue(ConvertEx.ChangeType(items[i], elementType), i);
+                    }
+                    convertedValue = (T)(object)array;
+                    return true;
+                }
                 else
                 {
-                    convertedValue = (T)rawStorageValue;
+                    convertedValue = (T)ConvertEx.ChangeType(rawStorageValue, typeof(T));
                     return true;
                 }
             }
             catch (Exception)
             {
-                // A stored value that cannot be cast to T is deleted before the exception is
+                // A stored value that cannot be converted to T is deleted before the exception is
                 // rethrown, so the same bad entry is not returned again.
                 this.DoRemove(fullKey);
                 convertedValue = default(T);

@@ -122,7 +122,7 @@ namespace Torritix.Obviria.Configuration.Transform
         {
             // Picks the element name and text form from the value's runtime type. For a TimeSpan
             // of one day, two hours, three minutes and 4.5 seconds, the text is
-            // 1.02:03:04.5000000.
+            // 1.02:03:04.5000000, and -1.02:03:04.5000000 for its negative.
             if (value is TimeSpan timeSpanValue)
             {
                 //special handling of TimeSpan is required because xml doesn't have a type (representation) for TimeSpan and
@@ -130,7 +130,7 @@ namespace Torritix.Obviria.Configuration.Transform
                 _Writer.WriteStartElement("TimeSpanValue");
                 //Notice that TimeSpan doesn't have a valid XML Schema DataType representation 
                 //the next few lines will capture the essence of timespan.
-                _Writer.WriteValue(timeSpanValue.ToString("d\\.hh\\:mm\\:ss\\.fffffff"));
+                _Writer.WriteValue((timeSpanValue < TimeSpan.Zero ? "-" : String.Empty) + timeSpanValue.ToString("d\\.hh\\:mm\\:ss\\.fffffff"));
                 _Writer.WriteEndElement();
             }
             else if (value is char)
