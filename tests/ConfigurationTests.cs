@@ -98,6 +98,9 @@ namespace Torritix.Tests
             Assert.Equal(time, (DateTime)ViewCfg.Group.Time);
             Assert.Equal(new[] { "a", "b" }, (string[])ViewCfg.Group.Paths);
             Assert.Equal(TimeSpan.FromMinutes(-90), (TimeSpan)ViewCfg.Group.Delay);
+            // An empty settings group reads as one with nothing in it: the values go back to their defaults.
+            Assert.True(ConfigManager.Import(typeof(ViewCfg), new XmlImporter(new MemoryStream(Encoding.UTF8.GetBytes("<Configuration><Group Name=\"ViewCfg\" /></Configuration>"))), null));
+            Assert.Null((string[])ViewCfg.Group.Paths);
         }
 
         [Fact]

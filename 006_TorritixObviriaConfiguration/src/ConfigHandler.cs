@@ -380,7 +380,7 @@ namespace Torritix.Obviria.Configuration
             if (results == null)
                 results = new Dictionary<string, ImportResult>();
 
-            do
+            while (importItem != null)
             {
                 var scopeItem = importItem as ScopeItem;
                 if (scopeItem != null)
@@ -469,7 +469,7 @@ namespace Torritix.Obviria.Configuration
                 }
 
                 importItem = configImporter.Read();
-            } while (importItem != null);
+            }
         }
 
         string GetFullKey(IConfigProperty prop)

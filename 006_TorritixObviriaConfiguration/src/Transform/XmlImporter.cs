@@ -91,11 +91,8 @@ namespace Torritix.Obviria.Configuration.Transform
 									case "Group":
 										if (_Reader.IsEmptyElement)
 										{
-											// An empty Group produces no EndElement. The pushed
-											// entry is only popped later if an end tag for a
-											// parent is matched against it, which then fails the
-											// name check.
-											_ElementStack.Push(new Element(name)); // No need to IsEmptyElement check the current element because it's about to be skipped. Just pop it off when the start tag is encountered here
+											// An empty Group produces no EndElement, so nothing is
+											// pushed for it.
 											return new ScopeItem(_Reader.GetAttribute("Name"), ScopeOccurence.Empty, null);
 										}
 										else
@@ -172,9 +169,10 @@ namespace Torritix.Obviria.Configuration.Transform
 						break;
 
 					case XmlNodeType.Text:
+					case XmlNodeType.CDATA:
 						var element = _ElementStack.Peek();
-						// Text is only valid inside a value tag. Text directly under Group,
-						// Property or ValueList is rejected.
+						// Text, plain or as a CDATA section, is only valid inside a value tag.
+						// Text directly under Group, Property or ValueList is rejected.
 						if (element is ValueElement valueElement)
 						{
 							switch (element.Name)
@@ -318,7 +316,6 @@ namespace Torritix.Obviria.Configuration.Transform
 
 					case XmlNodeType.None:
 					case XmlNodeType.Attribute:
-					case XmlNodeType.CDATA:
 					case XmlNodeType.EntityReference:
 					case XmlNodeType.Entity:
 					case XmlNodeType.ProcessingInstruction:
