@@ -109,6 +109,7 @@ namespace Torritix.Tests
             const string key = @"HKEY_LOCAL_MACHINE\SOFTWARE\TorritixTests\Edit";
             Microsoft.Win32.Registry.SetValue(key + @"\Group", "Flag", 1);
             ConfigManager.Configure(typeof(EditCfg), new WriteThroughCacheViewProvider(new RegistryStorage(@"HKLM\SOFTWARE\TorritixTests\Edit")));
+            Assert.False(ConfigManager.DeleteCache(typeof(EditCfg)));
             EditCfg.Sizes = new[] { 1, 2 };
             EditCfg.Paths = new[] { "a" };
             // Group is internal, so its handler is made at this first use, after the cache was filled.

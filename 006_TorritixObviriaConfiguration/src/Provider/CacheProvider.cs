@@ -211,8 +211,8 @@ namespace Torritix.Obviria.Configuration.Provider
 			lock (_lock)
 			{
 				// Only the member that last created the cache can drop it. If no cache has ever
-				// been created, _cacheOwner is null and this call throws.
-				if (_cacheOwner.Equals(requester))
+				// been created, _cacheOwner is null and nothing is dropped.
+				if (String.Equals(_cacheOwner, requester))
 				{
 					_rawValueCache = null;
 					_fullyResolvedValueCache = null;
