@@ -156,14 +156,13 @@ namespace Torritix.App.Core.ServiceAccessor
                 // people reporting problems.
                 var message = ex.Message;
                 var emptyGuid = Guid.Empty;
-                // A fault whose message contains the all-zero GUID text is swallowed without
-                // logging, and the method returns normally. Any other fault is logged and
-                // rethrown.
+                // A fault whose message contains the all-zero GUID text is rethrown without
+                // logging. Any other fault is logged and rethrown.
                 if (!message.Contains(emptyGuid.ToString()))
                 {
                     _Logger.Error(ex.Message, ex);
-                    throw;
                 }
+                throw;
             }
             catch (Exception ex)
             {
@@ -221,8 +220,8 @@ namespace Torritix.App.Core.ServiceAccessor
                 if (!message.Contains(emptyGuid.ToString()))
                 {
                     _Logger.Error(ex.Message, ex);
-                    throw;
                 }
+                throw;
             }
             catch (Exception ex)
             {

@@ -44,8 +44,8 @@ namespace Torritix.App.Core.ServiceAccessor
                 var retryTimeout = 1;
                 for (var i = 0; i < tryCount; i++)
                 {
-                    // The sleep grows 6, 11, 16 seconds, so the default three tries can wait about
-                    // 33 seconds in total.
+                    // The sleep before each retry grows 6, 11 seconds, so the default three tries
+                    // wait about 17 seconds in total.
                     retryTimeout += 5;
 
                     var sleepDuration = TimeSpan.FromSeconds(retryTimeout);
@@ -58,19 +58,23 @@ namespace Torritix.App.Core.ServiceAccessor
                     catch (EndpointNotFoundException ex)
                     {
                         _Logger.Error("Endpoint Not Found Exception Occurred.", ex);
+                        // The last failure reaches the caller, so a command that never ran is
+                        // not taken for one that succeeded.
+                        if (i == tryCount - 1)
+                        {
+                            throw;
+                        }
                         Thread.Sleep(sleepDuration);
                         disposableReleaser?.Dispose();
                         // The contract is recreated after each endpoint failure, so the action
-                        // always runs against a fresh channel. The last try sleeps and reconnects
-                        // even though no further try follows.
+                        // always runs against a fresh channel.
                         disposableReleaser = _serviceFactory.Create(out contract);
                     }
                     catch (Exception ex)
                     {
                         _Logger.Error("Exception Occurred.", ex);
-                        // Any other exception is logged and swallowed without retrying. Callers
-                        // only see a missing result.
-                        return;
+                        // Any other exception is logged and rethrown without retrying.
+                        throw;
                     }
                 }
             }

@@ -19,7 +19,12 @@ namespace Torritix.App.Core.ServiceAccessor
             try
             {
                 _Logger.Debug($"Checking for service availability: {serviceName}");
-                var foundServiceController = ServiceController.GetServices().FirstOrDefault(s => s.ServiceName == serviceName);
+                var serviceControllers = ServiceController.GetServices();
+                var foundServiceController = serviceControllers.FirstOrDefault(s => s.ServiceName == serviceName);
+                foreach (var serviceController in serviceControllers)
+                {
+                    serviceController.Dispose();
+                }
                 if (foundServiceController is null) return false;
                 return true;
             }
@@ -34,7 +39,14 @@ namespace Torritix.App.Core.ServiceAccessor
             try
             {
                 _Logger.Debug($"Entering FindService() method with ServiceName: {serviceName}");
-                return ServiceController.GetServices().FirstOrDefault(s => s.ServiceName == serviceName);
+                var serviceControllers = ServiceController.GetServices();
+                var foundServiceController = serviceControllers.FirstOrDefault(s => s.ServiceName == serviceName);
+                // The match is returned for the caller to dispose; the others are disposed here.
+                foreach (var serviceController in serviceControllers.Where(s => s != foundServiceController))
+                {
+                    serviceController.Dispose();
+                }
+                return foundServiceController;
             }
             catch (Exception ex)
             {
@@ -92,8 +104,7 @@ namespace Torritix.App.Core.ServiceAccessor
             }
             finally
             {
-                // Only the matched controller is disposed. The others returned by GetServices are
-                // not.
+                // FindService has disposed the other controllers returned by GetServices.
                 service?.Dispose();
             }
         }

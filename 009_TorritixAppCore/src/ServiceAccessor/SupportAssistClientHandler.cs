@@ -235,13 +235,13 @@ namespace Torritix.App.Core.ServiceAccessor
                 // people reporting problems.
                 var message = ex.Message;
                 var emptyGuid = Guid.Empty;
-                // Faults whose message contains the all-zero GUID text end the call quietly
-                // without rethrowing. Callers cannot tell this apart from success.
+                // Faults whose message contains the all-zero GUID text are rethrown without
+                // logging.
                 if (!message.Contains(emptyGuid.ToString()))
                 {
                     _Logger.Error(ex.Message, ex);
-                    throw;
                 }
+                throw;
             }
             catch (Exception ex)
             {
@@ -297,8 +297,8 @@ namespace Torritix.App.Core.ServiceAccessor
                 if (!message.Contains(emptyGuid.ToString()))
                 {
                     _Logger.Error(ex.Message, ex);
-                    throw;
                 }
+                throw;
             }
             catch (Exception ex)
             {

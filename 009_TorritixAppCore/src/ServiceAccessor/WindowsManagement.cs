@@ -17,8 +17,7 @@ namespace Torritix.App.Core.ServiceAccessor
 
         public static DateTime LastRebootTime()
         {
-            // If the command fails or is never run, the result is DateTime.MinValue rather than an
-            // exception.
+            // If the command fails, its exception reaches the caller.
             var lastReboot = new DateTime();
             var client = new ServiceHandler<IWin32_OperatingSystem>(ServiceFactoryPool.Get("WindowsManagement.Principal"));
             client.ExecuteCommand((T) =>

@@ -479,11 +479,19 @@ namespace Torritix.App.Core.Utilities
         public static bool CliIsRunningAsAnotherProcess()
         {
             // This comparison is case sensitive, unlike the other raltario-cli name checks.
-            if ("raltario-cli".Equals(Process.GetCurrentProcess().ProcessName))
+            using (var currentProcess = Process.GetCurrentProcess())
             {
-                return false;
+                if ("raltario-cli".Equals(currentProcess.ProcessName))
+                {
+                    return false;
+                }
             }
-            if (Process.GetProcessesByName("raltario-cli").Length > 0)
+            var processes = Process.GetProcessesByName("raltario-cli");
+            foreach (var process in processes)
+            {
+                process.Dispose();
+            }
+            if (processes.Length > 0)
             {
                 return true;
             }
