@@ -35,6 +35,7 @@ namespace Torritix.Tests
                 scheduler.RegisterOneTimeEvent("App", 1, DateTime.Now.AddDays(1));
                 scheduler.RegisterWeeklyEvent("App", 2, DayOfWeek.Monday, new TimeSpan(8, 30, 0));
                 scheduler.RegisterWeeklyEvent("Other", 2, DayOfWeek.Friday, new TimeSpan(9, 0, 0));
+                ((Scheduler)scheduler).UpdateLastTriggeredTime("App", 2, DateTime.Now);
                 Assert.True(scheduler.DeregisterEvent("App", 2));
             }
 
@@ -45,6 +46,7 @@ namespace Torritix.Tests
                 var other = scheduler.GetEvents("Other").Single();
                 Assert.Equal(DayOfWeek.Friday, other.DayOfWeek);
                 Assert.Equal(new TimeSpan(9, 0, 0), other.TimeOfDay);
+                Assert.Null(other.LastTriggeredTime);
             }
         }
 

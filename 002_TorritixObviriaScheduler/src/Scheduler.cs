@@ -450,8 +450,14 @@ namespace Torritix.Obviria.Scheduler
             _manualResetEvent.Set();
             _Logger.Info($"Setting the manualResetEvent for scheduler file. Time elapsed {(DateTime.Now - _manualResetEventResetTime).TotalMilliseconds} ms");
             _manualResetEventResetTime = DateTime.MinValue;
-            // Refreshes the backup so it matches what was just loaded from the file.
-            _scheduledEventsBackup = ScheduledEvents.ConvertAll(o => (IScheduledEvent)o.Clone());
+            // Refreshes the backup so it matches what was just loaded from the file. The load
+            // above runs without the mutex, since a thread that holds it may be waiting for this
+            // reload on the reset event; the backup is copied under the mutex, after any writer
+            // that the set released has saved.
+            using (new EventLockManager(_eventsLock))
+            {
+                _scheduledEventsBackup = ScheduledEvents.ConvertAll(o => (IScheduledEvent)o.Clone());
+            }
             ReportEvents();
             // The timer runs again about 5 s later, so the host sees the reloaded events without
             // waiting a full interval.
@@ -943,16 +949,16 @@ namespace Torritix.Obviria.Scheduler
         }
 
         /// <summary>
-        /// Each match saves the whole list once.
+        /// The event is matched by appID and eventID; a match saves the whole list.
         /// </summary>
-        public void UpdateLastTriggeredTime(int eventId, DateTime triggeredTime)
+        public void UpdateLastTriggeredTime(string appID, int eventId, DateTime triggeredTime)
         {
             using (new EventLockManager(_eventsLock))
             {
                 foreach (IScheduledEvent evt in ScheduledEvents)
                 {
                     ScheduledEvent schExevt = evt as ScheduledEvent;
-                    if (schExevt.EventID == eventId)
+                    if (schExevt.AppID == appID && schExevt.EventID == eventId)
                     {
                         schExevt.LastTriggeredTime = triggeredTime;
                         UpdateEventStore();
@@ -1277,9 +1283,12 @@ namespace Torritix.Obviria.Scheduler
         public List<string> GetEventsAppIdList()
         {
             List<string> applist = new List<string>();
-            foreach (IScheduledEvent evt in ScheduledEvents)
+            using (new EventLockManager(_eventsLock))
             {
-                applist.Add(evt.AppID);
+                foreach (IScheduledEvent evt in ScheduledEvents)
+                {
+                    applist.Add(evt.AppID);
+                }
             }
             return applist;
         }

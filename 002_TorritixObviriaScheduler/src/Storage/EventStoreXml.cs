@@ -37,6 +37,7 @@ namespace Torritix.Obviria.Scheduler.Storage
         public event EventHandler DataModified;
 
         private Timer _fileWatchTimer = null;
+        private readonly object _fileWatchTimerLock = new object();
 
         public EventStoreXml(string file)
         {
@@ -295,11 +296,12 @@ namespace Torritix.Obviria.Scheduler.Storage
         }
 
         /// <summary>
-        /// Replaces any watcher already held in the static field without disposing it. Events for
+        /// Disposes any watcher already held in the static field and replaces it. Events for
         /// other files in the directory are filtered out in OnChanged.
         /// </summary>
         public bool SetFileWatcher()
         {
+            _fileWatcher?.Dispose();
             _fileWatcher = new FileSystemWatcher();
             _fileWatcher.Path = Path.GetDirectoryName(_filePath);
             _fileWatcher.NotifyFilter = NotifyFilters.LastWrite;
@@ -331,18 +333,23 @@ namespace Torritix.Obviria.Scheduler.Storage
                     Scheduler._manualResetEventResetTime = DateTime.Now;
                     _Logger.Info("Resetting the manualResetEvent before writing into the scheduler file");
 
-                    if (_fileWatchTimer == null)
+                    // Changes may arrive on several pool threads at once; the lock keeps one timer
+                    // per window.
+                    lock (_fileWatchTimerLock)
                     {
-                        _Logger.Debug(string.Format("Event store changed starting watch window delay. File: [{0}] [{1}]", fsea.FullPath, fsea.ChangeType));
-                        // Starts the first window. Later changes only push it back, so a burst of
-                        // writes produces one notification after 1000 ms of quiet.
-                        _fileWatchTimer = new Timer(WatchWindowExpired, fsea, WATCH_WINDOW, Timeout.Infinite);
-                    }
-                    else
-                    {
-                        _Logger.Debug(string.Format("Event store changed within watch window delay. File: [{0}] [{1}]", fsea.FullPath, fsea.ChangeType));
-                        // Passing Timeout.Infinite as the period makes each timer fire once.
-                        _fileWatchTimer.Change(WATCH_WINDOW, Timeout.Infinite);
+                        if (_fileWatchTimer == null)
+                        {
+                            _Logger.Debug(string.Format("Event store changed starting watch window delay. File: [{0}] [{1}]", fsea.FullPath, fsea.ChangeType));
+                            // Starts the first window. Later changes only push it back, so a
+                            // burst of writes produces one notification after 1000 ms of quiet.
+                            _fileWatchTimer = new Timer(WatchWindowExpired, fsea, WATCH_WINDOW, Timeout.Infinite);
+                        }
+                        else
+                        {
+                            _Logger.Debug(string.Format("Event store changed within watch window delay. File: [{0}] [{1}]", fsea.FullPath, fsea.ChangeType));
+                            // Passing Timeout.Infinite as the period makes each timer fire once.
+                            _fileWatchTimer.Change(WATCH_WINDOW, Timeout.Infinite);
+                        }
                     }
                 }
                 catch (Exception ex)
@@ -362,8 +369,12 @@ namespace Torritix.Obviria.Scheduler.Storage
         {
             // Clears the field first so that a change arriving during the callback starts a new
             // window.
-            var timer = _fileWatchTimer;
-            _fileWatchTimer = null;
+            Timer timer;
+            lock (_fileWatchTimerLock)
+            {
+                timer = _fileWatchTimer;
+                _fileWatchTimer = null;
+            }
 
             try
             {
