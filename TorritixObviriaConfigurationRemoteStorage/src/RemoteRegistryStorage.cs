@@ -111,14 +111,14 @@ namespace Torritix.Obviria.Configuration.RemoteStorage
                 }
 
                 // fallback mechanism, potentially inefficient.
-                var Count = compositePaths.Length;
-                var results = new object[Count];
-                for (int Index = 0; Index < Count; Index++)
+                var count = compositePaths.Length;
+                var results = new object[count];
+                for (int i = 0; i < count; i++)
                 {
                     // Results keep the order of compositePaths, so results[i] answers
                     // compositePaths[i]. An empty input array returns an empty result without
                     // calling the service.
-                    results[Index] = storage.GetValue(compositePaths[Index], defaultValue);
+                    results[i] = storage.GetValue(compositePaths[i], defaultValue);
                 }
 
                 return results;
@@ -156,17 +156,17 @@ namespace Torritix.Obviria.Configuration.RemoteStorage
                     {
                         // The arrays are built inside the try, so an exception while copying, such
                         // as a null entry, is also taken as batch support failing.
-                        var Count = encapsulatedValues.Length;
-                        var paths = new string[Count];
-                        var values = new object[Count];
-                        var kinds = new StorageSF.RegistryValueKind[Count];
-                        for (int Index = 0; Index < Count; Index++)
+                        var count = encapsulatedValues.Length;
+                        var paths = new string[count];
+                        var values = new object[count];
+                        var kinds = new StorageSF.RegistryValueKind[count];
+                        for (int i = 0; i < count; i++)
                         {
-                            paths[Index] = encapsulatedValues[Index].CompositePath;
-                            values[Index] = encapsulatedValues[Index].Value;
+                            paths[i] = encapsulatedValues[i].CompositePath;
+                            values[i] = encapsulatedValues[i].Value;
                             // The kind is copied across as it stands, so the local and storage
                             // value kinds must line up.
-                            kinds[Index] = (StorageSF.RegistryValueKind)encapsulatedValues[Index].ValueType;
+                            kinds[i] = (StorageSF.RegistryValueKind)encapsulatedValues[i].ValueType;
                         }
 
                         // The batch call gets parallel arrays. Index i in paths, values and kinds
