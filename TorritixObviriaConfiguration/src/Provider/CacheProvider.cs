@@ -237,7 +237,7 @@ namespace Torritix.Obviria.Configuration.Provider
 				{
 					// A raw value that throws during conversion is replaced by the marker, so
 					// later reads of this key see the marker string instead of the original value.
-					_rawValueCache[fullKey] = "DEFAULT-D5A6142A-B230-413C-BEEF-6889DCB4B170";
+					_rawValueCache[fullKey] = ConfigStorage.DEFAULT_VALUE;
 				}
 				if (converted)
 					baseValue = new ConfigValue<T>(actualValue, null);
@@ -287,7 +287,7 @@ namespace Torritix.Obviria.Configuration.Provider
 				catch (Exception)
 				{
 					if (_rawValueCache != null)
-						_rawValueCache[fullKey] = "DEFAULT-D5A6142A-B230-413C-BEEF-6889DCB4B170";
+						_rawValueCache[fullKey] = ConfigStorage.DEFAULT_VALUE;
 				}
 				if (converted)
 					result = new ConfigValue<T>(actualValue, false);
@@ -325,7 +325,7 @@ namespace Torritix.Obviria.Configuration.Provider
 					catch (Exception)
 					{
 						value = default(T);
-						_rawValueCache[fullKey] = "DEFAULT-D5A6142A-B230-413C-BEEF-6889DCB4B170";
+						_rawValueCache[fullKey] = ConfigStorage.DEFAULT_VALUE;
 					}
 					return converted;
 				}

@@ -43,7 +43,7 @@ namespace Torritix.Obviria.Configuration.Provider
 				{
 					foreach (var key in _writableKeys)
 					{
-						_rawValueCache[key] = "DEFAULT-D5A6142A-B230-413C-BEEF-6889DCB4B170";
+						_rawValueCache[key] = ConfigStorage.DEFAULT_VALUE;
 					}
 				}
 

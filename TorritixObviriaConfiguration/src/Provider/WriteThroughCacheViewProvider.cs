@@ -110,7 +110,7 @@ namespace Torritix.Obviria.Configuration.Provider
 					}
 					catch (Exception)
 					{
-						_rawValueCache[fullKey] = "DEFAULT-D5A6142A-B230-413C-BEEF-6889DCB4B170";
+						_rawValueCache[fullKey] = ConfigStorage.DEFAULT_VALUE;
 					}
 					if (converted)
 					{
