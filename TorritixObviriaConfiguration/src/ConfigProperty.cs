@@ -77,7 +77,7 @@ namespace Torritix.Obviria.Configuration
                         throw new ArgumentException($"Value for the property of '{typeOfT.FullName}' type is expected to be a non-array");
                     }
 
-                    SetValue(new ConfigValue<T>((T)(object)ConvertEx.ChangeType(value, typeOfT), false));
+                    SetValue(new ConfigValue<T>((T)ConvertEx.ChangeType(value, typeOfT), false));
                 }
             }
             else

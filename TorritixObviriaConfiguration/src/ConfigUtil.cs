@@ -34,7 +34,7 @@ namespace Torritix.Obviria.Configuration
 
             if (first is IComparable)
             {
-                return ((IComparable)first).CompareTo((IComparable)second) == 0;
+                return ((IComparable)first).CompareTo(second) == 0;
             }
             else
             {

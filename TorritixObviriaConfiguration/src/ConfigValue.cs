@@ -45,8 +45,7 @@ namespace Torritix.Obviria.Configuration
         }
         public override int GetHashCode()
         {
-            var hashCode = _Value;
-            return hashCode?.GetHashCode() ?? 0;
+            return _Value?.GetHashCode() ?? 0;
         }
         public override bool Equals(object obj)
         {
