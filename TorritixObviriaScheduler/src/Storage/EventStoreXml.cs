@@ -113,7 +113,7 @@ namespace Torritix.Obviria.Scheduler.Storage
                             // same way as corruption.
                             foreach (EventNode n in torritixScheduler.EventList)
                             {
-                                ScheduledEvent pension = new ScheduledEvent
+                                ScheduledEvent scheduledEvent = new ScheduledEvent
                                 {
                                     AppID = n.AppID,
                                     EventID = n.EventID,
@@ -128,7 +128,7 @@ namespace Torritix.Obviria.Scheduler.Storage
                                     LastTriggeredTime = n.LastTriggeredTime
                                 };
 
-                                loadedEventList.Add(pension);
+                                loadedEventList.Add(scheduledEvent);
                             }
 
                             // Closing here is redundant because the using block also disposes the
