@@ -144,13 +144,13 @@ namespace Torritix.Obviria.Configuration
                                                                .Any())
                     {
                         var attributeType = typeof(ADMXSupportedAttribute);
-                        var property = supportedProviders.Intersect(extendedConfigProviders.Keys); 
+                        var matchingProviders = supportedProviders.Intersect(extendedConfigProviders.Keys); 
 
                         // When both attribute types match, DCDMRootADMXAttribute wins over
                         // ADMXSupportedAttribute.
-                        if (property != null && property.Contains(typeof(DCDMRootADMXAttribute)))
+                        if (matchingProviders != null && matchingProviders.Contains(typeof(DCDMRootADMXAttribute)))
                             attributeType = typeof(DCDMRootADMXAttribute);
-                        else if (property != null && property.Contains(typeof(ADMXSupportedAttribute)))
+                        else if (matchingProviders != null && matchingProviders.Contains(typeof(ADMXSupportedAttribute)))
                             attributeType = typeof(ADMXSupportedAttribute);
 
                         // ReSharper disable once PossibleNullReferenceException
