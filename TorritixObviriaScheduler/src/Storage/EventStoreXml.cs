@@ -358,8 +358,6 @@ namespace Torritix.Obviria.Scheduler.Storage
 
                     // Set the event on error so waiting scheduler threads are not blocked
                     _Logger.Debug("Setting the manulresetevent for scheduler file in case of error");
-                    // Sets the event when an error occurs so scheduler threads do not stay
-                    // blocked.
                     Scheduler._manualResetEvent.Set();
                 }
             }
