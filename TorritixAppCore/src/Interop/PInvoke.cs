@@ -48,16 +48,16 @@ namespace Torritix.App.Core.Interop
         /// </summary>
         public static bool IsSystemPluggedIn()
         {
-            SystemPowerStatus Status = new SystemPowerStatus();
+            SystemPowerStatus status = new SystemPowerStatus();
 
             // The return value is ignored. On failure the zeroed struct reads as Offline.
             // kernel32 exists only on Windows; elsewhere the kernel's power supplies answer.
             if (Environment.OSVersion.Platform == PlatformID.Win32NT)
-                GetSystemPowerStatus(out Status);
+                GetSystemPowerStatus(out status);
             else
-                Status.LineStatus = GetPowerSupplyLineStatus();
-            var pluggedIn = (Status.LineStatus == ACLineStatus.Online);
-            _Logger.Info($"Power adapter Status [{Status.LineStatus}]");
+                status.LineStatus = GetPowerSupplyLineStatus();
+            var pluggedIn = (status.LineStatus == ACLineStatus.Online);
+            _Logger.Info($"Power adapter Status [{status.LineStatus}]");
             
             return pluggedIn;
         }
