@@ -3,8 +3,8 @@ using System.ServiceModel;
 namespace Torritix.Obviria.WindowsManagement
 {
    /// <summary>
-   /// This namespace must match the service's contract namespace exactly, or calls fail. All four
-   /// contracts share it.
+   /// This namespace must match the service's contract namespace exactly, or calls fail. Every
+   /// contract of this library shares it.
    /// </summary>
    [ServiceContract(Namespace = "Torritix.WindowsManagement")]
    public interface IWin32_SystemEnclosure

@@ -694,15 +694,15 @@ public interface IComputerSystem
 public interface INonComplianceList 
 {
     
-    /// <summary>
-    /// CreateInstance takes the whole list as one string and returns the resulting model.
-    /// </summary>
     [OperationContract(Name="GetAllProperties")]
     NonComplianceListModel Get();
     
     [OperationContract(Name="GetForProperties")]
     NonComplianceListModel Get(string[] selectedProperties);
     
+    /// <summary>
+    /// CreateInstance takes the whole list as one string and returns the resulting model.
+    /// </summary>
     [OperationContract(Name="CreateInstance")]
     NonComplianceListModel CreateInstance(string nonComplianceList);
 }
