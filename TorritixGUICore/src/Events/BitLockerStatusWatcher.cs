@@ -52,12 +52,12 @@ namespace Torritix.GUI.Core.Events
                 return;
             _isBitLockerOperationInProgress = isBitLockerOperationInProgressInitialValue;
             _isBitLockerEnabled = isBitLockerEnabledInitialValue;
-            _bitLockerWatcherTimer.Change(BitLockerTimerInterval, -1);
+            _bitLockerWatcherTimer.Change(BitLockerTimerInterval, Timeout.Infinite);
         }
 
         public void StopWatcher()
         {
-            _bitLockerWatcherTimer?.Change(-1, -1);
+            _bitLockerWatcherTimer?.Change(Timeout.Infinite, Timeout.Infinite);
         }
 
         public static bool AppExit { get; set; }
@@ -89,7 +89,7 @@ namespace Torritix.GUI.Core.Events
                 // Re-armed in finally so that a failed poll does not stop the watching. After
                 // Dispose the field is null and nothing is re-armed.
                 if (!AppExit)
-                    _bitLockerWatcherTimer?.Change(BitLockerTimerInterval, -1);
+                    _bitLockerWatcherTimer?.Change(BitLockerTimerInterval, Timeout.Infinite);
             }
         }
 
