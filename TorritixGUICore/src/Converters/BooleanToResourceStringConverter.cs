@@ -67,7 +67,7 @@ namespace Torritix.GUI.Core.Converters
         /// </summary>
         public object ConvertBack( object value, Type targetType, object parameter, System.Globalization.CultureInfo culture )
         {
-            var returnObject = (object)Binding.DoNothing;
+            var returnObject = Binding.DoNothing;
             try
             {
                 var result = (string) value;
