@@ -641,9 +641,9 @@ namespace Torritix.GUI.Core.Controls
                 // now look up the path of the executable
                 string concreteBrowserKey = browserPathKey.Replace("$BROWSER$", progId);
                 kp = Registry.ClassesRoot.OpenSubKey(concreteBrowserKey, false);
-                var retval2 = BrowserKeyPath(kp.GetValue(null) as string);
+                var browserPath = BrowserKeyPath(kp.GetValue(null) as string);
                 kp.Close();
-                return retval2;
+                return browserPath;
             }
             catch (Exception exception)
             {

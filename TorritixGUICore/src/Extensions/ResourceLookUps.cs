@@ -131,8 +131,8 @@ namespace Torritix.GUI.Core.Extensions
                 // Only IOException, such as a missing XAML file, is caught and logged; any other
                 // load failure propagates to the caller.
                 try {
-                    var languageDictionary = new Uri(colorResourceXAML, UriKind.Relative);
-                    resourceDictionary.MergedDictionaries.Add(new ResourceDictionary() { Source = languageDictionary });
+                    var colorDictionary = new Uri(colorResourceXAML, UriKind.Relative);
+                    resourceDictionary.MergedDictionaries.Add(new ResourceDictionary() { Source = colorDictionary });
                 } catch (IOException ex) {
                     _Logger.Debug("Load resource for '" + colorResourceXAML + "' failed", ex);
                 }
@@ -141,8 +141,8 @@ namespace Torritix.GUI.Core.Extensions
             // Styles are merged before strings, and strings come after English, so the last merged
             // dictionary overrides earlier ones.
             try {
-                var languageDictionary2 = new Uri(defaultXAML, UriKind.Relative);
-                resourceDictionary.MergedDictionaries.Add(new ResourceDictionary() { Source = languageDictionary2 });
+                var languageDictionary = new Uri(defaultXAML, UriKind.Relative);
+                resourceDictionary.MergedDictionaries.Add(new ResourceDictionary() { Source = languageDictionary });
             } catch (IOException ex) {
                 _Logger.Debug("Load resource for '" + defaultXAML + "' failed", ex);
             }
