@@ -9,7 +9,7 @@ namespace Torritix.GUI.Core.Interop
 {
     internal static class ServiceInteropHandler
     {
-        /// // for ChangeServiceConfig()
+        // for ChangeServiceConfig()
         internal const UInt32 SERVICE_NO_CHANGE = 0xFFFFFFFF;
 
         /// <summary>
