@@ -1,146 +1,103 @@
-/*
- * Wraps one ExtensibleApplyResultCode value in an immutable struct and turns it into yes/no
- * answers for callers: installed, reboot needed, failed or interrupted. Equals, GetHashCode and
- * the == and != operators all compare only the wrapped value. Explicit conversions move between
- * the struct and the raw code in both directions. A code that none of the lists names, such as
- * WindowsUpdateInProgress, reads as neither installed nor failed.
- */
 namespace Torritix.Obviria.Update
 {
+    using System;
+    using System.Runtime.Serialization;
+
     /// <summary>
-    /// This structure is used for handling enum ApplyResultCode in a proper manner.
-    /// Plz. don't return enum of type ApplyResultCode in WCF arguments.
-    /// ApplyResultCode is unsigned int. According to the Torritix.Obviria.PackageInfo schema, the 
-    /// ApplyResultCode enumeration Id extends int.MaxValue with some exceptions. However, due to 
-    /// the schema, we cannot serialize the unsigned ApplyResultCode. Thus we are using this structure.
+    /// Apply result codes
     /// </summary>
-    public struct ApplyResultCodeUnit
+    [Serializable]
+    [DataContract(Name = "ApplyResultCode")]
+    public enum ApplyResultCode
     {
-        public ApplyResultCodeUnit(ExtensibleApplyResultCode value)
-        {
-            this._Value = value;
-        }
+        /// <summary>
+        /// The pending apply result code.
+        /// </summary>
+        [EnumMember(Value = "Pending")]
+        Pending = -1,
 
         /// <summary>
-        /// Set only by the constructor. A default-constructed unit, from new ApplyResultCodeUnit()
-        /// or default, wraps the enum's zero value, whichever member that is.
+        /// The succeeded apply result code.
         /// </summary>
-        private readonly ExtensibleApplyResultCode _Value;
+        [EnumMember(Value = "Succeeded")]
+        Succeeded = 0,
 
-        #region overrides
+        /// <summary>
+        /// The exited with errors apply result code.
+        /// </summary>
+        [EnumMember(Value = "ExitedWithErrors")]
+        ExitedWithErrors = 1,
 
-        public override int GetHashCode()
-        {
-            // Hashes the wrapped value alone, matching Equals, so two units with the same code
-            // fall into the same bucket of a dictionary or set.
-            return _Value.GetHashCode();
-        }
+        /// <summary>
+        /// The failed apply result code.
+        /// </summary>
+        [EnumMember(Value = "Failed")]
+        Failed = 2,
 
-        public override bool Equals(object obj)
-        {
-            // Any other type compares unequal, including a raw ExtensibleApplyResultCode, so
-            // convert it with the explicit operator first.
-            if (!(obj is ApplyResultCodeUnit))
-            {
-                return false;
-            }
+        /// <summary>
+        /// The rebooting system apply result code.
+        /// </summary>
+        [EnumMember(Value = "RebootingSystem")]
+        RebootingSystem = 3,
 
-            ApplyResultCodeUnit unit = (ApplyResultCodeUnit)obj;
-            return this._Value == unit._Value;
-        }
+        /// <summary>
+        /// The requires reboot apply result code.
+        /// </summary>
+        [EnumMember(Value = "RequiresReboot")]
+        RequiresReboot = 4,
 
-        #endregion overrides
+        /// <summary>
+        /// The not applicable apply result code.
+        /// </summary>
+        [EnumMember(Value = "NotApplicable")]
+        NotApplicable = 5,
 
-        #region read-only properties
+        /// <summary>
+        /// The missing dependency apply result code.
+        /// </summary>
+        [EnumMember(Value = "MissingDependency")]
+        MissingDependency = 6,
 
-        public bool IsPackageInstalled
-        {
-            get
-            {
-                // The two reboot codes also count as installed, so whenever IsRebootRequired is
-                // true this is true as well.
-                return ((this._Value == ExtensibleApplyResultCode.Succeeded) ||
-                        (this._Value == ExtensibleApplyResultCode.RequiresReboot) ||
-                        (this._Value == ExtensibleApplyResultCode.RebootingSystem));
-            }
-        }
+        /// <summary>
+        /// The file not found apply result code.
+        /// </summary>
+        [EnumMember(Value = "FileNotFound")]
+        FileNotFound = 7,
 
-        public bool IsRebootRequired
-        {
-            get
-            {
-                return ((this._Value == ExtensibleApplyResultCode.RequiresReboot) ||
-                        (this._Value == ExtensibleApplyResultCode.RebootingSystem));
-            }
-        }
+        /// <summary>
+        /// The invalid digital signature apply result code.
+        /// </summary>
+        [EnumMember(Value = "InvalidDigitalSignature")]
+        InvalidDigitalSignature = 8,
 
-        public bool IsFailed
-        {
-            get
-            {
-                // This list and the installed list share no code, so IsPackageInstalled and
-                // IsFailed are never both true. NotApplicable and DownloadFailed count as failures
-                // here.
-                return (this._Value == ExtensibleApplyResultCode.ExitedWithErrors) ||
-                       (this._Value == ExtensibleApplyResultCode.Failed) ||
-                       (this._Value == ExtensibleApplyResultCode.FileNotFound) ||
-                       (this._Value == ExtensibleApplyResultCode.InvalidChecksum) ||
-                       (this._Value == ExtensibleApplyResultCode.InvalidDigitalSignature) ||
-                       (this._Value == ExtensibleApplyResultCode.InvalidFileSize) ||
-                       (this._Value == ExtensibleApplyResultCode.MissingDependency) ||
-                       (this._Value == ExtensibleApplyResultCode.NotApplicable) ||
-                       (this._Value == ExtensibleApplyResultCode.IncorrectBIOSPassword) ||
-                       (this._Value == ExtensibleApplyResultCode.PowerAdapterRequired) ||
-                       (this._Value == ExtensibleApplyResultCode.BIOSPasswordRequired)||
-                       (this._Value == ExtensibleApplyResultCode.DownloadFailed);
-            }
-        }
+        /// <summary>
+        /// The invalid checksum apply result code.
+        /// </summary>
+        [EnumMember(Value = "InvalidChecksum")]
+        InvalidChecksum = 9,
 
-        public bool IsInterruptedByConferenceCall
-        {
-            get
-            {
-                return this._Value == ExtensibleApplyResultCode.ConferenceCallInProgress;
-            }
-        }
+        /// <summary>
+        /// The power adapter required apply result code.
+        /// </summary>
+        [EnumMember(Value = "PowerAdapterRequired")]
+        PowerAdapterRequired = 10,
 
-        public bool IsInterruptedByUserActivity
-        {
-            get
-            {
-                // ConferenceCallInProgress appears both here and in IsInterruptedByConferenceCall,
-                // so that property is a subset of this one. WindowsUpdateInProgress sets only this
-                // one.
-                return this._Value == ExtensibleApplyResultCode.ConferenceCallInProgress ||
-                       this._Value == ExtensibleApplyResultCode.WindowsUpdateInProgress;
-            }
-        }
+        /// <summary>
+        /// The bit locker in use apply result code.
+        /// </summary>
+        [EnumMember(Value = "BitLockerAndTpmInUse")]
+        BitLockerAndTpmInUse = 11,
 
-        #endregion read-only properties
+        /// <summary>
+        /// The cancelled apply result code.
+        /// </summary>
+        [EnumMember(Value = "Cancelled")]
+        Cancelled = 12,
 
-        #region operators
-
-        public static explicit operator ExtensibleApplyResultCode(ApplyResultCodeUnit resultCodeUnit)
-        {
-            return resultCodeUnit._Value;
-        }
-
-        public static explicit operator ApplyResultCodeUnit(ExtensibleApplyResultCode resultCode)
-        {
-            return new ApplyResultCodeUnit(resultCode);
-        }
-
-        public static bool operator ==(ApplyResultCodeUnit left, ApplyResultCodeUnit right)
-        {
-            // Equals takes object, so each comparison boxes the right operand.
-            return left.Equals(right);
-        }
-
-        public static bool operator !=(ApplyResultCodeUnit left, ApplyResultCodeUnit right)
-        {
-            return !left.Equals(right);
-        }
-
-        #endregion operators
+        /// <summary>
+        /// The pending self update apply result code.
+        /// </summary>
+        [EnumMember(Value = "PendingSelfUpdate")]
+        PendingSelfUpdate = 13,
     }
 }
