@@ -269,7 +269,7 @@ namespace Torritix.Obviria.Update
                     // conversionStatus matters here.
                     returnValue = encryptedvolume.GetConversionStatus(0, out encryptionPercentage, out encryptionFlags, out wipingStatus, out wipingPercentage, out conversionStatus);
 
-                    if (returnValue == 0)
+                    if (returnValue == (uint)EncryptableVolume.BitLockerReturnCode.Success)
                     {
                         if (conversionStatus == (uint)EncryptableVolume.ConversionStatus.FULLY_ENCRYPTED_WIPE_IN_PROGRESS ||
                             conversionStatus == (uint) EncryptableVolume.ConversionStatus.ENCRYPTION_IN_PROGRESS)
@@ -293,7 +293,7 @@ namespace Torritix.Obviria.Update
 
                         }
                     }
-                    else if (returnValue == 0x80310000)
+                    else if (returnValue == (uint)EncryptableVolume.BitLockerReturnCode.BitLockerLockedVolume)
                     {
 
                         _Logger.Info(string.IsNullOrEmpty(encryptedvolume.DriveLetter)
