@@ -453,13 +453,11 @@ namespace Torritix.Obviria.Update
                 IList<EncryptableVolume> bitLockerOsVolumes;
                 if (SuspendBitLockerOnOSVolume(out bitLockerOsVolumes))
                 {
-                    const string log = "Bitlocker protection suspended, will get re-enabled after reboot";
-                    _Logger.Info(log);
+                    _Logger.Info("Bitlocker protection suspended, will get re-enabled after reboot");
                     return true;
                 }
 
-                const string log1 = "Unable to suspend BitLocker protection";
-                _Logger.Info(log1);
+                _Logger.Info("Unable to suspend BitLocker protection");
                 return false;
             }
             catch (Exception ex)
