@@ -53,9 +53,9 @@ namespace Torritix.Obviria.Update
                 // deserialized and its list is copied over. The serializer creates that instance
                 // without calling any constructor, so this one is not re-entered, and malformed
                 // JSON throws SerializationException.
-                SelfUpdateInfoList xStuff = (SelfUpdateInfoList)new DataContractJsonSerializer(typeof(SelfUpdateInfoList)).
+                SelfUpdateInfoList deserialized = (SelfUpdateInfoList)new DataContractJsonSerializer(typeof(SelfUpdateInfoList)).
                     ReadObject(mStream);
-                SelfUpdatePackages = xStuff.SelfUpdatePackages;
+                SelfUpdatePackages = deserialized.SelfUpdatePackages;
 
             }
         }
