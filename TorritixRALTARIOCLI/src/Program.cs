@@ -21,7 +21,7 @@ using Torritix.Obviria.UserSettings.Configuration;
 using Torritix.RALTARIO.CLI.Configuration;
 using Torritix.RALTARIO.CLI.Log;
 using Torritix.RALTARIO.CLI.Operations;
-using RALTARIO.CLI.Encyption;
+using RALTARIO.CLI.Encryption;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -14,7 +14,7 @@ using Torritix.Obviria.FrameworkCore.Utility;
 using Torritix.RALTARIO.CLI;
 using Torritix.RALTARIO.CLI.Log;
 
-namespace RALTARIO.CLI.Encyption
+namespace RALTARIO.CLI.Encryption
 {
     /// <summary>
     /// Holds no state besides its constants: EncryptCliSettings is the only entry point and both
