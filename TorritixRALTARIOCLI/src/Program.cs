@@ -245,19 +245,19 @@ namespace Torritix.RALTARIO.CLI
             // reboot each maps to its own return code. Any other state lets the CLI continue.
             if (current == ServiceStateMonitor.ServiceStates.ChainedApplyApprovedUpdates || current == ServiceStateMonitor.ServiceStates.ApplyApprovedUpdates)
             {
-                CliLog.LogInfo("Continuing with the installation of update(s).", false, true);
+                CliLog.LogInfo(Torritix.RALTARIO.CLI.Constants.MSG_SERVICE_APPLYING_UPDATES, false, true);
                 Exit(ReturnCodes.ServicePendingUpdatesProcess);
                 return false;
             }
             else if (ServiceStateMonitor.IsSelfOrChainedUpdate(current))
             {
-                CliLog.LogInfo("The program is currently performing a self update.", false, true);
+                CliLog.LogInfo(Torritix.RALTARIO.CLI.Constants.MSG_SERVICE_IN_SELFUPDATE_STATE, false, true);
                 Exit(ReturnCodes.ServiceInSelfUpdateProcess);
                 return false;
             }
             else if (ServiceStateMonitor.IsRebootNeeded(current))
             {
-                CliLog.LogInfo("A previous operation requires a system reboot to complete. You may execute this command after the system has restarted.", false, true);
+                CliLog.LogInfo(Torritix.RALTARIO.CLI.Constants.MSG_SERVICE_IN_REBOOTREQUIRED_STATE, false, true);
                 Exit(ReturnCodes.RebootPendingError);
                 return false;
             }
@@ -460,7 +460,7 @@ namespace Torritix.RALTARIO.CLI
             }
             else if (e.NewState == ServiceStateMonitor.ServiceStates.ChainedApplyApprovedUpdates || e.NewState == ServiceStateMonitor.ServiceStates.ApplyApprovedUpdates)
             {
-                CliLog.LogInfo("Continuing with the installation of update(s).", false, true);
+                CliLog.LogInfo(Torritix.RALTARIO.CLI.Constants.MSG_SERVICE_APPLYING_UPDATES, false, true);
                 CliLog.LogInfo("The requested command will be processed when the installation has completed.", false, true);
                 // The blocked progress is multiplied by 100 for display, so a value of 0.4 prints
                 // "40 percent". These blocking states only log here, unlike the same states found
@@ -469,7 +469,7 @@ namespace Torritix.RALTARIO.CLI
             }
             else if (ServiceStateMonitor.IsSelfOrChainedUpdate(e.NewState))
             {
-                CliLog.LogInfo("The program is currently performing a self update.", false, true);
+                CliLog.LogInfo(Torritix.RALTARIO.CLI.Constants.MSG_SERVICE_IN_SELFUPDATE_STATE, false, true);
                 CliLog.LogInfo("The requested command will be processed when the self update has completed.", false, true);
                 CliLog.LogInfo(string.Format("The program self update is {0} percent completed.", ServiceStateMonitor.GetBlockedProgress(e.NewState) * 100), false, true);
             }

@@ -96,7 +96,7 @@ namespace Torritix.RALTARIO.CLI.Operations
 				// RebootPendingError and no callbacks are registered.
 				if (ServiceStateMonitor.IsRebootNeeded(_Monitor.CurrentServiceState))
 				{
-					CliLog.LogInfo("A previous operation requires a system reboot to complete. You may execute this command after the system has restarted.", false);
+					CliLog.LogInfo(Constants.MSG_SERVICE_IN_REBOOTREQUIRED_STATE, false);
 					Program.ReturnCode = ReturnCodes.RebootPendingError;
 					IsRunning = false;
 				}
@@ -205,7 +205,7 @@ namespace Torritix.RALTARIO.CLI.Operations
 			if (ServiceBusyException.IsServiceBusyException(ex, out innerExceptionMsg))
 			{
 				CliLog.LogDebug(innerExceptionMsg);
-				CliLog.LogInfo("An operation is in progress.");
+				CliLog.LogInfo(Constants.MSG_SERVICE_BUSY_ERROR);
 				Program.ReturnCode = ReturnCodes.ServiceIsBusy;
 				return;
 			}
@@ -223,7 +223,7 @@ namespace Torritix.RALTARIO.CLI.Operations
 			}
 			else if (_Monitor.IsOOBEInProgress)
 			{
-				CliLog.LogInfo("Currently the system is in Windows Out of Box Experience (OOBE) State. Please try again after sometime.");
+				CliLog.LogInfo(Constants.MSG_SERVICE_OOBE_IN_PROGRESS);
 				Program.ReturnCode = ReturnCodes.ServiceOOBEInProgress;
 			}
 			else if (ex.InnerException != null)
@@ -242,7 +242,7 @@ namespace Torritix.RALTARIO.CLI.Operations
 				else if (RemoteDownloadException.IsRemoteDownloadException(ex, out innerExceptionMsg))
 				{
 					CliLog.LogDebug(innerExceptionMsg);
-					CliLog.LogInfo("A problem occurred attempting to connect to your network. Please check your network settings and try again.");
+					CliLog.LogInfo(Constants.MSG_APP_NW_ERROR);
 					Program.ReturnCode = ReturnCodes.ApplyDownloadError;
 				}
 				else if(ex.InnerException is CustomNetworkException ||
@@ -788,7 +788,7 @@ namespace Torritix.RALTARIO.CLI.Operations
 			if (ServiceBusyException.IsServiceBusyException(ex, out innerExceptionMsg))
 			{
 				CliLog.LogDebug(innerExceptionMsg);
-				CliLog.LogInfo("An operation is in progress.");
+				CliLog.LogInfo(Constants.MSG_SERVICE_BUSY_ERROR);
 				Program.ReturnCode = ReturnCodes.ServiceIsBusy;
 				return;
 			}
@@ -820,7 +820,7 @@ namespace Torritix.RALTARIO.CLI.Operations
 				else if (RemoteDownloadException.IsRemoteDownloadException(ex, out innerExceptionMsg))
 				{
 					CliLog.LogDebug(innerExceptionMsg);
-					CliLog.LogInfo("A problem occurred attempting to connect to your network. Please check your network settings and try again.");
+					CliLog.LogInfo(Constants.MSG_APP_NW_ERROR);
 					Program.ReturnCode = ReturnCodes.ApplyDownloadError;
 				}
 				else

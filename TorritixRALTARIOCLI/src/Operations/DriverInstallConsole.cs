@@ -85,7 +85,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                 // Pre-ADR: Does system need to be restarted first before calling ADR. Per specification, user can still run CLI but it will end right away.
                 if (ServiceStateMonitor.IsRebootNeeded(this._Monitor.CurrentServiceState))
                 {
-                    CliLog.LogInfo("A previous operation requires a system reboot to complete. You may execute this command after the system has restarted.", false, true);
+                    CliLog.LogInfo(Constants.MSG_SERVICE_IN_REBOOTREQUIRED_STATE, false, true);
                     Program.ReturnCode = ReturnCodes.RebootPendingError;
                     
                     // No callback will fire on this path, so the wait loop is released here.
@@ -131,7 +131,7 @@ namespace Torritix.RALTARIO.CLI.Operations
             if (ServiceBusyException.IsServiceBusyException(ex, out returnMessage))
             {
                 CliLog.LogDebug(returnMessage, null);
-                CliLog.LogInfo("An operation is in progress.", true, true);
+                CliLog.LogInfo(Constants.MSG_SERVICE_BUSY_ERROR, true, true);
                 Program.ReturnCode = ReturnCodes.ServiceIsBusy;
                 return;
             }
@@ -156,7 +156,7 @@ namespace Torritix.RALTARIO.CLI.Operations
             // Out of Box Experience (OOBE) mode is ongoing.
             if (this._Monitor.IsOOBEInProgress)
             {
-                CliLog.LogInfo("Currently the system is in Windows Out of Box Experience (OOBE) State. Please try again after sometime.", true, true);
+                CliLog.LogInfo(Constants.MSG_SERVICE_OOBE_IN_PROGRESS, true, true);
                 Program.ReturnCode = ReturnCodes.ServiceOOBEInProgress;
                 return;
             }
@@ -187,7 +187,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                 if (RemoteDownloadException.IsRemoteDownloadException(ex, out returnMessage))
                 {
                     CliLog.LogDebug(returnMessage, null);
-                    CliLog.LogInfo("A problem occurred attempting to connect to your network. Please check your network settings and try again.", true, true);
+                    CliLog.LogInfo(Constants.MSG_APP_NW_ERROR, true, true);
                     Program.ReturnCode = ReturnCodes.DriverInstallDownloadError;
                     return;
                 }

@@ -107,7 +107,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                 // RebootPendingError.
                 if (ServiceStateMonitor.IsRebootNeeded(_Monitor.CurrentServiceState))
                 {
-                    CliLog.LogInfo("A previous operation requires a system reboot to complete. You may execute this command after the system has restarted.", false, true);                    
+                    CliLog.LogInfo(Constants.MSG_SERVICE_IN_REBOOTREQUIRED_STATE, false, true);                    
                     Program.ReturnCode = ReturnCodes.RebootPendingError;
                     IsRunning = false;
                     return;
@@ -158,7 +158,7 @@ namespace Torritix.RALTARIO.CLI.Operations
             if (ServiceBusyException.IsServiceBusyException(ex, out message))
             {
                 CliLog.LogDebug(message);
-                CliLog.LogInfo("An operation is in progress.", true, true);
+                CliLog.LogInfo(Constants.MSG_SERVICE_BUSY_ERROR, true, true);
                 Program.ReturnCode = ReturnCodes.ServiceIsBusy;
                 return;
             }
@@ -180,7 +180,7 @@ namespace Torritix.RALTARIO.CLI.Operations
             }
             if (_Monitor.IsOOBEInProgress)
             {
-                CliLog.LogInfo("Currently the system is in Windows Out of Box Experience (OOBE) State. Please try again after sometime.", true, true);
+                CliLog.LogInfo(Constants.MSG_SERVICE_OOBE_IN_PROGRESS, true, true);
                 Program.ReturnCode = ReturnCodes.ServiceOOBEInProgress;
                 return;
             }
@@ -205,7 +205,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                 if (RemoteDownloadException.IsRemoteDownloadException(ex, out message))
                 {
                     CliLog.LogDebug(message);
-                    CliLog.LogInfo("A problem occurred attempting to connect to your network. Please check your network settings and try again.", true, true);
+                    CliLog.LogInfo(Constants.MSG_APP_NW_ERROR, true, true);
                     Program.ReturnCode = ReturnCodes.ScanDownloadError;
                     return;
                 }
