@@ -158,8 +158,8 @@ namespace Torritix.RALTARIO.CLI
         /// <summary>
         /// Both the first tick and the repeat period of the restart countdown timer are 30 000 ms.
         /// </summary>
-        private const int START_TIME_iNTERVAL = 30000;
-        private const int DUE_TIME_iNTERVAL = 30000;
+        private const int START_TIME_INTERVAL = 30000;
+        private const int REPEAT_TIME_INTERVAL = 30000;
         /// <summary>
         /// Kept in a field so the countdown timer stays referenced by the Program instance that
         /// owns it.
@@ -515,14 +515,14 @@ namespace Torritix.RALTARIO.CLI
             if (AdmxHelper.IsADMXConfigured)
             {
                 // Setup the ADMX-supported-only config dictionary.
-                Dictionary<Type, ConfigProvider> AdmxOnlyConfigTypes = new Dictionary<Type, ConfigProvider>() {
+                Dictionary<Type, ConfigProvider> admxOnlyConfigTypes = new Dictionary<Type, ConfigProvider>() {
                 { typeof(ADMXSupportedAttribute), new WriteThroughCacheProvider(new RemoteRegistryStorage(RALTARIOCfg.ADMX_REGISTRY_STORAGE_CFG_LOCATION)) }
                 };
                 // Provide the ConfigManager with a default provider for anything encountering an unrecognized manufacturer type.
                 ConfigManager.Configure(typeof(RALTARIOCfg),
                                         new WriteThroughCacheProvider(new RemoteRegistryStorage(RALTARIOCfg.REGISTRY_STORAGE_CFG_LOCATION)),
                                         true,
-                                        AdmxOnlyConfigTypes);
+                                        admxOnlyConfigTypes);
             }
             else
             {
@@ -1020,9 +1020,9 @@ namespace Torritix.RALTARIO.CLI
         /// <returns>String denoting the client version.</returns>
         public static string GetVersion()
         {
-            string Message = ClientApplicationInfo.AppDisplayName + " v{0}";
+            string message = ClientApplicationInfo.AppDisplayName + " v{0}";
             string assemblyVersion = GetCLIAssemblyVersion();
-            return string.Format(Message, assemblyVersion ?? "");
+            return string.Format(message, assemblyVersion ?? "");
         }
 
         /// <summary>
@@ -1082,7 +1082,7 @@ namespace Torritix.RALTARIO.CLI
                 // so on, and the first tick after the five-minute mark, normally the tenth, calls
                 // RebootSystem.
                 _restartAfterTime = DateTime.Now.AddMinutes(rebootMin);
-                _timerRestartCountdown = new System.Threading.Timer(this.SystemRestartCountDown, null, START_TIME_iNTERVAL, DUE_TIME_iNTERVAL);
+                _timerRestartCountdown = new System.Threading.Timer(this.SystemRestartCountDown, null, START_TIME_INTERVAL, REPEAT_TIME_INTERVAL);
             
         }
         /// <summary>
@@ -1105,7 +1105,7 @@ namespace Torritix.RALTARIO.CLI
         /// </summary>
         public static SecureString DetectSecurePasswordCommandOptions(string[] args)
         {
-            SecureString SecurePassword = new SecureString();
+            SecureString securePassword = new SecureString();
             try
             {
                 //Check if secure bios password is been provided as command option
@@ -1127,7 +1127,7 @@ namespace Torritix.RALTARIO.CLI
                         {
                             // The upper-cased option name is passed so that UserInputPrompt can
                             // choose between the password prompt and the key prompt.
-                            SecurePassword = UserInputPrompt(val.ToUpper());
+                            securePassword = UserInputPrompt(val.ToUpper());
                         }
                     }
                     //Check if secure proxy password is been provided as command option
@@ -1140,7 +1140,7 @@ namespace Torritix.RALTARIO.CLI
                         }
                         else
                         {
-                            SecurePassword = UserInputPrompt(val.ToUpper());
+                            securePassword = UserInputPrompt(val.ToUpper());
                         }
                     }
                     else if (val.ToUpper().Contains(Program.SecurePassword))
@@ -1152,7 +1152,7 @@ namespace Torritix.RALTARIO.CLI
                         }
                         else
                         {
-                            SecurePassword = UserInputPrompt(val.ToUpper());
+                            securePassword = UserInputPrompt(val.ToUpper());
                         }
                     }
                     else if (val.ToUpper().Contains(SecureEncryptedPassword))
@@ -1164,7 +1164,7 @@ namespace Torritix.RALTARIO.CLI
                         }
                         else
                         {
-                            SecurePassword = UserInputPrompt(val.ToUpper());
+                            securePassword = UserInputPrompt(val.ToUpper());
                         }
                     }
                 }
@@ -1176,9 +1176,9 @@ namespace Torritix.RALTARIO.CLI
                 CliLog.LogDebug(exception.Message, exception);
                 CliLog.LogInfo("An unexpected fatal error occurred.", true, true);
                 Program.Exit(ReturnCodes.FatalError);
-                return SecurePassword;
+                return securePassword;
             }
-            return SecurePassword;
+            return securePassword;
         }
 
         /// <summary>
@@ -1187,7 +1187,7 @@ namespace Torritix.RALTARIO.CLI
         /// </summary>
         public static SecureString DetectSecureEncryptionKeyCommandOptions(string[] args)
         {
-            SecureString SecurePassword = new SecureString();
+            SecureString secureKey = new SecureString();
             try
             {
                 //Check if secure encryption key is been provided as command option
@@ -1204,7 +1204,7 @@ namespace Torritix.RALTARIO.CLI
                         }
                         else
                         {
-                            SecurePassword = UserInputPrompt(val.ToUpper());
+                            secureKey = UserInputPrompt(val.ToUpper());
                         }
                     }
                 }
@@ -1214,10 +1214,10 @@ namespace Torritix.RALTARIO.CLI
                 CliLog.LogDebug(exception.Message, exception);
                 CliLog.LogInfo("An unexpected fatal error occurred.", true, true);
                 Program.Exit(ReturnCodes.FatalError);
-                return SecurePassword;
+                return secureKey;
             }
             
-            return SecurePassword;
+            return secureKey;
         }
 
        
@@ -1225,12 +1225,12 @@ namespace Torritix.RALTARIO.CLI
         /// Reads a secret one key at a time until Enter is pressed. The prompt text is chosen from
         /// the option name it receives.
         /// </summary>
-        public static SecureString UserInputPrompt(string CommandOption)
+        public static SecureString UserInputPrompt(string commandOption)
         {
             SecureString secure = new SecureString();
             // Any of the four password names selects the password prompt. Every other name, such
             // as the encryption-key option, gets the key prompt.
-            if (CommandOption.ToUpper().Contains(SecureBiosPassword) || CommandOption.ToUpper().Contains(SecureProxyPassword) || CommandOption.ToUpper().Contains(SecureEncryptedPassword) || CommandOption.ToUpper().Contains(SecurePassword))
+            if (commandOption.ToUpper().Contains(SecureBiosPassword) || commandOption.ToUpper().Contains(SecureProxyPassword) || commandOption.ToUpper().Contains(SecureEncryptedPassword) || commandOption.ToUpper().Contains(SecurePassword))
             {
                 Console.WriteLine();
                 Console.Write("Enter your password:");
