@@ -203,12 +203,12 @@ namespace Torritix.RALTARIO.CLI.Configuration
                 }
             }
 
-            // Despite its name, this holds the plain value of the option being handled. Every case
+            // This holds the plain value of the option being handled. Every case
             // below reads it.
-            var securePassword = string.Empty;
+            var optionValue = string.Empty;
             // This holds the secure value passed to the secure password cases. It stays empty
             // unless one of the secure switches is present.
-            var secureEncryptionKey = new SecureString();
+            var secureValue = new SecureString();
 
             try
             {
@@ -233,19 +233,19 @@ namespace Torritix.RALTARIO.CLI.Configuration
                             // 'hard-coded' counterparts and to stabilize the validity of their behavior
                             // regardless of the way in which they are supplied in expressions it is neccessary
                             // to invert the approach to setting the secureString value here
-                            secureEncryptionKey = Program.SecurePasswordValue;
+                            secureValue = Program.SecurePasswordValue;
                         }
 
                         // When -secureEncryptionKey is present, its secure value is used and
-                        // securePassword is not taken from the current option. Otherwise
-                        // securePassword is the current option's value.
+                        // optionValue is not taken from the current option. Otherwise
+                        // optionValue is the current option's value.
                         if (commandOption.Any(item => item.Key.Substring(1).ToLower().Equals("secureencryptionkey")))
                         {
-                            secureEncryptionKey = Program.SecureEncryptionKeyValue;
+                            secureValue = Program.SecureEncryptionKeyValue;
                         }
                         else
                         {
-                            securePassword = commandOption[cmd];
+                            optionValue = commandOption[cmd];
                         }
 
                         // Keys are expected to carry a single leading dash, which is stripped
@@ -261,26 +261,26 @@ namespace Torritix.RALTARIO.CLI.Configuration
                             switch (keyName.ToLower())
                             {
                                 case "advanceddriverrestore":
-                                    updateConfigureSettings.SetAdvancedDriverRestoreValues(securePassword, keyName);
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.SetAdvancedDriverRestoreValues(optionValue, keyName);
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "scheduleaction":
-                                    updateConfigureSettings.SetScheduleAction(keyName, securePassword);
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.SetScheduleAction(keyName, optionValue);
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "scheduledaily":
-                                    updateConfigureSettings.SetScheduleDaily(securePassword);
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.SetScheduleDaily(optionValue);
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "schedulemonthly":
                                     // Multi-valued options are split on ',' (e.g. "1,15" becomes
                                     // two entries). Catalog locations are split on ';' instead.
-                                    updateConfigureSettings.SetScheduleMonthly(securePassword.Split(new char[] { ',' }));
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.SetScheduleMonthly(optionValue.Split(new char[] { ',' }));
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "scheduleweekly":
-                                    updateConfigureSettings.SetScheduleWeekly(securePassword.Split(new char[] { ',' }));
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.SetScheduleWeekly(optionValue.Split(new char[] { ',' }));
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "scheduleauto":
                                     updateConfigureSettings.SetScheduleAuto();
@@ -293,21 +293,21 @@ namespace Torritix.RALTARIO.CLI.Configuration
                                     CliLog.LogInfo(string.Format("'{0}' setting updated.", cmd));
                                     continue;
                                 case "locksettings":
-                                    updateConfigureSettings.EnableDisableLock(securePassword, keyName);
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with values '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.EnableDisableLock(optionValue, keyName);
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with values '{1}'.", cmd, optionValue));
                                     continue;
                                 case "customproxy":
-                                    updateConfigureSettings.SetCustomProxyFlagValue(securePassword.Split(new char[] { ',' }));
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.SetCustomProxyFlagValue(optionValue.Split(new char[] { ',' }));
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "proxyhost":
                                     // An empty or whitespace value clears the proxy host, and the
                                     // log message says so.
-                                    updateConfigureSettings.SetCustomProxyHostValue(securePassword);
+                                    updateConfigureSettings.SetCustomProxyHostValue(optionValue);
 
-                                    if (!string.IsNullOrWhiteSpace(securePassword))
+                                    if (!string.IsNullOrWhiteSpace(optionValue))
                                     {
-                                        CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                        CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     }
                                     else
                                     {
@@ -318,11 +318,11 @@ namespace Torritix.RALTARIO.CLI.Configuration
                                 case "proxyport":
                                     // An empty value splits into one empty entry and is logged as
                                     // cleared.
-                                    updateConfigureSettings.SetProxyPortValue(securePassword.Split(new char[] { ',' }));
+                                    updateConfigureSettings.SetProxyPortValue(optionValue.Split(new char[] { ',' }));
 
-                                    if (!string.IsNullOrWhiteSpace(securePassword))
+                                    if (!string.IsNullOrWhiteSpace(optionValue))
                                     {
-                                        CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                        CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     }
                                     else
                                     {
@@ -331,11 +331,11 @@ namespace Torritix.RALTARIO.CLI.Configuration
 
                                     continue;
                                 case "proxyusername":
-                                    updateConfigureSettings.SetProxyUserName(securePassword);
+                                    updateConfigureSettings.SetProxyUserName(optionValue);
 
-                                    if (!string.IsNullOrWhiteSpace(securePassword))
+                                    if (!string.IsNullOrWhiteSpace(optionValue))
                                     {
-                                        CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                        CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     }
                                     else
                                     {
@@ -344,9 +344,9 @@ namespace Torritix.RALTARIO.CLI.Configuration
 
                                     continue;
                                 case "proxypassword":
-                                    updateConfigureSettings.SetProxyPassword(securePassword);
+                                    updateConfigureSettings.SetProxyPassword(optionValue);
 
-                                    if (!string.IsNullOrWhiteSpace(securePassword))
+                                    if (!string.IsNullOrWhiteSpace(optionValue))
                                     {
                                         // Password values are never written to the log. The empty
                                         // WriteLine starts the message on a fresh console line.
@@ -361,10 +361,10 @@ namespace Torritix.RALTARIO.CLI.Configuration
 
                                     continue;
                                 case "secureproxypassword":
-                                    updateConfigureSettings.SetSecureProxyPassword(secureEncryptionKey);
+                                    updateConfigureSettings.SetSecureProxyPassword(secureValue);
                                     // A zero-length secure string means the stored value is
                                     // cleared.
-                                    if (secureEncryptionKey.Length != 0)
+                                    if (secureValue.Length != 0)
                                     {
                                         Console.WriteLine();
                                         CliLog.LogInfo(string.Format("'{0}' setting updated.", cmd));
@@ -377,9 +377,9 @@ namespace Torritix.RALTARIO.CLI.Configuration
 
                                     continue;
                                 case "biospassword":
-                                    updateConfigureSettings.SetBiosCredential(securePassword);
+                                    updateConfigureSettings.SetBiosCredential(optionValue);
 
-                                    if (!string.IsNullOrWhiteSpace(securePassword))
+                                    if (!string.IsNullOrWhiteSpace(optionValue))
                                     {
                                         Console.WriteLine();
                                         CliLog.LogInfo(string.Format("'{0}' setting updated.", cmd));
@@ -392,8 +392,8 @@ namespace Torritix.RALTARIO.CLI.Configuration
 
                                     continue;
                                 case "securebiospassword":
-                                    updateConfigureSettings.SetBiosCredentialForSecureCommands(secureEncryptionKey);
-                                    if (secureEncryptionKey.Length != 0)
+                                    updateConfigureSettings.SetBiosCredentialForSecureCommands(secureValue);
+                                    if (secureValue.Length != 0)
                                     {
                                         Console.WriteLine();
                                         CliLog.LogInfo(string.Format("'{0}' setting updated.", cmd));
@@ -406,102 +406,102 @@ namespace Torritix.RALTARIO.CLI.Configuration
 
                                     continue;
                                 case "cataloglocation":
-                                    updateConfigureSettings.SetSourceLocation(securePassword.Split(new char[] { ';' }), cmd);
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.SetSourceLocation(optionValue.Split(new char[] { ';' }), cmd);
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "driverlibrarylocation":
-                                    updateConfigureSettings.SetAdvancedDriverRestoreLocation(securePassword, cmd);
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.SetAdvancedDriverRestoreLocation(optionValue, cmd);
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "exportsettings":
-                                    updateConfigureSettings.ExportSettings(securePassword);
+                                    updateConfigureSettings.ExportSettings(optionValue);
                                     // The export target is a folder. The file name inside it is
                                     // always TorritixCommandUpdateSettings.xml.
-                                    CliLog.LogInfo(string.Format("Successfully exported settings to '{0}'.", Path.Combine(securePassword, "TorritixCommandUpdateSettings.xml")));
+                                    CliLog.LogInfo(string.Format("Successfully exported settings to '{0}'.", Path.Combine(optionValue, "TorritixCommandUpdateSettings.xml")));
                                     continue;
                                 case "importsettings":
-                                    updateConfigureSettings.ImportSettings(securePassword);
-                                    CliLog.LogInfo(string.Format("Successfully imported settings from '{0}'.", securePassword));
+                                    updateConfigureSettings.ImportSettings(optionValue);
+                                    CliLog.LogInfo(string.Format("Successfully imported settings from '{0}'.", optionValue));
                                     continue;
                                 case "outputlog":
 
                                     // Ignore since this is already handled
                                     continue;
                                 case "downloadlocation":
-                                    updateConfigureSettings.ConfigureDownloadLocation(securePassword);
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value {1}", cmd, securePassword));
+                                    updateConfigureSettings.ConfigureDownloadLocation(optionValue);
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value {1}", cmd, optionValue));
                                     continue;
                                 case "updatetype":
-                                    updateConfigureSettings.AssignUpdateTypeValues(securePassword.Split(new char[] { ',' }));
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.AssignUpdateTypeValues(optionValue.Split(new char[] { ',' }));
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "updateseverity":
-                                    updateConfigureSettings.AssignRecommendedLevelValues(securePassword.Split(new char[] { ',' }));
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.AssignRecommendedLevelValues(optionValue.Split(new char[] { ',' }));
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "updatedevicecategory":
-                                    updateConfigureSettings.AssignDeviceCategoryValues(securePassword.Split(new char[] { ',' }));
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.AssignDeviceCategoryValues(optionValue.Split(new char[] { ',' }));
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "proxyauthentication":
-                                    updateConfigureSettings.SetProxyAuthenticationValue(securePassword);
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.SetProxyAuthenticationValue(optionValue);
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "restoredefaults":
                                     updateConfigureSettings.RestoreDefaultSettings();
                                     CliLog.LogInfo(string.Format("Restored settings to program defaults."));
                                     continue;
                                 case "autosuspendbitlocker":
-                                    updateConfigureSettings.SetAutoSuspendBitLockerValue(securePassword, cmd);
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.SetAutoSuspendBitLockerValue(optionValue, cmd);
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "defaultsourcelocation":
-                                    updateConfigureSettings.SetDefaultSourceLocation(securePassword, cmd);
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.SetDefaultSourceLocation(optionValue, cmd);
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "updatesnotification":
-                                    updateConfigureSettings.EnableDisableNotification(securePassword, cmd);
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.EnableDisableNotification(optionValue, cmd);
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "systemrestartdeferral":
-                                    updateConfigureSettings.EnableDisableRestartDeferral(securePassword, cmd);
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.EnableDisableRestartDeferral(optionValue, cmd);
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "deferralrestartinterval":
-                                    updateConfigureSettings.SetDeferralRestartInterval(securePassword);
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.SetDeferralRestartInterval(optionValue);
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "deferralrestartcount":
-                                    updateConfigureSettings.SetDeferralRestartCount(securePassword);
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.SetDeferralRestartCount(optionValue);
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "installationdeferral":
-                                    updateConfigureSettings.EnableDisableAdvanceDeferUpdates(securePassword, cmd);
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.EnableDisableAdvanceDeferUpdates(optionValue, cmd);
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "deferralinstallinterval":
-                                    updateConfigureSettings.SetDeferralInstallInterval(securePassword);
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.SetDeferralInstallInterval(optionValue);
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "deferralinstallcount":
-                                    updateConfigureSettings.SetDeferralInstallCount(securePassword);
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.SetDeferralInstallCount(optionValue);
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "maxretry":
-                                    updateConfigureSettings.SetMaximumRetryAttempts(securePassword);
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.SetMaximumRetryAttempts(optionValue);
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "allowxml":
-                                    updateConfigureSettings.EnableCatalogXML(securePassword, cmd);
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.EnableCatalogXML(optionValue, cmd);
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "proxyfallbacktodirectconnection":
-                                    updateConfigureSettings.SetProxyFallbackToDirectConnectionValue(securePassword, cmd);
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.SetProxyFallbackToDirectConnectionValue(optionValue, cmd);
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "delaydays":
-                                    updateConfigureSettings.SetExcludeUpdatesFromLastNDays(securePassword);
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.SetExcludeUpdatesFromLastNDays(optionValue);
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "forcerestart":
                                     // Only enabling is restricted; disabling is applied in any
@@ -517,13 +517,13 @@ namespace Torritix.RALTARIO.CLI.Configuration
                                         }
                                     }
 
-                                    updateConfigureSettings.EnableForceRestart(securePassword, cmd);
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.EnableForceRestart(optionValue, cmd);
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 case "ringdeployment":
 
-                                    updateConfigureSettings.EnableRingDeployment(securePassword, cmd);
-                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, securePassword));
+                                    updateConfigureSettings.EnableRingDeployment(optionValue, cmd);
+                                    CliLog.LogInfo(string.Format("'{0}' setting updated with value '{1}'.", cmd, optionValue));
                                     continue;
                                 default:
                                     {
