@@ -293,8 +293,8 @@ namespace Torritix.RALTARIO.CLI.Operations
 				CliLog.LogDebug("Check for Updates complete.");
 
 				//Need Not to check if only one component like Bios OR System Firmware OR Inventory is present and should be NOT be skipped
-				var canExitOperation = CanContinueOperation(availableUpdates);
-				if (!canExitOperation)
+				var canContinueOperation = CanContinueOperation(availableUpdates);
+				if (!canContinueOperation)
 				{
 					return;
 				}
@@ -302,8 +302,8 @@ namespace Torritix.RALTARIO.CLI.Operations
 				//Extract Inventory component to a separate list which are NOT to be skipped
 				availableUpdates = availableUpdates.AsParallel().Where(update => update.IsInventoryComponent).ToList();
 				//Need Not to check if only one component like Bios OR System Firmware OR Inventory is present and should NOT be skipped
-				canExitOperation = CanContinueOperation(availableUpdates);
-				if (!canExitOperation)
+				canContinueOperation = CanContinueOperation(availableUpdates);
+				if (!canContinueOperation)
 				{
 					return;
 				}
@@ -339,8 +339,8 @@ namespace Torritix.RALTARIO.CLI.Operations
 				}
 
 				//Need Not to check if only one component like Inventory is present
-				canExitOperation = CanContinueOperation(availableUpdates);
-				if (!canExitOperation)
+				canContinueOperation = CanContinueOperation(availableUpdates);
+				if (!canContinueOperation)
 				{
 					return;
 				}
@@ -385,8 +385,8 @@ namespace Torritix.RALTARIO.CLI.Operations
 
 				// Skipping BIOS can leave the list empty, for example when BIOS was the only
 				// update. That ends the run as "no updates available".
-				canExitOperation = CanContinueOperation(availableUpdates);
-				if (!canExitOperation)
+				canContinueOperation = CanContinueOperation(availableUpdates);
+				if (!canContinueOperation)
 				{
 					return;
 				}
