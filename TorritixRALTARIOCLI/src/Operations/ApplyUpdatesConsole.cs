@@ -613,8 +613,8 @@ namespace Torritix.RALTARIO.CLI.Operations
 							failedUpdateComponent.Add(updateResult.UpdateComponent);
 
 							// A failed BIOS update with BitLocker enabled and auto-suspend on
-							// still asks for a reboot. The warning at 383 says a reboot re-enables
-							// BitLocker after it was suspended.
+							// still asks for a reboot. The BitLocker warning in CheckForUpdates_Complete
+							// says a reboot re-enables BitLocker after it was suspended.
 							if (DoesFailedBiosUpdateRequireAReboot(updateResult))
 							{
 								isRestartRequired = true;
