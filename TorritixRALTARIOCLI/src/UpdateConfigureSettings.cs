@@ -1406,7 +1406,7 @@ namespace Torritix.RALTARIO.CLI
                 // disabled earlier in the same run, enabling deferral exits with
                 // ParseInvalidOptionDataError, and if notifications are disabled afterwards,
                 // deferral is cleared again by EnableDisableNotification.
-                if (!(bool)Settings.Schedule.DisableNotification)
+                if (!Settings.Schedule.DisableNotification)
                 {
                     Settings.Schedule.InstallationDeferral = true;
                 }

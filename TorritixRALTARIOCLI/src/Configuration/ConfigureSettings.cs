@@ -641,7 +641,7 @@ namespace Torritix.RALTARIO.CLI.Configuration
                     // Each entry is normalized to an initial capital with the rest lower case,
                     // e.g. "security" becomes "Security". A multi-word name such as "BiosSettings"
                     // becomes "Biossettings" and so does not match.
-                    if (!Enum.TryParse((char.ToUpper(option[0]) + option.Substring(1).ToLower()).ToString(), out val)) // To ignore case sensitive issues
+                    if (!Enum.TryParse(char.ToUpper(option[0]) + option.Substring(1).ToLower(), out val)) // To ignore case sensitive issues
                     {
                         return false;
                     }

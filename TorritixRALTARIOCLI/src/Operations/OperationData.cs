@@ -135,7 +135,7 @@ namespace Torritix.RALTARIO.CLI.Operations
 			}
 			// An explicit option overrides the persisted SuspendBitLocker setting, which otherwise
 			// decides.
-			return (bool)Settings.General.SuspendBitLocker;
+			return Settings.General.SuspendBitLocker;
 		}
 
 		/// <summary>

@@ -284,7 +284,7 @@ namespace Torritix.RALTARIO.CLI.Operations
                 CliLog.LogDebug("Filter the update based on registry key FilterApplicableMode - " + Obviria.UserSettings.Configuration.Settings.UpdateFilter.FilterApplicableMode);
                 // Any mode other than All keeps only inventory components. This can reduce a
                 // non-empty list to zero, which is handled further down.
-                if ((Obviria.UserSettings.Configuration.Constants.FilterApplicableModes)Obviria.UserSettings.Configuration.Settings.UpdateFilter.FilterApplicableMode != Obviria.UserSettings.Configuration.Constants.FilterApplicableModes.All)
+                if (Obviria.UserSettings.Configuration.Settings.UpdateFilter.FilterApplicableMode != Obviria.UserSettings.Configuration.Constants.FilterApplicableModes.All)
                 {
                     // Apply inventory based filtering
                     availableUpdates = availableUpdates.AsParallel().Where(c => c.IsInventoryComponent == true).ToList();
