@@ -203,8 +203,7 @@ namespace Torritix.RALTARIO.CLI.Configuration
                 }
             }
 
-            // This holds the plain value of the option being handled. Every case
-            // below reads it.
+            // This holds the plain value of the option being handled. Every case below reads it.
             var optionValue = string.Empty;
             // This holds the secure value passed to the secure password cases. It stays empty
             // unless one of the secure switches is present.
